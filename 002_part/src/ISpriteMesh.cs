@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// Mesh backend for a SpriteRoot; the update calls rebuild vertices, UVs or colours separately.
+/// </summary>
+public interface ISpriteMesh {
+	SpriteRoot sprite { get; set; }
+	Texture texture { get; }
+	Material material { get; }
+	Vector3[] vertices { get; }
+	Vector2[] uvs { get; }
+	void Init();
+	void UpdateVerts();
+	void UpdateUVs();
+	void UpdateColors(Color color);
+	void Hide(bool tf);
+	bool IsHidden();
+}

@@ -1,0 +1,213 @@
+using UnityEngine;
+
+public class IntroSocialMedia : MonoBehaviour
+{
+	
+	public GameObject prompt;
+	public GameObject prompt2; // used when coming back from native login screen
+	public SpriteText txtStatus;
+	public GameObject cancel;
+	public GUICamera guiCamera;
+	
+	public SpriteText ofTitleText;
+	public SpriteText ofDescText;
+	public SpriteText ofgcTitleText;
+	public SpriteText ofgcDescText;
+	public UIButton ofEnableFeint;
+	public UIButton ofIgnore;
+	public UIButton ofgcEnableFeint;
+	public UIButton ofgcEnableGamecenter;
+	public UIButton ofgcIgnore;
+	
+	public bool waitForLogin = false;
+	public bool isLoggedIn = false;
+	public bool isInitialized = false;
+	
+	private SocialMedia.PlatformType _waitingPlatform = SocialMedia.PlatformType.NONE;
+	
+	int updateCount = -10;
+	
+
+	
+	private float _loginTimer;
+	
+	int timer = 0;
+
+	void Start ()
+	{
+		
+		// Both prompts start hidden. The first one is shown only when the platform is UNKNOWN.
+		prompt.SetActiveRecursively(false);
+		prompt2.SetActiveRecursively(false);
+		PositionElements();
+		UpdateLanguage();
+		
+		txtStatus.gameObject.SetActiveRecursively(false);
+		cancel.SetActiveRecursively(false);
+		
+ 
+		// Written just before the check below, so that check always compares against NONE.
+		UserData.Instance.SetIntOption("SOCIAL_MEDIA_PLATFORM", (int)SocialMedia.PlatformType.NONE);
+		
+		if (UserData.Instance.GetIntOption("SOCIAL_MEDIA_PLATFORM") == (int)SocialMedia.PlatformType.UNKNOWN)
+		{
+			prompt.SetActiveRecursively(true);
+		}
+		else
+		{
+			StartSocialMediaDelay();
+		}
+	}
+	
+	void PositionElements()
+	{
+		// Uses the smaller of the two camera ratios so the prompts fit on both axes without
+		// distortion.
+		float scale = (guiCamera.WidthRatio > guiCamera.HeightRatio) ? guiCamera.HeightRatio : guiCamera.WidthRatio;
+		prompt.transform.localScale = new Vector3(scale, scale, 1);
+		prompt2.transform.localScale = new Vector3(scale, scale, 1);
+	}
+	
+	void UpdateLanguage()
+	{
+		// Fonts are set before text, so the phrases render in the current language's font.
+		Material currentMaterial = LanguageReferences.currMaterial;
+		Font currentFont = LanguageReferences.currFont;
+		
+		ofTitleText.SetFont(currentFont, currentMaterial);
+		ofDescText.SetFont(currentFont, currentMaterial);
+		ofEnableFeint.spriteText.SetFont(currentFont, currentMaterial);
+		ofIgnore.spriteText.SetFont(currentFont, currentMaterial); 
+		// Phrases 82 and 84 are shared by both prompt variants.
+		ofTitleText.Text = LangUtil.phrases[78];
+		ofDescText.Text = LangUtil.phrases[79];
+		ofEnableFeint.Text = LangUtil.phrases[82];
+		ofIgnore.Text = LangUtil.phrases[84];
+		
+		ofgcTitleText.SetFont(currentFont, currentMaterial);
+		ofgcDescText.SetFont(currentFont, currentMaterial);
+		ofgcEnableFeint.spriteText.SetFont(currentFont, currentMaterial);
+		ofgcEnableGamecenter.spriteText.SetFont(currentFont, currentMaterial);
+		ofgcIgnore.spriteText.SetFont(currentFont, currentMaterial);
+		ofgcTitleText.Text = LangUtil.phrases[80];
+		ofgcDescText.Text = LangUtil.phrases[81];
+		ofgcEnableFeint.Text = LangUtil.phrases[82];
+		ofgcEnableGamecenter.Text = LangUtil.phrases[83];
+		ofgcIgnore.Text = LangUtil.phrases[84];
+		
+		
+	}
+	
+	void OnEnableFeint()
+	{
+		UserData.Instance.SetIntOption("SOCIAL_MEDIA_PLATFORM", (int)SocialMedia.PlatformType.FEINT);
+		StartSocialMediaDelay();
+	}
+	
+	void OnEnableGameCenter()
+	{
+		UserData.Instance.SetIntOption("SOCIAL_MEDIA_PLATFORM", (int)SocialMedia.PlatformType.GAMECENTER);
+		StartSocialMediaDelay();
+	}
+	
+	void OnIgnoreFeint()
+	{
+		UserData.Instance.SetIntOption("SOCIAL_MEDIA_PLATFORM", (int)SocialMedia.PlatformType.NONE);
+		StartSocialMediaDelay();
+	}
+	
+	void OnCancel()
+	{
+		UserData.Instance.SetIntOption("SOCIAL_MEDIA_PLATFORM", (int)SocialMedia.PlatformType.NONE);
+		waitForLogin = false;
+		LoadGame();
+	}
+	
+	void StartSocialMediaDelay()
+	{
+		StartSocialMedia();
+	}
+	
+	void StartSocialMedia()
+	{
+		int platform = UserData.Instance.GetIntOption("SOCIAL_MEDIA_PLATFORM");
+		
+		prompt.SetActiveRecursively(false);
+		txtStatus.gameObject.SetActiveRecursively(false);
+		txtStatus.Text = string.Empty;
+		// Subscribed on every call. LoadGame unsubscribes once.
+		ISocialMedia.OnInitializedEvt += OnSocialMediaInitialized;
+		
+		// NONE and UNKNOWN both initialise without login. Any other platform waits for login.
+		if (platform == (int)SocialMedia.PlatformType.NONE || platform == (int)SocialMedia.PlatformType.UNKNOWN)
+		{
+			waitForLogin = false;
+			SocialMedia.Instance.Init(false);
+		}
+		else
+		{
+			waitForLogin = true;
+			SocialMedia.Instance.Init(true);
+		}
+	}
+	
+	private void OnSocialMediaInitialized()
+	{
+		isInitialized = true;
+		
+		// Declines when NONE was chosen. Otherwise approval is recorded only if not already given.
+		if (UserData.Instance.GetIntOption("SOCIAL_MEDIA_PLATFORM") == (int)SocialMedia.PlatformType.NONE)
+		{
+			SocialMedia.Instance.UserDeclinedSocialMedia();
+		}
+		else if (!SocialMedia.Instance.IsUserApproved())
+		{
+			SocialMedia.Instance.UserApprovedSocialMedia();
+		}
+		
+		LoadGame();
+	}
+	
+	void LoadGame()
+	{
+		// Unsubscribed here so a later init event does not trigger another load.
+		ISocialMedia.OnInitializedEvt -= OnSocialMediaInitialized;
+		cancel.SetActiveRecursively(false);
+		txtStatus.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
+		txtStatus.Text = LangUtil.phrases[85];
+		// Loads asynchronously so the status text stays visible while the menu loads.
+		Application.LoadLevelAsync("MainMenu");
+	}
+	
+	
+	void OnProfileLoggedIn()
+	{
+		isLoggedIn = true;
+		
+		// Login can arrive before initialisation. In that case loading waits for
+		// OnSocialMediaInitialized.
+		if (isInitialized)
+		{
+			LoadGame();
+		}
+	}
+	
+	void OnProfileLoggedOut()
+	{
+		// A logout counts as declining, and loading still waits for initialisation.
+		SocialMedia.Instance.UserDeclinedSocialMedia();
+		
+		if (isInitialized)
+		{
+			LoadGame();
+		}
+	}
+	
+	void OnDashboardClosed()
+	{
+		if (isInitialized)
+		{
+			LoadGame();
+		}
+	}
+}

@@ -1,0 +1,52 @@
+using UnityEngine;
+
+public class Label : GUIItem
+{
+	public Rect rect;
+	public string label;
+	public Color color;
+	public Font font;
+	public TextAnchor align;
+
+	
+	
+	public Label( string name, Rect r, string label, Color c, Font font, TextAnchor align )
+		: base( name )
+	{
+		rect = r;
+		this.label = label;
+		color = c;
+		this.font = font;
+		this.align = align;
+	}
+	
+	
+	private void Update()
+	{
+	}
+	
+	
+	/// <summary>
+	/// This changes the shared skin label style and restores it afterwards, so labels drawn later
+	/// keep their own look.
+	/// </summary>
+	public void Draw()
+	{
+		GUIStyle label = GUI.skin.label;
+		
+		Color origColor = label.normal.textColor;
+		Font origFont = label.font;
+		TextAnchor origAlign = label.alignment;
+		
+		label.normal.textColor = color;
+		label.font = font;
+		label.alignment = align;
+
+		GUI.Label( rect, this.label );
+
+		// The restore must follow GUI.Label. An exception in between leaves the skin changed.
+		label.normal.textColor = origColor;
+		label.font = origFont;
+		label.alignment = origAlign;
+	}
+}

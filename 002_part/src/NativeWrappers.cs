@@ -1,0 +1,195 @@
+using UnityEngine;
+
+#region KEYBOARD
+/// <summary>
+/// Options handed to the native keyboard when it opens.
+/// </summary>
+public struct KEYBOARD_INFO {
+	public iPhoneKeyboardType type;
+	public bool autoCorrect;
+	public bool multiline;
+	public bool secure;
+	public bool alert;
+	public int insert;
+}
+#endregion KEYBOARD
+
+#region NOTIFICATIONS
+public enum NotificationType {
+	ACHIEVEMENT_UNLOCKED,
+	ACHIEVEMENT_PROGRESS,
+	HIGH_SCORE,
+	BONUS_UNLOCKED
+};
+
+#endregion NOTIFICATIONS
+
+#region PHRASES
+/// <summary>
+/// Keys for localized text; each member's ordinal works as an index, so keep new entries above
+/// FinalStringCount.
+/// </summary>
+public enum Phrases {
+	// Initialize
+	PLAY_BUTTON,
+	MORE_GAMES,
+
+	// Shared
+	BACK,
+
+	// Win
+	COMPLETE,
+	YOUR_BEST_TIME,
+	NO_RECORD_SET,
+	LEADERBOARD,
+
+	// Load
+	LOADING,
+
+	// Start
+	START,
+	LEVEL,
+
+	// Go
+	GO,
+
+	// Pause
+	PAUSED,
+	BACK_TO_MENU,
+	RESTART,
+	CANCEL,
+	CONTINUE,
+	MENU,
+
+	// Fail
+	FAILED,
+	NEXT_LEVEL,
+
+	// Success
+	SUCCESS_TITLE,
+	SUCCESS_HIGH_SCORE,
+	SUCCESS_LEVELS_UNLOCKED,
+
+	// Intro
+	INTRO_DRAGTOPREVIEW,
+	INTRO_DRAGTOPREVIEW_PC,
+	INTRO_CONTROLMODE_NOVICE,
+	INTRO_CONTROLMODE_EXPERT,
+	INTRO_PREVIEW,
+
+	// Instructions
+	INSTRUCTIONS_1_TITLE,
+	INSTRUCTIONS_1_DESC,
+	INSTRUCTIONS_2_TITLE,
+	INSTRUCTIONS_2_DESC,
+	INSTRUCTIONS_2_MOBILE_DESC,
+	INSTRUCTIONS_2_PC_DESC,
+	INSTRUCTIONS_3_TITLE,
+	INSTRUCTIONS_3_DESC,
+	INSTRUCTIONS_4_TITLE,
+	INSTRUCTIONS_4_DESC,
+
+	// Achievements
+	ACH_TITLE,
+	ACH_EARNED,
+
+	// Leaderboards
+	LB_NOSCORES,
+	LB_OFFLINE,
+	LB_ALLTIME,
+	LB_USER,
+	LB_FRIENDS,
+	LB_WEEKLY,
+	LB_DAILY,
+	LB_NEXT,
+	LB_PREVIOUS,
+	LB_PAGE,
+
+	// Options
+	OP_OF_TITLE,
+	OP_OF_NOTLOGGEDIN,
+	OP_OF_LOGGEDIN,
+	OP_OFGC_TITLE,
+	OP_OFGC_DESC,
+	OP_OFGC_GCLOGINFAILED,
+	OP_OFGC_NONE,
+	OP_OFGC_NOLEADERBOARD,
+
+	// Gameplay
+	OP_GAMEPLAY_TITLE,
+	OP_GAMEPLAY_MUSIC_TITLE,
+	OP_GAMEPLAY_SFX_TITLE,
+	OP_GAMEPLAY_INVERT_TITLE,
+	OP_GAMEPLAY_INVERT_DESC,
+
+	// Display
+	OP_DISPLAY_TITLE,
+	OP_DISPLAY_HQ_TITLE,
+	OP_DISPLAY_MQ_TITLE,
+	OP_DISPLAY_LQ_TITLE,
+	OP_DISPLAY_HUD_TITLE,
+	OP_DISPLAY_HUD_DESC,
+	OP_DISPLAY_PC_WINDOWED,
+	OP_DISPLAY_PC_AR_NORMAL,
+	OP_DISPLAY_PC_AR_WIDESCREEN,
+	OP_DISPLAY_PC_APPLY,
+
+	// Language
+	OP_LANG_TITLE,
+	OP_LANG_CURRENT,
+
+	// Social Manager
+	OP_SM_DISABLE_FEINT,
+	OP_SM_DASHBOARD,
+	OP_SM_SYNC_DATA,
+	OP_SM_SYNC_DOWNLOAD,
+	SM_PROMPT_OF_TITLE,
+	SM_PROMPT_OF_DESC,
+	SM_PROMPT_OFGC_TITLE,
+	SM_PROMPT_OFGC_DESC,
+	SM_PROMPT_OF_ENABLE,
+	SM_PROMPT_GC_ENABLE,
+	SM_PROMPT_IGNORE,
+	SM_PROMPT_LOGGINGIN,
+
+	// Demo MBox
+	DEMO_LEADERBOARDS,
+	DEMO_LEVELS,
+	DEMO_ACHIEVEMENTS,
+	DEMO_CAMPAIGNS,
+
+	// MBox
+	MBOX_OKAY,
+	MBOX_INSTRUCTIONS,
+	MBOX_BUYNOW,
+	MBOX_CONTROLMODE_TITLE,
+	MBOX_CONTROLMODE_NOVICE,
+	MBOX_CONTROLMODE_EXPERT,
+	/// <summary>
+	/// Appending keeps existing ordinals stable; inserting in the middle shifts every later key.
+	/// </summary>
+	MBOX_TALBEVELWEBSITE,
+
+	// Campaigns Menu
+	CAMPAIGN_COMINGSOON,
+	
+	// Notifications
+	NOTIFY_BONUSUNLOCKED,
+	BONUS_01_DESC,
+	BONUS_02_DESC,
+	BONUS_03_DESC,
+	BONUS_04_DESC,
+	BONUS_05_DESC,
+	BONUS_06_DESC,
+	BONUS_07_DESC,
+	BONUS_08_DESC,
+	BONUS_09_DESC,
+	BONUS_10_DESC,
+	
+	/// <summary>
+	/// Always last, so its value equals the number of phrases and can size the text table.
+	/// </summary>
+	FinalStringCount
+}
+
+#endregion PHRASES

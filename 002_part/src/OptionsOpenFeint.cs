@@ -1,0 +1,146 @@
+using UnityEngine;
+
+/// <summary>
+/// Single-service options panel: a login toggle plus dashboard and sync buttons that are shown only
+/// while logged in.
+/// </summary>
+public class OptionsOpenFeint : MonoBehaviour
+{
+	public SpriteText txtEnable;
+	public UIButton btnEnable;
+
+	public UIButton btnDashboard;
+	public UIButton btnSync;
+
+    private EZTransition _selectTrans;
+    private bool _isSyncingData;
+
+    private bool _isStarted;
+
+	void Start ()
+	{
+        _selectTrans = new EZTransition("SelectTrans");
+        AnimParams p = _selectTrans.AddElement(EZAnimation.ANIM_TYPE.PunchScale);
+        p.duration = 1f;
+        p.vec = new Vector3(0.5f, 0.5f, 0.5f);
+
+		_isStarted = true;
+	}
+
+	void OnEnable ()
+	{
+        // The first OnEnable comes before Start and returns here. Later enables refresh the texts
+        // and subscribe.
+        if (!_isStarted) { return; }
+
+        if (SocialMedia.Instance.IsUserLoggedIn())
+        {
+            OnProfileLoggedIn();
+        }
+        else
+        {
+            OnProfileLoggedOut();
+        }
+
+        // Subscribed on every enable and removed in OnDisable, so the handlers never stack.
+        ISocialMedia.OnProfileLoggedInEvt += OnProfileLoggedIn;
+        ISocialMedia.OnProfileLoggedOutEvt += OnProfileLoggedOut;
+    }
+
+    public void UpdateLanguage()
+    {
+        btnDashboard.spriteText.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
+        btnEnable.spriteText.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
+        btnSync.spriteText.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
+
+        btnDashboard.Text = LangUtil.phrases[75];
+        btnSync.Text = LangUtil.phrases[76];
+
+        if (SocialMedia.Instance.IsUserLoggedIn())
+        {
+            OnProfileLoggedIn();
+        }
+        else
+        {
+            OnProfileLoggedOut();
+        }
+    }
+
+    void Update()
+    {
+        // Syncing data?
+        if (_isSyncingData && !UserData.Instance.isSyncingData)
+        {
+            _isSyncingData = false;
+
+            UIManager.instance.blockInput = false;
+            Loading.DeactivateInstance();
+        }
+    }
+
+    void OnDisable()
+    {
+        ISocialMedia.OnProfileLoggedOutEvt -= OnProfileLoggedOut;
+        ISocialMedia.OnProfileLoggedInEvt -= OnProfileLoggedIn;
+    }
+
+    void OnDashboardBtnClick()
+    {
+        if (!UIManager.instance.blockInput)
+        {
+            _selectTrans.MainSubject = btnDashboard.gameObject;
+            _selectTrans.Start();
+            SocialMedia.Instance.OpenDashboard();
+        }
+    }
+
+    void OnLogBtnClick()
+    {
+        if (!UIManager.instance.blockInput)
+        {
+            _selectTrans.MainSubject = btnEnable.gameObject;
+            _selectTrans.Start();
+
+            // Logging out stores option 1 and logging in stores option 2. These are the values as
+            // used by UserData.
+            if (SocialMedia.Instance.IsUserLoggedIn())
+            {
+                UserData.Instance.SetIntOption("SOCIAL_MEDIA_PLATFORM", 1);
+                SocialMedia.Instance.LogOut();
+                SocialMedia.Instance.UserDeclinedSocialMedia();
+            }
+            else
+            {
+                UserData.Instance.SetIntOption("SOCIAL_MEDIA_PLATFORM", 2);
+                SocialMedia.Instance.UserApprovedSocialMedia();
+            }
+        }
+    }
+
+    void OnSyncDataClick()
+    {
+    }
+
+	void OnProfileLoggedIn()
+	{
+		// The font is set before the text, so the current language's glyphs are used.
+		txtEnable.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
+        txtEnable.Text = LangUtil.phrases[51] + ": " + SocialMedia.Instance.GetUserName();
+		btnEnable.spriteText.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
+		btnEnable.Text = LangUtil.phrases[74];
+
+		btnDashboard.Hide(false);
+		btnSync.Hide(false);
+	}
+	
+	void OnProfileLoggedOut()
+	{
+		txtEnable.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
+        txtEnable.Text = LangUtil.phrases[50];
+		btnEnable.spriteText.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
+		btnEnable.Text = LangUtil.phrases[82];
+
+		btnDashboard.Hide(true);
+		btnSync.Hide(true);
+	}
+}
