@@ -40,7 +40,7 @@ public class BonusLevels {
 		// The notification appears only when UserData reports a new unlock and a bar exists. The
 		// local flag is set either way, so this slot is never checked again.
 		if (UserData.Instance.UnlockBonusLevel(bl.id) && NotificationBar.Instance != null) {
-			NotificationBar.Instance.AddNotification(NotificationType.BONUS_UNLOCKED, LangUtil.phrases[(int)Phrases.BONUS_LEVELS], LangUtil.phrases[(int)bl.phrase] );
+			NotificationBar.Instance.AddNotification(NotificationType.BONUS_UNLOCKED, LangUtil.phrases[(int)Phrases.NOTIFY_BONUSUNLOCKED], LangUtil.phrases[(int)bl.phrase] );
 		}
 		bl.isUnlocked = true;
 	}

@@ -42,7 +42,7 @@ public class CommonFunctions {
 	}
 	
 	public static string GeneratePercentCompletePhrases(float percComplete) {
-		string phrases = LangUtil.phrases[(int)Phrases.X_PERC_COMPLETE];
+		string phrases = LangUtil.phrases[(int)Phrases.COMPLETE];
 		string perc = GeneratePercentCompleteString(percComplete);
 		// Every lowercase x in the phrase is replaced, including any inside words.
 		return phrases.Replace("x", perc);

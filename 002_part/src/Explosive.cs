@@ -93,7 +93,7 @@ public class Explosive : MonoBehaviour {
 
 		// The layer mask leaves out only the "CanHit" layer. Neighbouring Explosives are queued
 		// through their timers, not exploded right away.
-		Collider[] cols = Physics.OverlapSphere(transform.position, explosionRadius, ~(_layer));
+		Collider[] cols = Physics.OverlapSphere(transform.position, explosionRadius, ~(1 << _layer));
 		for (int i = 0; i < cols.Length; i++) {
 			Explosive explosive = cols[i].GetComponent<Explosive>();
 			if (explosive != null && explosive != this) {

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// HUD shown during play: timer plus pause and restart buttons that slide in from opposite corners.
-/// State runs INITIALIZABLE -&gt; DISABLED -&gt; INTRO -&gt; RUNNING -&gt; OUTTRO -&gt; DISABLED,
+/// State runs UNINITIALIZED -&gt; DISABLED -&gt; INTRO -&gt; RUNNING -&gt; OUTTRO -&gt; DISABLED,
 /// and input is handled only while RUNNING.
 /// </summary>
 public class GameHUD : IGameGUI {
@@ -37,7 +37,7 @@ public class GameHUD : IGameGUI {
 		
 		// Runs once; after this the state is DISABLED, so later Begin calls skip straight to
 		// showing the HUD.
-		if(currState != GameGUIState.INITIALIZABLE) {
+		if(currState != GameGUIState.UNINITIALIZED) {
 			return;
 		}
 		
@@ -71,7 +71,7 @@ public class GameHUD : IGameGUI {
 			return;
 		}
 		
-		if(currState == GameGUIState.INITIALIZABLE) {
+		if(currState == GameGUIState.UNINITIALIZED) {
 			Initialize();
 		}
 		

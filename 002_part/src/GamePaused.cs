@@ -46,7 +46,7 @@ public class GamePaused : IGameGUI
     {
         // Initialization only runs from the NONE state; afterwards the state is DISABLED, so later
         // calls return at once.
-        if (currState != GameGUIState.NONE)
+        if (currState != GameGUIState.UNINITIALIZED)
             return;
 
         // The object is switched on while transitions are built and the mute buttons are placed,
@@ -60,18 +60,18 @@ public class GamePaused : IGameGUI
         gameObject.SetActiveRecursively(false);
 
         pausedText.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
-        pausedText.Text = LangUtil.phrases[(int)LangUtil.language.PAUSED];
+        pausedText.Text = LangUtil.phrases[(int)Phrases.PAUSED];
         pinchDragText.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
-        pinchDragText.Text = LangUtil.phrases[(int)LangUtil.language.PINCH_DRAG];
+        pinchDragText.Text = LangUtil.phrases[(int)Phrases.INTRO_DRAGTOPREVIEW];
         timeText.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
         indexText.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
         titleText.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
         btnContinue.spriteText.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
         btnMenu.spriteText.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
         btnRestart.spriteText.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
-        btnContinue.Text = LangUtil.phrases[(int)LangUtil.language.CONTINUE];
-        btnMenu.Text = LangUtil.phrases[(int)LangUtil.language.GOTO_MENU];
-        btnRestart.Text = LangUtil.phrases[(int)LangUtil.language.RESTART];
+        btnContinue.Text = LangUtil.phrases[(int)Phrases.CONTINUE];
+        btnMenu.Text = LangUtil.phrases[(int)Phrases.BACK_TO_MENU];
+        btnRestart.Text = LangUtil.phrases[(int)Phrases.RESTART];
 
         // The object is switched off again after base.Initialize because the base call may
         // reactivate it.
@@ -88,7 +88,7 @@ public class GamePaused : IGameGUI
         if (currState == GameGUIState.RUNNING || currState == GameGUIState.INTRO)
             return;
 
-        if (currState == GameGUIState.NONE)
+        if (currState == GameGUIState.UNINITIALIZED)
             Initialize();
 
         if (currState == GameGUIState.OUTTRO)
@@ -108,7 +108,7 @@ public class GamePaused : IGameGUI
         
         // Campaign and level indices are zero-based, so campaignIndex 0 and levelIndex 4 display
         // as "1.5".
-        indexText.Text = LangUtil.phrases[(int)LangUtil.language.LEVEL] + " " + (ld.campaignIndex +1) + "." + (ld.levelIndex+1);
+        indexText.Text = LangUtil.phrases[(int)Phrases.LEVEL] + " " + (ld.campaignIndex +1) + "." + (ld.levelIndex+1);
         titleText.Text = ld.levelName;
         timeText.Text = currTime;
         // The target times come from GlobalSettings' current level, not from the ld argument, so

@@ -36,7 +36,7 @@ public class IntroSocialMedia : MonoBehaviour
 	void Start ()
 	{
 		
-		// Both prompts start hidden. The first one is shown only when the platform is UNKNOWN.
+		// Both prompts start hidden. The first one is shown only when the platform is UNDEFINED.
 		prompt.SetActiveRecursively(false);
 		prompt2.SetActiveRecursively(false);
 		PositionElements();
@@ -49,7 +49,7 @@ public class IntroSocialMedia : MonoBehaviour
 		// Written just before the check below, so that check always compares against NONE.
 		UserData.Instance.SetIntOption("SOCIAL_MEDIA_PLATFORM", (int)SocialMedia.PlatformType.NONE);
 		
-		if (UserData.Instance.GetIntOption("SOCIAL_MEDIA_PLATFORM") == (int)SocialMedia.PlatformType.UNKNOWN)
+		if (UserData.Instance.GetIntOption("SOCIAL_MEDIA_PLATFORM") == (int)SocialMedia.PlatformType.UNDEFINED)
 		{
 			prompt.SetActiveRecursively(true);
 		}
@@ -72,7 +72,7 @@ public class IntroSocialMedia : MonoBehaviour
 	{
 		// Fonts are set before text, so the phrases render in the current language's font.
 		Material currentMaterial = LanguageReferences.currMaterial;
-		Font currentFont = LanguageReferences.currFont;
+		TextAsset currentFont = LanguageReferences.currFont;
 		
 		ofTitleText.SetFont(currentFont, currentMaterial);
 		ofDescText.SetFont(currentFont, currentMaterial);
@@ -100,13 +100,13 @@ public class IntroSocialMedia : MonoBehaviour
 	
 	void OnEnableFeint()
 	{
-		UserData.Instance.SetIntOption("SOCIAL_MEDIA_PLATFORM", (int)SocialMedia.PlatformType.FEINT);
+		UserData.Instance.SetIntOption("SOCIAL_MEDIA_PLATFORM", (int)SocialMedia.PlatformType.OPEN_FEINT);
 		StartSocialMediaDelay();
 	}
 	
 	void OnEnableGameCenter()
 	{
-		UserData.Instance.SetIntOption("SOCIAL_MEDIA_PLATFORM", (int)SocialMedia.PlatformType.GAMECENTER);
+		UserData.Instance.SetIntOption("SOCIAL_MEDIA_PLATFORM", (int)SocialMedia.PlatformType.GAME_CENTER);
 		StartSocialMediaDelay();
 	}
 	
@@ -138,8 +138,8 @@ public class IntroSocialMedia : MonoBehaviour
 		// Subscribed on every call. LoadGame unsubscribes once.
 		ISocialMedia.OnInitializedEvt += OnSocialMediaInitialized;
 		
-		// NONE and UNKNOWN both initialise without login. Any other platform waits for login.
-		if (platform == (int)SocialMedia.PlatformType.NONE || platform == (int)SocialMedia.PlatformType.UNKNOWN)
+		// NONE and UNDEFINED both initialise without login. Any other platform waits for login.
+		if (platform == (int)SocialMedia.PlatformType.NONE || platform == (int)SocialMedia.PlatformType.UNDEFINED)
 		{
 			waitForLogin = false;
 			SocialMedia.Instance.Init(false);

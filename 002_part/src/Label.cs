@@ -30,7 +30,7 @@ public class Label : GUIItem
 	/// This changes the shared skin label style and restores it afterwards, so labels drawn later
 	/// keep their own look.
 	/// </summary>
-	public void Draw()
+	public override void Draw()
 	{
 		GUIStyle label = GUI.skin.label;
 		

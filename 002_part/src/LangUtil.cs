@@ -5,7 +5,7 @@ using System.Collections.Generic;
 public class LangUtil {
 	
 	/// <summary>
-	/// phrases is indexed by Phrases enum values, with NUM_PHRASES entries.
+	/// phrases is indexed by Phrases enum values, with FinalStringCount entries.
 	/// </summary>
 	public static string[] phrases;
 	public static List<string> campaignNames; 
@@ -85,9 +85,9 @@ public class LangUtil {
 	}
 	
 	public static void GenerateCommon() {
-		phrases = new string[(int)Phrases.NUM_PHRASES];
+		phrases = new string[(int)Phrases.FinalStringCount];
 		// Any phrase missing from the file keeps this placeholder.
-		for(int i=0; i<(int)Phrases.NUM_PHRASES; i++){
+		for(int i=0; i<(int)Phrases.FinalStringCount; i++){
 			phrases[i] = "Default phrase: " + i;
 		}
 		TextAsset langDocument = (TextAsset)Resources.Load("Data/Language",typeof(TextAsset));
@@ -112,7 +112,7 @@ public class LangUtil {
 	public static void VisitPhrase(XmlNode node, int index) {
 		for(int i=0; i<node.ChildNodes.Count; i++) {
 			XmlNode lang = node.ChildNodes[i];
-			// The first child named after the language wins. Entries past NUM_PHRASES are ignored.
+			// The first child named after the language wins. Entries past FinalStringCount are ignored.
 			if(lang.Name == _currentLang){
 				if(index < phrases.Length) {
 					phrases[index] = lang.InnerText;

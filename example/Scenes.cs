@@ -1,0 +1,29 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// The scene list in build order (scene 0 first). A scene whose builder is not written yet is
+/// reported on the console when it loads.
+/// </summary>
+public static class Scenes {
+	public static readonly string[] Names = {
+		"Intro", "IntroSocialMedia", "MainMenu", "CampaignSelect", "LevelSelection", "Game",
+		"Achievements", "Options", "Instructions", "Leaderboard", "IntroIOS1", "IntroIOS2", "IntroQNX"
+	};
+
+	public static void Register() {
+		Engine.LayerNames[8] = "CanHit";
+		Engine.LayerNames[13] = "MessageBox";
+		foreach(string name in Names) {
+			string scene = name;
+			Engine.AddScene(scene, Builder(scene));
+		}
+	}
+
+	private static Action Builder(string scene) {
+		switch(scene) {
+		default:
+			return () => Engine.Output("Scene " + scene + " has no builder yet");
+		}
+	}
+}
