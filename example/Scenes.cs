@@ -20,10 +20,14 @@ public static class Scenes {
 		}
 	}
 
+	/// <summary>
+	/// The builder of scene X is the static Build() of the class XScene.
+	/// </summary>
 	private static Action Builder(string scene) {
-		switch(scene) {
-		default:
+		Type type = Type.GetType(scene + "Scene");
+		if (type == null) {
 			return () => Engine.Output("Scene " + scene + " has no builder yet");
 		}
+		return (Action)Delegate.CreateDelegate(typeof(Action), type.GetMethod("Build"));
 	}
 }
