@@ -3,8 +3,9 @@ using UnityEngine;
 /// <summary>
 /// What the scene builders make again and again: objects under a parent, texts, buttons wired to
 /// their handler, sprites, message boxes, the GUI camera with the UIManager, audio sources.
+/// (Make, not Build: each scene's builder is its own Build() method.)
 /// </summary>
-public static class Build {
+public static class Make {
 	public static GameObject Object(string name, GameObject parent) {
 		GameObject go = new GameObject(name);
 		if (parent != null) {

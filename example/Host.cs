@@ -114,23 +114,41 @@ public static class Host {
 		Engine.Frame();
 	}
 
+	/// <summary>
+	/// The scene, then every shown text and control (a toggle with its state, a radio button or
+	/// tab with its value).
+	/// </summary>
 	private static void Show() {
 		Engine.Output("Scene: " + Application.loadedLevelName);
 		foreach(SpriteText text in UnityEngine.Object.FindObjectsOfType(typeof(SpriteText))) {
-			if(text.gameObject.active && !string.IsNullOrEmpty(text.Text)) {
-				Engine.Output("  text " + text.gameObject.name + ": " + text.Text);
+			if(text.gameObject.active && !text.IsHidden() && !string.IsNullOrEmpty(text.Text)) {
+				Engine.Output("  text " + text.gameObject.name + ": " + text.Text.Replace("\n", " / "));
 			}
 		}
 		foreach(AutoSpriteControlBase control in UnityEngine.Object.FindObjectsOfType(typeof(AutoSpriteControlBase))) {
-			if(control.gameObject.active) {
-				Engine.Output("  control " + control.gameObject.name + " (" + control.GetType().Name + ")");
+			if(control.gameObject.active && !control.IsHidden()) {
+				string state = control is UIStateToggleBtn ? ", state " + ((UIStateToggleBtn)control).StateNum
+					: control is UIRadioBtn ? ", " + ((UIRadioBtn)control).Value
+					: control is UIPanelTab ? ", " + ((UIPanelTab)control).Value : "";
+				Engine.Output("  control " + control.gameObject.name + " (" + control.GetType().Name + state
+					+ (control.controlIsEnabled ? "" : ", disabled") + ")");
 			}
 		}
 	}
 
+	/// <summary>
+	/// The object by name or path; else the shown control whose text is that name (copies made at
+	/// run time, such as a message box's buttons, share one name).
+	/// </summary>
 	private static GameObject Find(string[] words, int index) {
 		string name = index < words.Length ? words[index] : "";
 		GameObject go = GameObject.Find(name);
+		foreach(AutoSpriteControlBase control in UnityEngine.Object.FindObjectsOfType(typeof(AutoSpriteControlBase))) {
+			SpriteText text = control.GetComponentInChildren<SpriteText>();
+			if(go == null && control.gameObject.active && !control.IsHidden() && text != null && text.Text == name) {
+				go = control.gameObject;
+			}
+		}
 		if(go == null) {
 			Engine.Output("No object named " + name);
 		}

@@ -15,11 +15,18 @@ public abstract class Fresh : IDisposable {
 	protected readonly List<string> Output = new List<string>();
 
 	protected Fresh() {
-		Engine.Reset();
-		Engine.Output = line => Output.Add(line);
+		// The device: kept by a relaunch.
 		Screen.width = 1024;
 		Screen.height = 768;
 		Application.systemLanguage = SystemLanguage.English;
+		SystemInfo.graphicsDeviceName = "Stand-in GPU";
+		SystemInfo.deviceModel = "Stand-in";
+		Reset();
+	}
+
+	private void Reset() {
+		Engine.Reset();
+		Engine.Output = line => Output.Add(line);
 		if (_initial == null) {
 			_initial = new Dictionary<FieldInfo, object>();
 			foreach (Type type in typeof(UserData).Assembly.GetTypes()) {
@@ -62,6 +69,18 @@ public abstract class Fresh : IDisposable {
 	/// </summary>
 	protected void Launch() {
 		Host.Start();
+	}
+
+	/// <summary>
+	/// Quits and starts again with the PlayerPrefs kept, as a player's next launch.
+	/// </summary>
+	protected void Relaunch() {
+		string file = System.IO.Path.GetTempFileName();
+		PlayerPrefs.Save(file);
+		Reset();
+		PlayerPrefs.Load(file);
+		System.IO.File.Delete(file);
+		Launch();
 	}
 
 	protected void Run(params string[] commands) {
