@@ -297,6 +297,7 @@ public static class Mathf {
 	public static int FloorToInt(float f) { return (int)Math.Floor(f); }
 	public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
 	public static float Sin(float f) { return (float)Math.Sin(f); }
+	public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
 	public static float Clamp01(float value) { return value < 0 ? 0 : value > 1 ? 1 : value; }
 	public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 }
