@@ -1,4 +1,5 @@
 using System;
+using System.Xml;
 using UnityEngine;
 
 /// <summary>
@@ -17,6 +18,31 @@ public static class Scenes {
 		foreach(string name in Names) {
 			string scene = name;
 			Engine.AddScene(scene, Builder(scene));
+		}
+		RegisterLevels();
+	}
+
+	/// <summary>
+	/// After the fixed names, one scene per level file the manifest names (its "file" attribute),
+	/// each built by LevelScene for its campaign and level.
+	/// </summary>
+	private static void RegisterLevels() {
+		TextAsset text = (TextAsset)Resources.Load("Levels/Levels.manifest", typeof(TextAsset));
+		XmlDocument manifest = new XmlDocument();
+		manifest.LoadXml(text.text);
+		int campaign = 0;
+		foreach (XmlNode campaignNode in manifest.DocumentElement.ChildNodes) {
+			if (!(campaignNode is XmlElement)) {
+				continue;
+			}
+			int level = 0;
+			foreach (XmlNode levelNode in campaignNode.ChildNodes) {
+				if (levelNode is XmlElement) {
+					int c = campaign, l = level++;
+					Engine.AddScene(((XmlElement)levelNode).GetAttribute("file"), () => LevelScene.Build(c, l));
+				}
+			}
+			campaign++;
 		}
 	}
 

@@ -10,7 +10,7 @@ public class Platform : MonoBehaviour {
 	// Lift of one side's thrusters.
 	public float thrust = 8f;
 	// Turn of one side firing alone, in radians per second gained each second.
-	public float turn = 4f;
+	public float turn = 3f;
 
 	private CrateSensor _crateSensor;
 	private LevelManager _levelManager;
