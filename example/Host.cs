@@ -10,11 +10,11 @@ public static class Host {
 	private static readonly CultureInfo _inv = CultureInfo.InvariantCulture;
 
 	/// <summary>
-	/// Registers the scenes in build order and loads scene 0.
+	/// Registers the scenes in build order and loads scene 0 (the build's first scene).
 	/// </summary>
-	public static void Start() {
+	public static void Start(string firstScene = "Intro") {
 		Engine.ClearScenes();
-		Scenes.Register();
+		Scenes.Register(firstScene);
 		Engine.LoadFirstScene();
 	}
 

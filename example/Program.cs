@@ -5,22 +5,35 @@ using UnityEngine;
 /// <summary>
 /// Starts the game as the host would: PlayerPrefs from the prefs file, scene 0, then one typed
 /// command a line from standard input or from the file given as argument.
-/// Options: --prefs FILE (default prefs.txt).
+/// Settings: --prefs FILE (default prefs.txt); --first-scene Intro|IntroIOS1|IntroQNX (the build);
+/// the device: --language NAME (a SystemLanguage), --screen WxH, --gpu NAME, --device-model NAME,
+/// --generation NAME (an iPhoneGeneration).
 /// </summary>
 public static class Program {
 	public static int Main(string[] args) {
 		string prefsFile = "prefs.txt";
+		string firstScene = "Intro";
 		string commandFile = null;
 		for(int i = 0; i < args.Length; i++) {
-			if(args[i] == "--prefs" && i + 1 < args.Length) {
-				prefsFile = args[++i];
-			} else {
-				commandFile = args[i];
+			string value = i + 1 < args.Length ? args[i + 1] : "";
+			switch(args[i]) {
+			case "--prefs": prefsFile = value; i++; break;
+			case "--first-scene": firstScene = value; i++; break;
+			case "--language": Application.systemLanguage = (SystemLanguage)Enum.Parse(typeof(SystemLanguage), value, true); i++; break;
+			case "--screen":
+				Screen.width = int.Parse(value.Split('x')[0]);
+				Screen.height = int.Parse(value.Split('x')[1]);
+				i++;
+				break;
+			case "--gpu": SystemInfo.graphicsDeviceName = value; i++; break;
+			case "--device-model": SystemInfo.deviceModel = value; i++; break;
+			case "--generation": iPhoneSettings.generation = (iPhoneGeneration)Enum.Parse(typeof(iPhoneGeneration), value, true); i++; break;
+			default: commandFile = args[i]; break;
 			}
 		}
 
 		PlayerPrefs.Load(prefsFile);
-		Host.Start();
+		Host.Start(firstScene);
 
 		TextReader input = commandFile != null ? new StreamReader(commandFile) : Console.In;
 		string line;

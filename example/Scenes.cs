@@ -11,12 +11,17 @@ public static class Scenes {
 		"Achievements", "Options", "Instructions", "Leaderboard", "IntroIOS1", "IntroIOS2", "IntroQNX"
 	};
 
-	public static void Register() {
+	/// <summary>
+	/// The build's first scene comes first: Intro, or IntroIOS1 / IntroQNX for those builds.
+	/// </summary>
+	public static void Register(string first = "Intro") {
 		Engine.LayerNames[8] = "CanHit";
 		Engine.LayerNames[13] = "MessageBox";
+		Engine.AddScene(first, Builder(first));
 		foreach(string name in Names) {
-			string scene = name;
-			Engine.AddScene(scene, Builder(scene));
+			if(name != first) {
+				Engine.AddScene(name, Builder(name));
+			}
 		}
 	}
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Keeps the screen size taken at Start; the Changed event is never raised here.
+/// Keeps the screen size taken at Start, and raises Changed when the screen size differs from it.
 /// </summary>
 public class AspectRatio : MonoBehaviour {
 
@@ -17,6 +17,10 @@ public class AspectRatio : MonoBehaviour {
     }
 
     void FixedUpdate () {
-
+        if (Screen.width != _oldWidth || Screen.height != _oldHeight) {
+            _oldWidth = Screen.width;
+            _oldHeight = Screen.height;
+            if (Changed != null) Changed(this);
+        }
     }
 }

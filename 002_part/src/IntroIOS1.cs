@@ -71,6 +71,10 @@ public class IntroIOS1 : MonoBehaviour
 			Debug.Log("Setting texture limit to 1");
 			QualitySettings.masterTextureLimit = 1;
 		}
+		
+		// The player resumes when the movie ends, which moves on to the next scene.
+		_playingMovie = true;
+		iPhoneUtils.PlayMovie("BlankMovie.mp4", Color.black, iPhoneMovieControlMode.Hidden, iPhoneMovieScalingMode.None);
 	}
 	
 	public void OnApplicationPause(bool isPaused)

@@ -11,7 +11,8 @@ public class IntroIOS2 : MonoBehaviour
 	
 	void Start ()
 	{
-
+		_playingMovie = true;
+		iPhoneUtils.PlayMovie("BlankMovie.mp4", Color.black, iPhoneMovieControlMode.Hidden, iPhoneMovieScalingMode.None);
 	}
 	
 	public void OnApplicationPause(bool isPaused)
