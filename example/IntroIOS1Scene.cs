@@ -5,5 +5,6 @@ public static class IntroIOS1Scene {
 	public static void Build() {
 		IntroScene.Persistent();
 		Make.Add<IntroIOS1>("IntroIOS1", null);
+		Make.Add<iOSRotationFixer>("iOS Rotation Fixer", null);
 	}
 }

@@ -20,6 +20,7 @@ public static class IntroScene {
 	/// </summary>
 	public static void Persistent() {
 		Loading loading = Make.Add<Loading>("Loading", null);
+		Make.Add<SimpleSprite>("Mask", loading.gameObject).gameObject.AddComponent<MakeFullScreen>();
 		loading.label = Make.Text("Loading Label", loading.gameObject);
 
 		NotificationBar bar = Make.Add<NotificationBar>("Notification Bar", null);
