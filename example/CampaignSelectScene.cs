@@ -1,0 +1,41 @@
+using UnityEngine;
+
+/// <summary>
+/// The campaign pages (one a campaign of the manifest: its button, name and progress), the paging
+/// arrows, the back button and the store prompt.
+/// </summary>
+public static class CampaignSelectScene {
+	// The pages the scene holds: the five campaigns and the bonus campaign.
+	private const int Campaigns = 6;
+
+	public static void Build() {
+		GUICamera guiCamera = Parts.GuiCamera();
+		Parts.AudioSources("StateChange", "MoveBack", "MoveForwardFast");
+
+		CampaignSelect select = Parts.Add<CampaignSelect>("GUI Components", null);
+		select.guiCamera = guiCamera;
+		select.uiMan = Parts.Ui(guiCamera);
+		select.backArrow = Parts.Button("Back Button", select.gameObject, select, "OnMenuBtnClick");
+		select.mBox = Parts.MessageBox("Message Box", 2);
+
+		string[] names = new string[Campaigns];
+		for (int i = 0; i < Campaigns; i++) {
+			names[i] = "Campaign " + (i + 1);
+		}
+		GameObject[] pages;
+		select.panelManager = Parts.Pages(select.gameObject, out select.panelManagerParent, out pages, names);
+		Parts.Arrows(select.panelManagerParent, select, out select.arrowLeft, out select.arrowRight);
+
+		// The campaign button takes its tap through CampaignSelect's input delegate. Only the
+		// first page is shown until the panel manager moves.
+		select.campaigns = new CampaignGraphic[Campaigns];
+		for (int i = 0; i < Campaigns; i++) {
+			CampaignGraphic graphic = pages[i].AddComponent<CampaignGraphic>();
+			graphic.button = Parts.Button("Campaign Button " + (i + 1), pages[i], null, null);
+			graphic.titleText = Parts.Text("Campaign Name", pages[i]);
+			graphic.percCompleteText = Parts.Text("Campaign Complete", pages[i]);
+			pages[i].SetActiveRecursively(i == 0);
+			select.campaigns[i] = graphic;
+		}
+	}
+}
