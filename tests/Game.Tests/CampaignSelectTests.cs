@@ -18,7 +18,7 @@ public class CampaignSelectTests : MenuTest {
 
 		Run("click \"Campaign Button 2\"", "run 1.5");
 		Assert.Equal("LevelSelection", Application.loadedLevelName);
-		Assert.Same(LevelManifestManager.Instance.GetCampaign(1), GlobalSettings.Instance.campaign);
+		Assert.Same(Campaign(1), GlobalSettings.Instance.campaign);
 
 		// Back from the levels: the pages open on the current campaign.
 		Run("run 1.5", "click \"Back Button\"", "run 1.5");
@@ -32,8 +32,7 @@ public class CampaignSelectTests : MenuTest {
 
 	[Fact]
 	public void AnInactiveCampaignIsComingSoonTakesNoTapAndReturnOnItOpensTheBonusCampaign() {
-		LevelManifestManager.Instance.LoadLevelData();
-		LevelManifestManager.Instance.GetCampaign(4).isActive = false;
+		Campaign(4).isActive = false;
 		Enter("CampaignSelect");
 		Run("run 0.5", "key RightArrow", "key RightArrow", "key RightArrow", "key RightArrow");
 		Assert.Equal(LangUtil.phrases[(int)Phrases.CAMPAIGN_COMINGSOON], Text("Campaign Name"));

@@ -10,7 +10,7 @@ public class LevelSelectionTests : MenuTest {
 	[Fact]
 	public void AChosenLevelShowsItsTimesRecordAndStarsAndPlayOpensTheGame() {
 		Score(1, 1, 20f); // silver on "Fading Light" (gold 18, silver 27)
-		GlobalSettings.Instance.campaign = LevelManifestManager.Instance.GetCampaign(1);
+		GlobalSettings.Instance.campaign = Campaign(1);
 		Enter("LevelSelection");
 		Run("run 0.1", "key Return");
 		Assert.Equal("LevelSelection", Application.loadedLevelName); // input waits for the intro
@@ -45,7 +45,7 @@ public class LevelSelectionTests : MenuTest {
 		Score(2, 0, 10f, perfect: true);
 		Score(2, 1, 10f);
 		Score(2, 2, 60f);
-		GlobalSettings.Instance.campaign = LevelManifestManager.Instance.GetCampaign(2);
+		GlobalSettings.Instance.campaign = Campaign(2);
 		Enter("LevelSelection");
 		Run("run 0.5");
 		AchievementManager achievements = AchievementManager.Instance;

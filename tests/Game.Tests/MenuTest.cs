@@ -32,8 +32,13 @@ public abstract class MenuTest : Fresh {
 		return Find<SpriteText>(name).Text;
 	}
 
+	protected static CampaignData Campaign(int index) {
+		LevelManifestManager.Instance.LoadLevelData();
+		return LevelManifestManager.Instance.GetCampaign(index);
+	}
+
 	protected static LevelData Level(int campaign, int level) {
-		return LevelManifestManager.Instance.GetCampaign(campaign).levels[level];
+		return Campaign(campaign).levels[level];
 	}
 
 	/// <summary>
