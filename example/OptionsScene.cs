@@ -1,0 +1,125 @@
+using UnityEngine;
+
+/// <summary>
+/// The options pages (Gameplay, Display, Language, then the Game Center/OpenFeint, OpenFeint and
+/// developer pages that Options takes out at start), their toggles, radio groups and
+/// language buttons, paging arrows, back, and the LanguageReferences fonts.
+/// </summary>
+public static class OptionsScene {
+	// The language keys, with the name each button shows.
+	private static readonly string[,] Languages = {
+		{ "en", "English" }, { "fr", "Français" }, { "it", "Italiano" }, { "de", "Deutsch" }, { "es", "Español" },
+		{ "pt", "Português" }, { "ja", "日本語" }, { "ko", "한국어" }, { "zh", "中文" }, { "ru", "Русский" }
+	};
+
+	public static void Build() {
+		GUICamera guiCamera = Parts.GuiCamera();
+		Parts.AudioSources("MoveBack", "MoveForwardFast");
+		Fonts();
+
+		Options options = Parts.Add<Options>("GUI Components", null);
+		options.guiCam = guiCamera;
+		options.uiMan = Parts.Ui(guiCamera);
+		// The pages it counts: the three shown, the OpenFeint page and the developer page, which
+		// Start takes off (the Game Center/OpenFeint page came later and is not counted).
+		options.optionsCount = 5;
+		options.Titles = new string[4];
+		options.background = Parts.Background(options.gameObject);
+		options.TitleLabel = Parts.Title(options.gameObject, out options.title);
+		options.backButton = Parts.Button("Back Button", options.gameObject, options, "OnMenuBtnClick");
+
+		GameObject[] pages;
+		options.panelManager = Parts.Pages(options.gameObject, out options.panelManagerParent, out pages,
+			"Gameplay", "Display", "Language", "Social", "OpenFeint", "Developer");
+		Parts.Arrows(options.panelManagerParent, options, out options.arrowLeft, out options.arrowRight);
+
+		options.musicBox = Toggle("Music", pages[0], options, "OnEnableMusicChecked", out options.musicTitleText);
+		options.soundFxBox = Toggle("Sound Effects", pages[0], options, "OnEnableSoundEffectsChecked", out options.sfxTitleText);
+		options.thrustersBox = Toggle("Invert Thrusters", pages[0], options, "OnInvertThrustersChecked", out options.thrustersTitleText);
+		options.thrustersDescText = Parts.Text("Invert Thrusters Description", options.thrustersBox);
+		options.clearDataButton = Parts.Button("Clear Data", pages[0], options, "OnClearDataBtnClick");
+
+		options.displayGroupController = Parts.Object("Quality", pages[1]);
+		options.btnDisplayHQ = Parts.Control<UIRadioBtn>("High Quality", options.displayGroupController, options, "OnHighQualityBtnClick", "High Quality Title");
+		options.displayHQText = options.btnDisplayHQ.spriteText;
+		options.btnDisplayLQ = Parts.Control<UIRadioBtn>("Low Quality", options.displayGroupController, options, "OnLowQualityBtnClick", "Low Quality Title");
+		options.displayLQText = options.btnDisplayLQ.spriteText;
+		options.displayHUDBtn = Parts.Control<UIStateToggleBtn>("HUD On Top", pages[1], options, "OnPositionHUDBtnClick");
+		options.displayHUDTitleText = Parts.Text("HUD Title", pages[1]);
+		options.displayHUDDescText = Parts.Text("HUD Description", pages[1]);
+
+		OptionsLangauge languages = Parts.Add<OptionsLangauge>("Languages", pages[2]);
+		int count = Languages.GetLength(0);
+		languages.languageKeys = new string[count];
+		languages.languageBtns = new UIRadioBtn[count];
+		for (int i = 0; i < count; i++) {
+			languages.languageKeys[i] = Languages[i, 0];
+			languages.languageBtns[i] = Parts.Control<UIRadioBtn>("Language " + Languages[i, 0], languages.gameObject, options, "OnLanguageBtnClick");
+			languages.languageBtns[i].Text = Languages[i, 1];
+		}
+		options.langController = languages;
+
+		options.panelOFGC = pages[3].GetComponent<UIPanel>();
+		options.optionsOFGC = SocialPage(pages[3]);
+		options.panelOpenFeint = pages[4].GetComponent<UIPanel>();
+		options.optionsOpenFeint = OpenFeintPage(pages[4]);
+		options.panelDeveloper = pages[5].GetComponent<UIPanel>();
+		for (int i = 3; i < pages.Length; i++) {
+			pages[i].SetActiveRecursively(false);
+		}
+	}
+
+	/// <summary>
+	/// A box holding an on/off toggle (state 0 on, 1 off) and its title.
+	/// </summary>
+	private static GameObject Toggle(string name, GameObject page, Options options, string method, out SpriteText title) {
+		GameObject box = Parts.Object(name, page);
+		Parts.Control<UIStateToggleBtn>(name + " Toggle", box, options, method);
+		title = Parts.Text(name + " Title", box);
+		return box;
+	}
+
+	/// <summary>
+	/// The "LanguageReferences" object: the default font and the ja, ko, zh and ru fonts.
+	/// </summary>
+	private static void Fonts() {
+		LanguageReferences refs = Parts.Add<LanguageReferences>("LanguageReferences", null);
+		refs.defaultFont = Font("Default", out refs.defaultMaterial);
+		refs.jaFont = Font("Japanese", out refs.jaMaterial);
+		refs.koFont = Font("Korean", out refs.koMaterial);
+		refs.zhFont = Font("Chinese", out refs.zhMaterial);
+		refs.ruFont = Font("Cyrillic", out refs.ruMaterial);
+	}
+
+	private static TextAsset Font(string name, out Material material) {
+		material = new Material { name = name + " Font Material" };
+		return new TextAsset { name = name + " Font" };
+	}
+
+	private static OptionsOFGC SocialPage(GameObject page) {
+		OptionsOFGC social = page.AddComponent<OptionsOFGC>();
+		social.titleText = Parts.Text("Social Title", page);
+		social.description = Parts.Text("Social Description", page);
+		social.optionNone = Parts.Control<UIRadioBtn>("Social None", page, social, "OnOptionsNoneClick");
+		social.optionOF = Parts.Control<UIRadioBtn>("Social OpenFeint", page, social, "OnOptionsOFClick");
+		social.optionGC = Parts.Control<UIRadioBtn>("Social Game Center", page, social, "OnOptionsGCClick");
+		social.panelNone = Parts.Object("Panel None", page);
+		social.panelOF = Parts.Object("Panel OpenFeint", page);
+		social.panelGC = Parts.Object("Panel Game Center", page);
+		social.loginStatus = Parts.Text("Login Status", page);
+		social.ofStatusText = Parts.Text("OpenFeint Status", social.panelOF);
+		social.ofDashboardBtn = Parts.Button("OpenFeint Dashboard", social.panelOF, social, "OnOFDashboardBtnClick");
+		social.ofSyncBtn = Parts.Button("OpenFeint Sync", social.panelOF, social, "OnOFSyncBtnClick");
+		social.gcStatusText = Parts.Text("Game Center Status", social.panelGC);
+		return social;
+	}
+
+	private static OptionsOpenFeint OpenFeintPage(GameObject page) {
+		OptionsOpenFeint openFeint = page.AddComponent<OptionsOpenFeint>();
+		openFeint.txtEnable = Parts.Text("OpenFeint Enable Title", page);
+		openFeint.btnEnable = Parts.Button("OpenFeint Log In", page, openFeint, "OnLogBtnClick");
+		openFeint.btnDashboard = Parts.Button("OpenFeint Dashboard", page, openFeint, "OnDashboardBtnClick");
+		openFeint.btnSync = Parts.Button("OpenFeint Sync", page, openFeint, "OnSyncDataClick");
+		return openFeint;
+	}
+}
