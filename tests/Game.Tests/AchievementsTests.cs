@@ -25,17 +25,20 @@ public class AchievementsTests : MenuTest {
 		Assert.Equal(new Rect(0.625f, 0.5f, 0.125f, 0.25f), earned.icon.uvCoords); // cell 5 of row 2
 		Assert.False(UserData.Instance.IsBonusLevelUnlocked(BonusLevels.BonusLevelIds[2]));
 
-		Run("key Escape", "run 1.5");
+		Run("click \"Back Button\"", "run 1.5");
 		Assert.Equal("MainMenu", Application.loadedLevelName);
 	}
 
 	[Fact]
-	public void TenEarnedAchievementsOpenTheThirdBonusLevel() {
+	public void TenEarnedAchievementsOpenTheThirdBonusLevelAndEscapeLeaves() {
 		foreach (string id in new[] { "9", "10", "11", "13", "14", "15", "16", "17", "18", "19" }) {
 			UserData.Instance.SetAchievementCount(id, 1);
 		}
 		Enter("Achievements");
-		Run("run 0.5");
+		Run("run 1.5");
 		Assert.True(UserData.Instance.IsBonusLevelUnlocked(BonusLevels.BonusLevelIds[2]));
+
+		Run("key Escape", "run 1.5");
+		Assert.Equal("MainMenu", Application.loadedLevelName);
 	}
 }

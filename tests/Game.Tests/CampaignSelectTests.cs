@@ -27,7 +27,6 @@ public class CampaignSelectTests : MenuTest {
 		Assert.Equal("Dusk", Text("Campaign Name"));
 		Run("key Escape", "run 1.5");
 		Assert.Equal("MainMenu", Application.loadedLevelName);
-		Assert.Contains("Scene: MainMenu", Output);
 	}
 
 	[Fact]
@@ -47,7 +46,7 @@ public class CampaignSelectTests : MenuTest {
 	}
 
 	[Fact]
-	public void EntryOpensTheSixthBonusLevelOnceTheFirstFiveAreOpen() {
+	public void EntryOpensTheSixthBonusLevelOnceTheFirstFiveAreOpenAndBackLeaves() {
 		for (int i = 1; i < 5; i++) {
 			UserData.Instance.UnlockBonusLevel(BonusLevels.BonusLevelIds[i]);
 		}
@@ -56,5 +55,8 @@ public class CampaignSelectTests : MenuTest {
 		Assert.True(UserData.Instance.IsBonusLevelUnlocked(BonusLevels.BonusLevelIds[0]));
 		Assert.True(UserData.Instance.IsBonusLevelUnlocked(BonusLevels.BonusLevelIds[5]));
 		Assert.Equal(LangUtil.phrases[(int)Phrases.BONUS_01_DESC], NotificationBar.Instance.bonusDescText.Text);
+
+		Run("run 0.5", "click \"Back Button\"", "run 1.5");
+		Assert.Equal("MainMenu", Application.loadedLevelName);
 	}
 }

@@ -23,4 +23,17 @@ public class InstructionsTests : MenuTest {
 		Run("key Escape", "run 1.5");
 		Assert.Equal("MainMenu", Application.loadedLevelName);
 	}
+
+	[Fact]
+	public void LeftOnTheFirstPageStaysThereAndTheBackButtonLeaves() {
+		Enter("Instructions");
+		Run("run 1.5", "key LeftArrow");
+		Assert.Equal("The Goal", Text("Title Label"));
+		Assert.False(Find<UIButton>("Arrow Left").controlIsEnabled);
+		Assert.True(Find<UIButton>("Arrow Right").controlIsEnabled);
+		Assert.NotNull(GameObject.Find("Instructions 1/Instructions Text"));
+
+		Run("click \"Back Button\"", "run 1.5");
+		Assert.Equal("MainMenu", Application.loadedLevelName);
+	}
 }

@@ -59,4 +59,23 @@ public class LevelSelectionTests : MenuTest {
 		Assert.False(icons[1].vines.gameObject.active);
 		Assert.Equal(new[] { 3, 3, 1, 0 }, icons.Take(4).Select(i => i.starRating.level));
 	}
+
+	[Fact]
+	public void TheGridOpensOnTheLevelLastPlayedUnlessItIsLockedOrOfAnotherCampaign() {
+		GlobalSettings.Instance.campaign = Campaign(1);
+		GlobalSettings.Instance.level = Level(1, 3);
+		Enter("LevelSelection");
+		Run("run 0.2");
+		Assert.Equal("4. Long Shadows", Text("Level Name"));
+
+		GlobalSettings.Instance.level = Level(1, 7);
+		Enter("LevelSelection");
+		Run("run 0.2");
+		Assert.Equal("1. Twilight", Text("Level Name"));
+
+		GlobalSettings.Instance.level = Level(0, 3);
+		Enter("LevelSelection");
+		Run("run 0.2");
+		Assert.Equal("1. Twilight", Text("Level Name"));
+	}
 }
