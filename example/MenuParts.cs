@@ -68,7 +68,7 @@ public static class Parts {
 	}
 
 	/// <summary>
-	/// Takes go out of the scene: only the copies the scripts instantiate live.
+	/// Takes the component's object out of the scene: only the copies the scripts instantiate live.
 	/// </summary>
 	public static T Prefab<T>(T component) where T : Component {
 		Engine.MakePrefab(component.gameObject);

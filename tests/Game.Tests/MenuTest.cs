@@ -1,8 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// Enters a menu scene directly, in the state the intro scenes leave (until the intro and main
-/// menu scenes are in): the manifest and language loaded, the social layer initialised.
+/// Enters a menu scene directly after the launch, in the state the intro scenes leave (until the
+/// intro and main menu scenes are in): the manifest and language loaded, the social layer
+/// initialised. Tests that change stored options do so after Enter, past the intro's first-run
+/// defaults.
 /// </summary>
 public abstract class MenuTest : Fresh {
 	/// <param name="bar">Also the persistent notification bar the intro makes (Options needs it;
