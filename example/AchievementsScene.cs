@@ -6,25 +6,25 @@ using UnityEngine;
 /// </summary>
 public static class AchievementsScene {
 	public static void Build() {
-		GUICamera guiCamera = Parts.GuiCamera();
-		Parts.AudioSources("MoveBack");
+		GUICamera guiCamera = Make.GuiCamera();
+		Make.AudioSources("MoveBack");
 
-		Achievements screen = Parts.Add<Achievements>("GUI Components", null);
+		Achievements screen = Make.Add<Achievements>("GUI Components", null);
 		screen.guiCamera = guiCamera;
-		screen.uiMan = Parts.Ui(guiCamera);
-		screen.background = Parts.Background(screen.gameObject);
-		screen.TitleLabel = Parts.Title(screen.gameObject, out screen.title);
-		screen.backButton = Parts.Button("Back Button", screen.gameObject, screen, "OnMenuBtnClick");
-		screen.list = Parts.Add<UIScrollList>("Achievement List", screen.gameObject);
-		screen.pointsText = Parts.Text("Points Total", screen.gameObject);
+		screen.uiMan = Make.Ui(guiCamera);
+		screen.background = Make.Background(screen.gameObject);
+		screen.TitleLabel = Make.Title(screen.gameObject, out screen.title);
+		screen.backButton = Make.Button("Back Button", screen.gameObject, screen, "OnMenuBtnClick");
+		screen.list = Make.Add<UIScrollList>("Achievement List", screen.gameObject);
+		screen.pointsText = Make.Text("Points Total", screen.gameObject);
 
-		AchievementIcon icon = Parts.Add<AchievementIcon>("Achievement", null);
+		AchievementIcon icon = Make.Add<AchievementIcon>("Achievement", null);
 		icon.listItemContainer = icon.gameObject.AddComponent<UIListItemContainer>();
-		icon.bgSprite = Parts.Add<UVSprite>("Background", icon.gameObject);
-		icon.icon = Parts.Add<UVSprite>("Icon", icon.gameObject);
-		icon.titleText = Parts.Text("Title", icon.gameObject);
-		icon.descText = Parts.Text("Description", icon.gameObject);
-		icon.pointsText = Parts.Text("Points", icon.gameObject);
-		screen.icon = Parts.Prefab(icon);
+		icon.bgSprite = Make.Add<UVSprite>("Background", icon.gameObject);
+		icon.icon = Make.Add<UVSprite>("Icon", icon.gameObject);
+		icon.titleText = Make.Text("Title", icon.gameObject);
+		icon.descText = Make.Text("Description", icon.gameObject);
+		icon.pointsText = Make.Text("Points", icon.gameObject);
+		screen.icon = Make.Prefab(icon);
 	}
 }

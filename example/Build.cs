@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// What the scene builders make again and again: objects under a parent, texts, buttons wired to
-/// their handler, sprites, message boxes, the GUI camera with the UIManager, audio sources.
+/// their handler, sprites, message boxes, the GUI camera with the UIManager, audio sources, prefabs,
+/// and the parts of a menu screen (background, title, paging arrows, star ratings, pages).
 /// (Make, not Build: each scene's builder is its own Build() method.)
 /// </summary>
 public static class Make {
@@ -25,9 +26,9 @@ public static class Make {
 	/// <summary>
 	/// A control with a text child, whose tap calls method on script (as the Inspector wires it).
 	/// </summary>
-	public static T Control<T>(string name, GameObject parent, MonoBehaviour script, string method) where T : AutoSpriteControlBase {
+	public static T Control<T>(string name, GameObject parent, MonoBehaviour script, string method, string textName = "Text") where T : AutoSpriteControlBase {
 		T control = Add<T>(name, parent);
-		Text("Text", control.gameObject);
+		Text(textName, control.gameObject);
 		control.scriptWithMethodToInvoke = script;
 		control.methodToInvoke = method;
 		return control;
@@ -74,9 +75,65 @@ public static class Make {
 		box.background = Add<SimpleSprite>("Background", box.gameObject);
 		box.text = Text("Label", box.gameObject);
 		box.prompts = new string[prompts];
-		UIButton prefab = Button(name + " Button", null, null, null);
-		Engine.MakePrefab(prefab.gameObject);
-		box.buttonPrefab = prefab;
+		box.buttonPrefab = Prefab(Button(name + " Button", null, null, null));
 		return box;
+	}
+
+	public static UIManager Ui(GUICamera guiCamera) {
+		return guiCamera.GetComponent<UIManager>();
+	}
+
+	/// <summary>
+	/// Takes the component's object out of the scene: only the copies the scripts instantiate live.
+	/// </summary>
+	public static T Prefab<T>(T component) where T : Component {
+		Engine.MakePrefab(component.gameObject);
+		return component;
+	}
+	public static SimpleSprite Background(GameObject parent) {
+		return Add<SimpleSprite>("Background", parent);
+	}
+
+	/// <summary>
+	/// The title group that slides in from the top, with its label.
+	/// </summary>
+	public static SpriteText Title(GameObject parent, out GameObject title) {
+		title = Object("Title", parent);
+		return Text("Title Label", title);
+	}
+
+	/// <summary>
+	/// "Arrow Left" and "Arrow Right" under parent, wired to OnLeftArrowClick and OnRightArrowClick.
+	/// </summary>
+	public static void Arrows(GameObject parent, MonoBehaviour script, out UIButton left, out UIButton right) {
+		left = Button("Arrow Left", parent, script, "OnLeftArrowClick");
+		left.transform.localPosition = new Vector3(-420, 0, 0);
+		right = Button("Arrow Right", parent, script, "OnRightArrowClick");
+		right.transform.localPosition = new Vector3(420, 0, 0);
+	}
+
+	/// <summary>
+	/// Three star sprites (and no vines).
+	/// </summary>
+	public static StarRating Stars(string name, GameObject parent) {
+		StarRating rating = Add<StarRating>(name, parent);
+		rating.stars = new SimpleSprite[3];
+		for (int i = 0; i < 3; i++) {
+			rating.stars[i] = Add<SimpleSprite>("Star " + (i + 1), rating.gameObject);
+		}
+		return rating;
+	}
+
+	/// <summary>
+	/// A panel manager under "Panel Manager Parent", with one UIPanel a page (in page order).
+	/// </summary>
+	public static UIPanelManager Pages(GameObject parent, out GameObject managerParent, out GameObject[] pages, params string[] names) {
+		managerParent = Object("Panel Manager Parent", parent);
+		UIPanelManager manager = Add<UIPanelManager>("Panel Manager", managerParent);
+		pages = new GameObject[names.Length];
+		for (int i = 0; i < names.Length; i++) {
+			pages[i] = Add<UIPanel>(names[i], manager.gameObject).gameObject;
+		}
+		return manager;
 	}
 }

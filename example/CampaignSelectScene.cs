@@ -9,31 +9,31 @@ public static class CampaignSelectScene {
 	private const int Campaigns = 6;
 
 	public static void Build() {
-		GUICamera guiCamera = Parts.GuiCamera();
-		Parts.AudioSources("StateChange", "MoveBack", "MoveForwardFast");
+		GUICamera guiCamera = Make.GuiCamera();
+		Make.AudioSources("StateChange", "MoveBack", "MoveForwardFast");
 
-		CampaignSelect select = Parts.Add<CampaignSelect>("GUI Components", null);
+		CampaignSelect select = Make.Add<CampaignSelect>("GUI Components", null);
 		select.guiCamera = guiCamera;
-		select.uiMan = Parts.Ui(guiCamera);
-		select.backArrow = Parts.Button("Back Button", select.gameObject, select, "OnMenuBtnClick");
-		select.mBox = Parts.MessageBox("Message Box", 2);
+		select.uiMan = Make.Ui(guiCamera);
+		select.backArrow = Make.Button("Back Button", select.gameObject, select, "OnMenuBtnClick");
+		select.mBox = Make.MessageBox("Message Box", 2);
 
 		string[] names = new string[Campaigns];
 		for (int i = 0; i < Campaigns; i++) {
 			names[i] = "Campaign " + (i + 1);
 		}
 		GameObject[] pages;
-		select.panelManager = Parts.Pages(select.gameObject, out select.panelManagerParent, out pages, names);
-		Parts.Arrows(select.panelManagerParent, select, out select.arrowLeft, out select.arrowRight);
+		select.panelManager = Make.Pages(select.gameObject, out select.panelManagerParent, out pages, names);
+		Make.Arrows(select.panelManagerParent, select, out select.arrowLeft, out select.arrowRight);
 
 		// The campaign button takes its tap through CampaignSelect's input delegate. Only the
 		// first page is shown until the panel manager moves.
 		select.campaigns = new CampaignGraphic[Campaigns];
 		for (int i = 0; i < Campaigns; i++) {
 			CampaignGraphic graphic = pages[i].AddComponent<CampaignGraphic>();
-			graphic.button = Parts.Button("Campaign Button " + (i + 1), pages[i], null, null);
-			graphic.titleText = Parts.Text("Campaign Name", pages[i]);
-			graphic.percCompleteText = Parts.Text("Campaign Complete", pages[i]);
+			graphic.button = Make.Button("Campaign Button " + (i + 1), pages[i], null, null);
+			graphic.titleText = Make.Text("Campaign Name", pages[i]);
+			graphic.percCompleteText = Make.Text("Campaign Complete", pages[i]);
 			pages[i].SetActiveRecursively(i == 0);
 			select.campaigns[i] = graphic;
 		}

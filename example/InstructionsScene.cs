@@ -7,24 +7,24 @@ using UnityEngine;
 /// </summary>
 public static class InstructionsScene {
 	public static void Build() {
-		GUICamera guiCamera = Parts.GuiCamera();
-		Parts.AudioSources("MoveBack", "MoveForwardFast");
+		GUICamera guiCamera = Make.GuiCamera();
+		Make.AudioSources("MoveBack", "MoveForwardFast");
 
-		Instructions instructions = Parts.Add<Instructions>("GUI Components", null);
+		Instructions instructions = Make.Add<Instructions>("GUI Components", null);
 		instructions.guiCam = guiCamera;
-		instructions.uiMan = Parts.Ui(guiCamera);
-		instructions.background = Parts.Background(instructions.gameObject);
-		instructions.InstructionsLabel = Parts.Title(instructions.gameObject, out instructions.title);
-		instructions.backButton = Parts.Button("Back Button", instructions.gameObject, instructions, "OnBackBtnPressed");
+		instructions.uiMan = Make.Ui(guiCamera);
+		instructions.background = Make.Background(instructions.gameObject);
+		instructions.InstructionsLabel = Make.Title(instructions.gameObject, out instructions.title);
+		instructions.backButton = Make.Button("Back Button", instructions.gameObject, instructions, "OnBackBtnPressed");
 
 		GameObject[] pages;
-		instructions.panelManager = Parts.Pages(instructions.gameObject, out instructions.panelManagerParent, out pages,
+		instructions.panelManager = Make.Pages(instructions.gameObject, out instructions.panelManagerParent, out pages,
 			"Instructions 1", "Instructions 2", "Instructions 3", "Instructions 4");
 		foreach (GameObject page in pages) {
-			Parts.Text("Instructions Text", page);
+			Make.Text("Instructions Text", page);
 		}
-		Parts.Add<UVSprite>("Graphics", Parts.Object("InstBackground", pages[1]));
-		Parts.Arrows(instructions.panelManagerParent, instructions, out instructions.arrowLeft, out instructions.arrowRight);
+		Make.Add<UVSprite>("Graphics", Make.Object("InstBackground", pages[1]));
+		Make.Arrows(instructions.panelManagerParent, instructions, out instructions.arrowLeft, out instructions.arrowRight);
 
 		instructions.instructionsCount = pages.Length;
 		instructions.Titles = new string[pages.Length];

@@ -7,34 +7,34 @@ using UnityEngine;
 /// </summary>
 public static class LeaderboardScene {
 	public static void Build() {
-		GUICamera guiCamera = Parts.GuiCamera();
-		Parts.AudioSources("MoveBack");
+		GUICamera guiCamera = Make.GuiCamera();
+		Make.AudioSources("MoveBack");
 
-		Leaderboard board = Parts.Add<Leaderboard>("GUI Components", null);
+		Leaderboard board = Make.Add<Leaderboard>("GUI Components", null);
 		board.guiCam = guiCamera;
-		board.uiMan = Parts.Ui(guiCamera);
-		board.background = Parts.Background(board.gameObject);
-		board.leaderboardLabel = Parts.Title(board.gameObject, out board.title);
-		board.levelTitle = Parts.Text("Level Name", board.title);
-		board.statusText = Parts.Text("Status", board.gameObject);
-		board.leaderboardList = Parts.Add<UIScrollList>("Score List", board.gameObject);
+		board.uiMan = Make.Ui(guiCamera);
+		board.background = Make.Background(board.gameObject);
+		board.leaderboardLabel = Make.Title(board.gameObject, out board.title);
+		board.levelTitle = Make.Text("Level Name", board.title);
+		board.statusText = Make.Text("Status", board.gameObject);
+		board.leaderboardList = Make.Add<UIScrollList>("Score List", board.gameObject);
 
-		GameObject tabs = Parts.Object("Tabs", board.gameObject);
-		board.tabAll = Parts.Control<UIPanelTab>("Tab All Time", tabs, board, "OnPanelTabChange");
-		board.tabDaily = Parts.Control<UIPanelTab>("Tab Today", tabs, board, "OnPanelTabChange");
-		board.tabWeekly = Parts.Control<UIPanelTab>("Tab This Week", tabs, board, "OnPanelTabChange");
-		board.tabFriends = Parts.Control<UIPanelTab>("Tab Friends", tabs, board, "OnPanelTabChange");
-		board.tabUser = Parts.Control<UIPanelTab>("Tab Me", tabs, board, "OnPanelTabChange");
+		GameObject tabs = Make.Object("Tabs", board.gameObject);
+		board.tabAll = Make.Control<UIPanelTab>("Tab All Time", tabs, board, "OnPanelTabChange");
+		board.tabDaily = Make.Control<UIPanelTab>("Tab Today", tabs, board, "OnPanelTabChange");
+		board.tabWeekly = Make.Control<UIPanelTab>("Tab This Week", tabs, board, "OnPanelTabChange");
+		board.tabFriends = Make.Control<UIPanelTab>("Tab Friends", tabs, board, "OnPanelTabChange");
+		board.tabUser = Make.Control<UIPanelTab>("Tab Me", tabs, board, "OnPanelTabChange");
 
-		board.prevButton = Parts.Button("Previous", board.gameObject, board, "OnPrevBtnClick");
-		board.nextButton = Parts.Button("Next", board.gameObject, board, "OnNextBtnClick");
-		board.backButton = Parts.Button("Back Button", board.gameObject, board, "OnReturnBtnClick");
+		board.prevButton = Make.Button("Previous", board.gameObject, board, "OnPrevBtnClick");
+		board.nextButton = Make.Button("Next", board.gameObject, board, "OnNextBtnClick");
+		board.backButton = Make.Button("Back Button", board.gameObject, board, "OnReturnBtnClick");
 
-		LeaderboardScore row = Parts.Add<LeaderboardScore>("Score", null);
-		row.background = Parts.Background(row.gameObject);
-		row.rankText = Parts.Text("Rank", row.gameObject);
-		row.nameText = Parts.Text("Name", row.gameObject);
-		row.timeText = Parts.Text("Time", row.gameObject);
-		board.scorePrefab = Parts.Prefab(row);
+		LeaderboardScore row = Make.Add<LeaderboardScore>("Score", null);
+		row.background = Make.Background(row.gameObject);
+		row.rankText = Make.Text("Rank", row.gameObject);
+		row.nameText = Make.Text("Name", row.gameObject);
+		row.timeText = Make.Text("Time", row.gameObject);
+		board.scorePrefab = Make.Prefab(row);
 	}
 }

@@ -6,33 +6,33 @@ using UnityEngine;
 /// </summary>
 public static class LevelSelectionScene {
 	public static void Build() {
-		GUICamera guiCamera = Parts.GuiCamera();
-		Parts.AudioSources("StateChange", "MoveBack", "MoveForwardFast");
+		GUICamera guiCamera = Make.GuiCamera();
+		Make.AudioSources("StateChange", "MoveBack", "MoveForwardFast");
 
-		LevelSelection selection = Parts.Add<LevelSelection>("GUI Components", null);
+		LevelSelection selection = Make.Add<LevelSelection>("GUI Components", null);
 		selection.guiCam = guiCamera;
-		selection.uiMan = Parts.Ui(guiCamera);
-		selection.mBox = Parts.MessageBox("Message Box", 2);
+		selection.uiMan = Make.Ui(guiCamera);
+		selection.mBox = Make.MessageBox("Message Box", 2);
 
-		GameObject titleGroup = Parts.Object("Title Group", selection.gameObject);
-		selection.titleText = Parts.Text("Campaign Name", titleGroup);
-		selection.completeText = Parts.Text("Campaign Complete", titleGroup);
+		GameObject titleGroup = Make.Object("Title Group", selection.gameObject);
+		selection.titleText = Make.Text("Campaign Name", titleGroup);
+		selection.completeText = Make.Text("Campaign Complete", titleGroup);
 
-		selection.rightButtons = Parts.Object("Right Buttons", selection.gameObject);
-		selection.btnPlay = Parts.Button("Play Button", selection.rightButtons, selection, "OnPlayButtonClick");
-		selection.btnLeaderboard = Parts.Button("Leaderboard Button", selection.rightButtons, selection, "OnLeaderboardBtnClick");
-		selection.btnBack = Parts.Button("Back Button", selection.gameObject, selection, "OnCampaignButtonClick");
+		selection.rightButtons = Make.Object("Right Buttons", selection.gameObject);
+		selection.btnPlay = Make.Button("Play Button", selection.rightButtons, selection, "OnPlayButtonClick");
+		selection.btnLeaderboard = Make.Button("Leaderboard Button", selection.rightButtons, selection, "OnLeaderboardBtnClick");
+		selection.btnBack = Make.Button("Back Button", selection.gameObject, selection, "OnCampaignButtonClick");
 
-		LevelSummary summary = Parts.Add<LevelSummary>("Level Summary", selection.gameObject);
-		summary.levelName = Parts.Text("Level Name", summary.gameObject);
-		summary.goldTimeText = Parts.Text("Gold Time", summary.gameObject);
-		summary.silverTimeText = Parts.Text("Silver Time", summary.gameObject);
-		summary.yourBestTimeText = Parts.Text("Best Time Label", summary.gameObject);
-		summary.userTimeText = Parts.Text("Best Time", summary.gameObject);
-		summary.userRating = Parts.Stars("Rating", summary.gameObject);
+		LevelSummary summary = Make.Add<LevelSummary>("Level Summary", selection.gameObject);
+		summary.levelName = Make.Text("Level Name", summary.gameObject);
+		summary.goldTimeText = Make.Text("Gold Time", summary.gameObject);
+		summary.silverTimeText = Make.Text("Silver Time", summary.gameObject);
+		summary.yourBestTimeText = Make.Text("Best Time Label", summary.gameObject);
+		summary.userTimeText = Make.Text("Best Time", summary.gameObject);
+		summary.userRating = Make.Stars("Rating", summary.gameObject);
 		selection.summary = summary;
 
-		LevelList list = Parts.Add<LevelList>("Level List", selection.gameObject);
+		LevelList list = Make.Add<LevelList>("Level List", selection.gameObject);
 		list.levelSelection = selection;
 		list.mBox = selection.mBox;
 		list.clickSound = list.gameObject.AddComponent<AudioSource>();
@@ -45,19 +45,19 @@ public static class LevelSelectionScene {
 	/// forward, its stars and the vines shown for a perfect run.
 	/// </summary>
 	private static GameObject LevelIconPrefab() {
-		LevelIcon icon = Parts.Add<LevelIcon>("Level Icon", null);
+		LevelIcon icon = Make.Add<LevelIcon>("Level Icon", null);
 		UIButton button = icon.gameObject.AddComponent<UIButton>();
-		Parts.Text("Level Number", icon.gameObject);
+		Make.Text("Level Number", icon.gameObject);
 		button.scriptWithMethodToInvoke = icon;
 		button.methodToInvoke = "OnLevelIconClicked";
 		icon.button = button;
-		icon.vines = Parts.Button("Vines", icon.gameObject, icon, "OnLevelIconClicked");
-		icon.starRating = Parts.Stars("Stars", icon.gameObject);
+		icon.vines = Make.Button("Vines", icon.gameObject, icon, "OnLevelIconClicked");
+		icon.starRating = Make.Stars("Stars", icon.gameObject);
 
 		icon.panel = icon.gameObject.AddComponent<UIPanel>();
 		Grow(icon.panel.GetTransition("Bring In Forward"), 1.15f);
 		Grow(icon.panel.GetTransition("Dismiss Forward"), 1f);
-		return Parts.Prefab(icon).gameObject;
+		return Make.Prefab(icon).gameObject;
 	}
 
 	private static void Grow(EZTransition transition, float scale) {

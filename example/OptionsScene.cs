@@ -13,48 +13,48 @@ public static class OptionsScene {
 	};
 
 	public static void Build() {
-		GUICamera guiCamera = Parts.GuiCamera();
-		Parts.AudioSources("MoveBack", "MoveForwardFast");
+		GUICamera guiCamera = Make.GuiCamera();
+		Make.AudioSources("MoveBack", "MoveForwardFast");
 		Fonts();
 
-		Options options = Parts.Add<Options>("GUI Components", null);
+		Options options = Make.Add<Options>("GUI Components", null);
 		options.guiCam = guiCamera;
-		options.uiMan = Parts.Ui(guiCamera);
+		options.uiMan = Make.Ui(guiCamera);
 		// The pages it counts: the three shown, the OpenFeint page and the developer page, which
 		// Start takes off (the Game Center/OpenFeint page came later and is not counted).
 		options.optionsCount = 5;
 		options.Titles = new string[4];
-		options.background = Parts.Background(options.gameObject);
-		options.TitleLabel = Parts.Title(options.gameObject, out options.title);
-		options.backButton = Parts.Button("Back Button", options.gameObject, options, "OnMenuBtnClick");
+		options.background = Make.Background(options.gameObject);
+		options.TitleLabel = Make.Title(options.gameObject, out options.title);
+		options.backButton = Make.Button("Back Button", options.gameObject, options, "OnMenuBtnClick");
 
 		GameObject[] pages;
-		options.panelManager = Parts.Pages(options.gameObject, out options.panelManagerParent, out pages,
+		options.panelManager = Make.Pages(options.gameObject, out options.panelManagerParent, out pages,
 			"Gameplay", "Display", "Language", "Social", "OpenFeint", "Developer");
-		Parts.Arrows(options.panelManagerParent, options, out options.arrowLeft, out options.arrowRight);
+		Make.Arrows(options.panelManagerParent, options, out options.arrowLeft, out options.arrowRight);
 
 		options.musicBox = Toggle("Music", pages[0], options, "OnEnableMusicChecked", out options.musicTitleText);
 		options.soundFxBox = Toggle("Sound Effects", pages[0], options, "OnEnableSoundEffectsChecked", out options.sfxTitleText);
 		options.thrustersBox = Toggle("Invert Thrusters", pages[0], options, "OnInvertThrustersChecked", out options.thrustersTitleText);
-		options.thrustersDescText = Parts.Text("Invert Thrusters Description", options.thrustersBox);
-		options.clearDataButton = Parts.Button("Clear Data", pages[0], options, "OnClearDataBtnClick");
+		options.thrustersDescText = Make.Text("Invert Thrusters Description", options.thrustersBox);
+		options.clearDataButton = Make.Button("Clear Data", pages[0], options, "OnClearDataBtnClick");
 
-		options.displayGroupController = Parts.Object("Quality", pages[1]);
-		options.btnDisplayHQ = Parts.Control<UIRadioBtn>("High Quality", options.displayGroupController, options, "OnHighQualityBtnClick", "High Quality Title");
+		options.displayGroupController = Make.Object("Quality", pages[1]);
+		options.btnDisplayHQ = Make.Control<UIRadioBtn>("High Quality", options.displayGroupController, options, "OnHighQualityBtnClick", "High Quality Title");
 		options.displayHQText = options.btnDisplayHQ.spriteText;
-		options.btnDisplayLQ = Parts.Control<UIRadioBtn>("Low Quality", options.displayGroupController, options, "OnLowQualityBtnClick", "Low Quality Title");
+		options.btnDisplayLQ = Make.Control<UIRadioBtn>("Low Quality", options.displayGroupController, options, "OnLowQualityBtnClick", "Low Quality Title");
 		options.displayLQText = options.btnDisplayLQ.spriteText;
-		options.displayHUDBtn = Parts.Control<UIStateToggleBtn>("HUD On Top", pages[1], options, "OnPositionHUDBtnClick");
-		options.displayHUDTitleText = Parts.Text("HUD Title", pages[1]);
-		options.displayHUDDescText = Parts.Text("HUD Description", pages[1]);
+		options.displayHUDBtn = Make.Control<UIStateToggleBtn>("HUD On Top", pages[1], options, "OnPositionHUDBtnClick");
+		options.displayHUDTitleText = Make.Text("HUD Title", pages[1]);
+		options.displayHUDDescText = Make.Text("HUD Description", pages[1]);
 
-		OptionsLangauge languages = Parts.Add<OptionsLangauge>("Languages", pages[2]);
+		OptionsLangauge languages = Make.Add<OptionsLangauge>("Languages", pages[2]);
 		int count = Languages.GetLength(0);
 		languages.languageKeys = new string[count];
 		languages.languageBtns = new UIRadioBtn[count];
 		for (int i = 0; i < count; i++) {
 			languages.languageKeys[i] = Languages[i, 0];
-			languages.languageBtns[i] = Parts.Control<UIRadioBtn>("Language " + Languages[i, 0], languages.gameObject, options, "OnLanguageBtnClick");
+			languages.languageBtns[i] = Make.Control<UIRadioBtn>("Language " + Languages[i, 0], languages.gameObject, options, "OnLanguageBtnClick");
 			languages.languageBtns[i].Text = Languages[i, 1];
 		}
 		options.langController = languages;
@@ -73,9 +73,9 @@ public static class OptionsScene {
 	/// A box holding an on/off toggle (state 0 on, 1 off) and its title.
 	/// </summary>
 	private static GameObject Toggle(string name, GameObject page, Options options, string method, out SpriteText title) {
-		GameObject box = Parts.Object(name, page);
-		Parts.Control<UIStateToggleBtn>(name + " Toggle", box, options, method);
-		title = Parts.Text(name + " Title", box);
+		GameObject box = Make.Object(name, page);
+		Make.Control<UIStateToggleBtn>(name + " Toggle", box, options, method);
+		title = Make.Text(name + " Title", box);
 		return box;
 	}
 
@@ -83,7 +83,7 @@ public static class OptionsScene {
 	/// The "LanguageReferences" object: the default font and the ja, ko, zh and ru fonts.
 	/// </summary>
 	private static void Fonts() {
-		LanguageReferences refs = Parts.Add<LanguageReferences>("LanguageReferences", null);
+		LanguageReferences refs = Make.Add<LanguageReferences>("LanguageReferences", null);
 		refs.defaultFont = Font("Default", out refs.defaultMaterial);
 		refs.jaFont = Font("Japanese", out refs.jaMaterial);
 		refs.koFont = Font("Korean", out refs.koMaterial);
@@ -98,28 +98,28 @@ public static class OptionsScene {
 
 	private static OptionsOFGC SocialPage(GameObject page) {
 		OptionsOFGC social = page.AddComponent<OptionsOFGC>();
-		social.titleText = Parts.Text("Social Title", page);
-		social.description = Parts.Text("Social Description", page);
-		social.optionNone = Parts.Control<UIRadioBtn>("Social None", page, social, "OnOptionsNoneClick");
-		social.optionOF = Parts.Control<UIRadioBtn>("Social OpenFeint", page, social, "OnOptionsOFClick");
-		social.optionGC = Parts.Control<UIRadioBtn>("Social Game Center", page, social, "OnOptionsGCClick");
-		social.panelNone = Parts.Object("Panel None", page);
-		social.panelOF = Parts.Object("Panel OpenFeint", page);
-		social.panelGC = Parts.Object("Panel Game Center", page);
-		social.loginStatus = Parts.Text("Login Status", page);
-		social.ofStatusText = Parts.Text("OpenFeint Status", social.panelOF);
-		social.ofDashboardBtn = Parts.Button("OpenFeint Dashboard", social.panelOF, social, "OnOFDashboardBtnClick");
-		social.ofSyncBtn = Parts.Button("OpenFeint Sync", social.panelOF, social, "OnOFSyncBtnClick");
-		social.gcStatusText = Parts.Text("Game Center Status", social.panelGC);
+		social.titleText = Make.Text("Social Title", page);
+		social.description = Make.Text("Social Description", page);
+		social.optionNone = Make.Control<UIRadioBtn>("Social None", page, social, "OnOptionsNoneClick");
+		social.optionOF = Make.Control<UIRadioBtn>("Social OpenFeint", page, social, "OnOptionsOFClick");
+		social.optionGC = Make.Control<UIRadioBtn>("Social Game Center", page, social, "OnOptionsGCClick");
+		social.panelNone = Make.Object("Panel None", page);
+		social.panelOF = Make.Object("Panel OpenFeint", page);
+		social.panelGC = Make.Object("Panel Game Center", page);
+		social.loginStatus = Make.Text("Login Status", page);
+		social.ofStatusText = Make.Text("OpenFeint Status", social.panelOF);
+		social.ofDashboardBtn = Make.Button("OpenFeint Dashboard", social.panelOF, social, "OnOFDashboardBtnClick");
+		social.ofSyncBtn = Make.Button("OpenFeint Sync", social.panelOF, social, "OnOFSyncBtnClick");
+		social.gcStatusText = Make.Text("Game Center Status", social.panelGC);
 		return social;
 	}
 
 	private static OptionsOpenFeint OpenFeintPage(GameObject page) {
 		OptionsOpenFeint openFeint = page.AddComponent<OptionsOpenFeint>();
-		openFeint.txtEnable = Parts.Text("OpenFeint Enable Title", page);
-		openFeint.btnEnable = Parts.Button("OpenFeint Log In", page, openFeint, "OnLogBtnClick");
-		openFeint.btnDashboard = Parts.Button("OpenFeint Dashboard", page, openFeint, "OnDashboardBtnClick");
-		openFeint.btnSync = Parts.Button("OpenFeint Sync", page, openFeint, "OnSyncDataClick");
+		openFeint.txtEnable = Make.Text("OpenFeint Enable Title", page);
+		openFeint.btnEnable = Make.Button("OpenFeint Log In", page, openFeint, "OnLogBtnClick");
+		openFeint.btnDashboard = Make.Button("OpenFeint Dashboard", page, openFeint, "OnDashboardBtnClick");
+		openFeint.btnSync = Make.Button("OpenFeint Sync", page, openFeint, "OnSyncDataClick");
 		return openFeint;
 	}
 }

@@ -50,7 +50,7 @@ public class CampaignSelectTests : MenuTest {
 		for (int i = 1; i < 5; i++) {
 			UserData.Instance.UnlockBonusLevel(BonusLevels.BonusLevelIds[i]);
 		}
-		Enter("CampaignSelect", bar: true);
+		Enter("CampaignSelect");
 		Run("run 0.1");
 		Assert.True(UserData.Instance.IsBonusLevelUnlocked(BonusLevels.BonusLevelIds[0]));
 		Assert.True(UserData.Instance.IsBonusLevelUnlocked(BonusLevels.BonusLevelIds[5]));

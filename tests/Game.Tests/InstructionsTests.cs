@@ -4,7 +4,7 @@ using Xunit;
 public class InstructionsTests : MenuTest {
 	[Fact]
 	public void TheLastOfFourPagesEarnsTopOfTheClassOnTheBar() {
-		Enter("Instructions", bar: true);
+		Enter("Instructions");
 		Run("run 0.2", "key RightArrow");
 		Assert.Equal("The Goal", Text("Title Label")); // input waits for the intro
 		Assert.Equal(1, UserData.Instance.GetIntOption("HAS_SEEN_INSTRUCTIONS"));

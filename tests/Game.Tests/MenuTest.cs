@@ -1,27 +1,14 @@
 using UnityEngine;
 
 /// <summary>
-/// Enters a menu scene directly after the launch, in the state the intro scenes leave (until the
-/// intro and main menu scenes are in): the manifest and language loaded, the social layer
-/// initialised. Tests that change stored options do so after Enter, past the intro's first-run
-/// defaults.
+/// Enters a menu scene from the main menu, after the launch through the intro scenes (the manifest
+/// and language loaded, the social layer initialised, the notification bar made). Tests that
+/// change stored options do so after Enter, past the intro's first-run defaults.
 /// </summary>
 public abstract class MenuTest : Fresh {
-	/// <param name="bar">Also the persistent notification bar the intro makes (Options needs it;
-	/// tests that read notifications want it), when there is none yet.</param>
-	protected void Enter(string scene, bool bar = false) {
+	protected void Enter(string scene) {
 		Launch();
-		LevelManifestManager.Instance.LoadLevelData();
-		LangUtil.Initialize();
-		SocialMedia.Instance.Init(false);
-		if (bar && NotificationBar.Instance == null) {
-			NotificationBar notifications = Parts.Add<NotificationBar>("Notification Bar", null);
-			notifications.background = Parts.Add<UVSprite>("Bar", notifications.gameObject);
-			notifications.labelText = Parts.Text("Bar Label", notifications.background.gameObject);
-			notifications.percText = Parts.Text("Bar Value", notifications.background.gameObject);
-			notifications.bonusTitleText = Parts.Text("Bar Bonus Title", notifications.background.gameObject);
-			notifications.bonusDescText = Parts.Text("Bar Bonus Description", notifications.background.gameObject);
-		}
+		Run("run 9");
 		Application.LoadLevel(scene);
 		Engine.Frame();
 	}

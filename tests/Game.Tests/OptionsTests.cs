@@ -7,7 +7,7 @@ public class OptionsTests : MenuTest {
 	/// launch's first-run defaults and before the screen reads the options.
 	/// </summary>
 	private void Open(System.Action stored = null) {
-		Enter("Options", bar: true);
+		Enter("Options");
 		stored?.Invoke();
 		Run("run 1.5");
 	}
