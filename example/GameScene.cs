@@ -40,7 +40,7 @@ public static class GameScene {
 		success.levelSummary = Make.Object("Level Summary", root);
 		success.levelIndex = Make.Text("Level Index", success.levelSummary);
 		success.levelTitle = Make.Text("Level Title", success.levelSummary);
-		success.starRating = Stars("Stars", root, 0);
+		success.starRating = Make.Stars("Stars", root);
 		success.newScore = Make.Text("New Score", root);
 		success.newLevels = Make.Text("New Levels", root);
 		success.successTitle = Make.Text("Title", root);
@@ -98,15 +98,17 @@ public static class GameScene {
 		intro.yourBestTime = Make.Text("Best Time Label", root);
 		intro.userTimeText = Make.Text("Best Time", root);
 		intro.pinchDragText = Make.Text("Drag Hint", root);
-		intro.goldTimeStars = Stars("Gold Stars", root, 3);
-		intro.silverTimeStars = Stars("Silver Stars", root, 2);
-		intro.userStars = Stars("Best Stars", root, 0);
+		intro.goldTimeStars = Make.Stars("Gold Stars", root);
+		intro.goldTimeStars.level = 3;
+		intro.silverTimeStars = Make.Stars("Silver Stars", root);
+		intro.silverTimeStars.level = 2;
+		intro.userStars = Make.Stars("Best Stars", root);
 		intro.startButton = Make.Button("Start Button", root, intro, "OnStartBtnClick");
 		intro.menuButton = Make.Button("Menu Button", root, intro, "OnMenuBtnClick");
-		intro.noviceButton = Make.Control<UIRadioBtn>("Novice Button", root, intro, "OnNoviceBtnClick");
-		intro.expertButton = Make.Control<UIRadioBtn>("Expert Button", root, intro, "OnExpertBtnClick");
-		intro.noviceText = Make.Text("Novice Label", root);
-		intro.expertText = Make.Text("Expert Label", root);
+		intro.noviceButton = Make.Control<UIRadioBtn>("Novice Button", root, intro, "OnNoviceBtnClick", "Novice Label");
+		intro.expertButton = Make.Control<UIRadioBtn>("Expert Button", root, intro, "OnExpertBtnClick", "Expert Label");
+		intro.noviceText = intro.noviceButton.spriteText;
+		intro.expertText = intro.expertButton.spriteText;
 		intro.gui = gui;
 		intro.guiCam = guiCamera;
 		intro.fader = fader;
@@ -182,15 +184,5 @@ public static class GameScene {
 		failure.currState = IGameGUI.GameGUIState.DISABLED;
 		root.SetActiveRecursively(false);
 		return failure;
-	}
-
-	private static StarRating Stars(string name, GameObject parent, int level) {
-		StarRating rating = Make.Add<StarRating>(name, parent);
-		rating.stars = new SimpleSprite[3];
-		for (int i = 0; i < 3; i++) {
-			rating.stars[i] = Make.Add<SimpleSprite>("Star " + (i + 1), rating.gameObject);
-		}
-		rating.level = level;
-		return rating;
 	}
 }
