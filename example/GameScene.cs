@@ -56,9 +56,9 @@ public static class GameScene {
 		success.mBox = Make.MessageBox("Demo Box", 2);
 
 		LevelManager level = Make.Add<LevelManager>("Level Manager", null);
-		level.gui = gui;
+		Field(level, "_gui", gui);
+		Field(level, "_breakSound", new AudioClip { name = "Crate Break" });
 		level.gameObject.AddComponent<AudioSource>();
-		level.breakSound = new AudioClip { name = "Crate Break" };
 	}
 
 	/// <summary>

@@ -8,11 +8,11 @@ using UnityEngine;
 public class CameraPan : MonoBehaviour {
 	public bool paused = false;
 	// How far back the camera looks at the level, along -z.
-	public float distance = 80f;
+	[SerializeField] private float _distance = 80f;
 	// World units the view moves for each pixel dragged.
-	public float unitsPerPixel = 0.1f;
+	[SerializeField] private float _unitsPerPixel = 0.1f;
 	// A press must move this many pixels before it counts as a pan, so a tap does not.
-	public float dragThreshold = 5f;
+	[SerializeField] private float _dragThreshold = 5f;
 
 	private bool _enabled = false;
 	private bool _pressed = false;
@@ -33,12 +33,12 @@ public class CameraPan : MonoBehaviour {
 		if (!_pressed) {
 			_pressed = true;
 			_pressPosition = pointer;
-		} else if (!_panning && (pointer - _pressPosition).magnitude > dragThreshold) {
+		} else if (!_panning && (pointer - _pressPosition).magnitude > _dragThreshold) {
 			_panning = true;
 		}
 		// The level follows the pointer, so the camera moves the other way.
 		if (_panning) {
-			transform.position = Clamp(transform.position - (pointer - _lastPosition) * unitsPerPixel);
+			transform.position = Clamp(transform.position - (pointer - _lastPosition) * _unitsPerPixel);
 		}
 		_lastPosition = pointer;
 	}
@@ -70,7 +70,7 @@ public class CameraPan : MonoBehaviour {
 	/// Centres the view on pos.
 	/// </summary>
 	public void SetFocusPosition(Vector3 pos) {
-		transform.position = Clamp(new Vector3(pos.x, pos.y, pos.z - distance));
+		transform.position = Clamp(new Vector3(pos.x, pos.y, pos.z - _distance));
 	}
 
 	public void SetLevelBounds(Bounds bounds) {

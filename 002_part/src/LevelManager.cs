@@ -13,10 +13,10 @@ public class LevelManager : MonoBehaviour {
 		TNT
 	}
 
-	public GameStateGUI gui;
-	public AudioClip breakSound;
+	[SerializeField] private GameStateGUI _gui;
+	[SerializeField] private AudioClip _breakSound;
 	// Room around the level's objects that the preview camera may still pan over.
-	public float boundsMargin = 20f;
+	[SerializeField] private float _boundsMargin = 20f;
 
 	public bool paused = false;
 	public bool failed = false;
@@ -108,7 +108,7 @@ public class LevelManager : MonoBehaviour {
 			return;
 		}
 		success = true;
-		gui.OnSuccess();
+		_gui.OnSuccess();
 	}
 
 	/// <summary>
@@ -123,9 +123,9 @@ public class LevelManager : MonoBehaviour {
 		failed = true;
 		failType = type;
 		if (playSound && AudioManager.Instance.sfxEnabled) {
-			audio.PlayOneShot(breakSound, 1f);
+			audio.PlayOneShot(_breakSound, 1f);
 		}
-		gui.OnFailure(playSound);
+		_gui.OnFailure(playSound);
 	}
 
 	public void ResetWeightlessTimer() {
@@ -194,6 +194,6 @@ public class LevelManager : MonoBehaviour {
 				_bounds.Encapsulate(col.bounds.max);
 			}
 		}
-		_bounds.extents += new Vector3(boundsMargin, boundsMargin, 0f);
+		_bounds.extents += new Vector3(_boundsMargin, _boundsMargin, 0f);
 	}
 }

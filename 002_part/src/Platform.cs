@@ -8,9 +8,9 @@ using UnityEngine;
 /// </summary>
 public class Platform : MonoBehaviour {
 	// Lift of one side's thrusters.
-	public float thrust = 8f;
+	[SerializeField] private float _thrust = 8f;
 	// Turn of one side firing alone, in radians per second gained each second.
-	public float turn = 3f;
+	[SerializeField] private float _turn = 3f;
 
 	private CrateSensor _crateSensor;
 	private LevelManager _levelManager;
@@ -83,8 +83,8 @@ public class Platform : MonoBehaviour {
 	/// (side -1 is left, 1 is right).
 	/// </summary>
 	private void Fire(float side) {
-		rigidbody.AddForce(transform.up * thrust);
-		rigidbody.angularVelocity += new Vector3(0f, 0f, side * turn * Time.deltaTime);
+		rigidbody.AddForce(transform.up * _thrust);
+		rigidbody.angularVelocity += new Vector3(0f, 0f, side * _turn * Time.deltaTime);
 	}
 
 	/// <summary>

@@ -7,15 +7,15 @@ using UnityEngine;
 public class SmoothFollowCS : MonoBehaviour {
 	public Transform target;
 	public float distance = 80.0f;
-	public float height = 0.0f;
-	public float damping = 3.0f;
+	[SerializeField] private float _height = 0.0f;
+	[SerializeField] private float _damping = 3.0f;
 
 	void LateUpdate() {
 		if (!target) {
 			return;
 		}
-		Vector3 wanted = target.position + new Vector3(0f, height, -distance);
-		float t = Mathf.Clamp01(damping * Time.deltaTime);
+		Vector3 wanted = target.position + new Vector3(0f, _height, -distance);
+		float t = Mathf.Clamp01(_damping * Time.deltaTime);
 		transform.position = transform.position + (wanted - transform.position) * t;
 	}
 }
