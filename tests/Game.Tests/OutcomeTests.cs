@@ -82,8 +82,10 @@ public class OutcomeTests : InGame {
 		Assert.False(Gui.failure.failedText.gameObject.active);
 		Run("run 1");
 		Assert.True(Gui.failure.failedText.gameObject.active);
-		Run("key R", "run 3.7");
-		Assert.True(crate.active);
+		Run("key R", "run 1");
+		Assert.True(crate.active && Level.perfection);
+		Assert.Equal(0f, Level.WeightlessTime);
+		Run("run 2.7");
 
 		crate.transform.position = new Vector3(22f, -8f, 0f);
 		Run("collide Platform TNT", "run 0.1");
