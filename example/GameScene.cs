@@ -32,6 +32,9 @@ public static class GameScene {
 		gui.countdown = Countdown(gui);
 		gui.paused = Paused(gui, guiCamera, fader);
 		gui.failure = Failure(gui, fader);
+		gui.fpsCounter = Make.Add<FPSCounter>("FPS Counter", null);
+		gui.fpsCounter.guiCamera = guiCamera;
+		gui.fpsCounter.gameObject.AddComponent<SpriteText>();
 
 		GameSuccess success = gui.success = Make.Add<GameSuccess>("Success", null);
 		GameObject root = success.gameObject;

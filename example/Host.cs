@@ -119,7 +119,7 @@ public static class Host {
 	/// tab with its value).
 	/// </summary>
 	private static void Show() {
-		Engine.Output("Scene: " + Application.loadedLevelName);
+		Engine.Output("Now in scene " + Application.loadedLevelName);
 		foreach(SpriteText text in UnityEngine.Object.FindObjectsOfType(typeof(SpriteText))) {
 			if(text.gameObject.active && !text.IsHidden() && !string.IsNullOrEmpty(text.Text)) {
 				Engine.Output("  text " + text.gameObject.name + ": " + text.Text.Replace("\n", " / "));

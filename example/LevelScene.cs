@@ -6,7 +6,8 @@ using UnityEngine;
 /// its straps, pieces and stars, the goal island with its lantern, a "Level" rock, and on some
 /// levels TNT on a fuse (even level numbers) and a steam vent (every third level: switched by its
 /// trigger, or by its timer on every sixth). It also sets the references that Game's scripts hold
-/// to these objects, as one scene would hold them.
+/// to these objects, as one scene would hold them; a level opened on its own (the editor) gets the
+/// level editor's reload keys and exit button instead.
 /// </summary>
 public static class LevelScene {
 	public const int Worlds = 6;
@@ -29,10 +30,10 @@ public static class LevelScene {
 		Platform platformScript = platform.AddComponent<Platform>();
 		platform.AddComponent<Fixed2D>();
 		platform.AddComponent<HangTen>();
-		Box("ThrusterLeftBackShape", platform, new Vector3(-3.5f, -1f, 1f));
-		Box("ThrusterRightBackShape", platform, new Vector3(3.5f, -1f, 1f));
-		Box("ThrusterLeftFrontShape", platform, new Vector3(-3.5f, -1f, -1f));
-		Box("ThrusterRightFrontShape", platform, new Vector3(3.5f, -1f, -1f));
+		Thruster(Box("ThrusterLeftBackShape", platform, new Vector3(-3.5f, -1f, 1f)),
+			Box("ThrusterLeftFrontShape", platform, new Vector3(-3.5f, -1f, -1f)));
+		Thruster(Box("ThrusterRightBackShape", platform, new Vector3(3.5f, -1f, 1f)),
+			Box("ThrusterRightFrontShape", platform, new Vector3(3.5f, -1f, -1f)));
 		GameObject sensor = Box("CrateSensor", platform, new Vector3(0f, 2f, 0f));
 		CrateSensor crateSensor = sensor.AddComponent<CrateSensor>();
 
@@ -61,6 +62,18 @@ public static class LevelScene {
 
 		GameObject rock = Box("Rock", null, new Vector3(25f, 15f, 0f));
 		rock.tag = "Level";
+		MaterialSwitcher materials = rock.AddComponent<MaterialSwitcher>();
+		materials.meshRenderer = rock.AddComponent<MeshRenderer>();
+		materials.highMaterial = new Material { name = "Rock High" };
+		materials.mediumMaterial = new Material { name = "Rock Medium" };
+		materials.lowMaterial = new Material { name = "Rock Low" };
+		Decal decal = Make.Add<SimpleSprite>("Moss Decal", rock).gameObject.AddComponent<Decal>();
+		decal.u1 = 0.5f;
+		decal.width = 4f;
+
+		LevelTrigger trigger = Box("Level Trigger", null, new Vector3(25f, 0f, 0f)).AddComponent<LevelTrigger>();
+		trigger.crate = crate.GetComponent<Collider>();
+		trigger.platform = platform.GetComponent<Collider>();
 
 		if (number % 2 == 0) {
 			Fuse();
@@ -69,8 +82,19 @@ public static class LevelScene {
 			Vent(number % 6 == 0);
 		}
 
-		// What Game's scripts hold of the level.
+		// What Game's scripts hold of the level; opened on its own, the level is in the editor.
 		GameIntro intro = Find<GameIntro>();
+		if (intro == null) {
+			LevelEditorGUI editor = Make.Add<LevelEditorGUI>("Level Editor", null);
+			editor.start = Make.Object("Start", null);
+			editor.platform = platform;
+			editor.crate = crate;
+			editor.gameObject.AddComponent<ExitButton>();
+			Camera main = Make.MainCamera();
+			main.gameObject.AddComponent<GameCamera>().followTarget = platform.transform;
+			main.gameObject.AddComponent<SmoothFollowCS>();
+			Make.Add<AudioSource>("Level Manager", null).gameObject.AddComponent<LevelManager>();
+		}
 		if (intro != null) {
 			GameScene.Field(intro, "_platform", platformScript);
 			GameScene.Field(intro, "_crate", crateScript);
@@ -87,6 +111,17 @@ public static class LevelScene {
 			gameCamera.followTarget = platform.transform;
 		}
 		islandScript.tikiMan = Find<TikiMan>();
+	}
+
+	/// <summary>
+	/// The flames of one side, animated together.
+	/// </summary>
+	private static void Thruster(GameObject back, GameObject front) {
+		Thruster flames = back.AddComponent<Thruster>();
+		flames.textures = new Texture[] { new Texture2D { name = "Flame 1" }, new Texture2D { name = "Flame 2" } };
+		flames.changeInterval = 0.1f;
+		flames.meshRenderer1 = back.AddComponent<MeshRenderer>();
+		flames.meshRenderer2 = front.AddComponent<MeshRenderer>();
 	}
 
 	private static T Find<T>() where T : Object {
@@ -154,6 +189,8 @@ public static class LevelScene {
 		env.desertMeshes = new MeshRenderer[0];
 		env.templeMeshes = new MeshRenderer[0];
 		env.templeTorches = new ParticleEmitter[] { Emitter("Torch", root) };
+		TextureBias bias = root.AddComponent<TextureBias>();
+		bias.biases = new MipmapBias[] { new MipmapBias { texture = env.skies[0], bias = -0.5f } };
 	}
 
 	/// <summary>

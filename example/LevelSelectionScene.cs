@@ -20,7 +20,9 @@ public static class LevelSelectionScene {
 
 		selection.rightButtons = Make.Object("Right Buttons", selection.gameObject);
 		selection.btnPlay = Make.Button("Play Button", selection.rightButtons, selection, "OnPlayButtonClick");
-		selection.btnLeaderboard = Make.Button("Leaderboard Button", selection.rightButtons, selection, "OnLeaderboardBtnClick");
+		// A build with its levels restricted (the demo) offers the full game from this button.
+		selection.btnLeaderboard = Make.Button("Leaderboard Button", selection.rightButtons, selection,
+			GlobalSettings.Instance.restrictLevels ? "OnLeaderboardBtnClickDemo" : "OnLeaderboardBtnClick");
 		selection.btnBack = Make.Button("Back Button", selection.gameObject, selection, "OnCampaignButtonClick");
 
 		LevelSummary summary = Make.Add<LevelSummary>("Level Summary", selection.gameObject);

@@ -7,7 +7,8 @@ using UnityEngine;
 /// command a line from standard input or from the file given as argument.
 /// Settings: --prefs FILE (default prefs.txt); --first-scene Intro|IntroIOS1|IntroQNX (the build);
 /// the device: --language NAME (a SystemLanguage), --screen WxH, --gpu NAME, --device-model NAME,
-/// --generation NAME (an iPhoneGeneration).
+/// --generation NAME (an iPhoneGeneration); the build's flags, shipped off: --request-ads,
+/// --restrict-levels, --restrict-bonus-levels.
 /// </summary>
 public static class Program {
 	public static int Main(string[] args) {
@@ -28,6 +29,9 @@ public static class Program {
 			case "--gpu": SystemInfo.graphicsDeviceName = value; i++; break;
 			case "--device-model": SystemInfo.deviceModel = value; i++; break;
 			case "--generation": iPhoneSettings.generation = (iPhoneGeneration)Enum.Parse(typeof(iPhoneGeneration), value, true); i++; break;
+			case "--request-ads": GlobalSettings.Instance.requestAds = true; break;
+			case "--restrict-levels": GlobalSettings.Instance.restrictLevels = true; break;
+			case "--restrict-bonus-levels": GlobalSettings.Instance.restrictBonusLevels = true; break;
 			default: commandFile = args[i]; break;
 			}
 		}

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Xml;
 using UnityEngine;
 
@@ -13,25 +14,28 @@ public static class Scenes {
 	};
 
 	/// <summary>
-	/// The build's first scene comes first: Intro, or IntroIOS1 / IntroQNX for those builds.
+	/// The build's first scene comes first: Intro, or IntroIOS1 / IntroQNX for those builds, or a
+	/// level file to open that level on its own (as the level editor does).
 	/// </summary>
 	public static void Register(string first = "Intro") {
 		Engine.LayerNames[8] = "CanHit";
 		Engine.LayerNames[13] = "MessageBox";
-		Engine.AddScene(first, Builder(first));
+		List<KeyValuePair<string, Action>> scenes = new List<KeyValuePair<string, Action>>();
 		foreach(string name in Names) {
-			if(name != first) {
-				Engine.AddScene(name, Builder(name));
-			}
+			scenes.Add(new KeyValuePair<string, Action>(name, Builder(name)));
 		}
-		RegisterLevels();
+		AddLevels(scenes);
+		scenes.Sort((a, b) => (b.Key == first).CompareTo(a.Key == first));
+		foreach(KeyValuePair<string, Action> scene in scenes) {
+			Engine.AddScene(scene.Key, scene.Value);
+		}
 	}
 
 	/// <summary>
 	/// After the fixed names, one scene per level file the manifest names (its "file" attribute),
 	/// each built by LevelScene for its campaign and level.
 	/// </summary>
-	private static void RegisterLevels() {
+	private static void AddLevels(List<KeyValuePair<string, Action>> scenes) {
 		TextAsset text = (TextAsset)Resources.Load("Levels/Levels.manifest", typeof(TextAsset));
 		XmlDocument manifest = new XmlDocument();
 		manifest.LoadXml(text.text);
@@ -44,7 +48,7 @@ public static class Scenes {
 			foreach (XmlNode levelNode in campaignNode.ChildNodes) {
 				if (levelNode is XmlElement) {
 					int c = campaign, l = level++;
-					Engine.AddScene(((XmlElement)levelNode).GetAttribute("file"), () => LevelScene.Build(c, l));
+					scenes.Add(new KeyValuePair<string, Action>(((XmlElement)levelNode).GetAttribute("file"), () => LevelScene.Build(c, l)));
 				}
 			}
 			campaign++;

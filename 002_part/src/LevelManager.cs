@@ -108,7 +108,10 @@ public class LevelManager : MonoBehaviour {
 			return;
 		}
 		success = true;
-		_gui.OnSuccess();
+		// A level opened on its own (the level editor's scene) has no GUI to tell.
+		if (_gui) {
+			_gui.OnSuccess();
+		}
 	}
 
 	/// <summary>
@@ -125,7 +128,9 @@ public class LevelManager : MonoBehaviour {
 		if (playSound && AudioManager.Instance.sfxEnabled) {
 			audio.PlayOneShot(_breakSound, 1f);
 		}
-		_gui.OnFailure(playSound);
+		if (_gui) {
+			_gui.OnFailure(playSound);
+		}
 	}
 
 	public void ResetWeightlessTimer() {

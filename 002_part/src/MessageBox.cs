@@ -212,11 +212,12 @@ public class MessageBox : MonoBehaviour {
             _buttons[i].Hide(true);
         }
         
-        // Listeners get the chosen index only after the box is hidden and the masks are restored.
+        // Listeners get the chosen index only after the box is hidden, the masks are restored and
+        // it no longer counts as active, so a listener's own guard lets it act on the choice.
+        _isActive = false;
         if (OnMessageBoxClosedEvt != null) {
             OnMessageBoxClosedEvt.Invoke(_selectedIndex);
         }
-        _isActive = false;
     }
     
     /// <summary>

@@ -30,6 +30,7 @@ public class AdSystem {
 	/// </summary>
 	public void RequestAd() {
 		Requested = true;
+		Debug.Log("AdSystem: no ad available");
 		GameObject listener = string.IsNullOrEmpty(ListenerName) ? null : GameObject.Find(ListenerName);
 		if (listener != null) {
 			listener.SendMessage("AdFailed", "No ad available");
