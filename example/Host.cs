@@ -45,16 +45,9 @@ public static class Host {
 			        new Vector3(Number(words, 3, 0f), Number(words, 4, 0f), 0f));
 			break;
 		case "collide":
-			Engine.Collide(Find(words, 1), Find(words, 2), Number(words, 3, 10f));
-			Engine.Frame();
-			break;
 		case "trigger":
-			Engine.Trigger(Find(words, 1), Find(words, 2));
-			Engine.Frame();
-			break;
 		case "untrigger":
-			Engine.Untrigger(Find(words, 1), Find(words, 2));
-			Engine.Frame();
+			Contact(words);
 			break;
 		case "show":
 			Show();
@@ -83,6 +76,22 @@ public static class Host {
 			return;
 		}
 		control.Tap();
+		Engine.Frame();
+	}
+
+	private static void Contact(string[] words) {
+		GameObject a = Find(words, 1);
+		GameObject b = Find(words, 2);
+		if(a == null || b == null) {
+			return;
+		}
+		if(words[0] == "collide") {
+			Engine.Collide(a, b, Number(words, 3, 10f));
+		} else if(words[0] == "trigger") {
+			Engine.Trigger(a, b);
+		} else {
+			Engine.Untrigger(a, b);
+		}
 		Engine.Frame();
 	}
 
