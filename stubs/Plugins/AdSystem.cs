@@ -16,20 +16,9 @@ public class AdSystem {
 	}
 
 	/// <summary>
-	/// True between ShowAd and HideAd.
-	/// </summary>
-	public bool Showing { get; private set; }
-
-	/// <summary>
-	/// True from RequestAd until CancelAd.
-	/// </summary>
-	public bool Requested { get; private set; }
-
-	/// <summary>
 	/// The service answers "no ad": AdFailed(reason) is sent to the listener object.
 	/// </summary>
 	public void RequestAd() {
-		Requested = true;
 		Debug.Log("AdSystem: no ad available");
 		GameObject listener = string.IsNullOrEmpty(ListenerName) ? null : GameObject.Find(ListenerName);
 		if (listener != null) {
@@ -37,15 +26,13 @@ public class AdSystem {
 		}
 	}
 
+	// With no ad there is nothing to show, hide or cancel.
 	public void ShowAd() {
-		Showing = true;
 	}
 
 	public void HideAd() {
-		Showing = false;
 	}
 
 	public void CancelAd() {
-		Requested = false;
 	}
 }

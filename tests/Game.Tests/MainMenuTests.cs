@@ -26,9 +26,11 @@ public class MainMenuTests : Fresh {
 	}
 
 	[Fact]
-	public void EscapeInTheInstructionsPromptTakesTheFirstChoice() {
+	public void WhileThePromptIsOpenOnlyItTakesInputAndEscapeTakesItsFirstChoice() {
 		ToMainMenu();
-		Run("click \"Play Button\"", "run 1", "key Escape", "run 2");
+		Run("click \"Play Button\"", "run 1", "click \"Trophy Button\"", "key Return", "key Menu", "run 2");
+		Assert.Equal("MainMenu", Application.loadedLevelName);
+		Run("key Escape", "run 2");
 		Assert.Equal("CampaignSelect", Application.loadedLevelName);
 	}
 
