@@ -152,16 +152,17 @@ public static class Host {
 	private static GameObject Find(string[] words, int index) {
 		string name = index < words.Length ? words[index] : "";
 		GameObject go = GameObject.Find(name);
+		if(go != null) {
+			return go;
+		}
 		foreach(AutoSpriteControlBase control in UnityEngine.Object.FindObjectsOfType(typeof(AutoSpriteControlBase))) {
 			SpriteText text = control.GetComponentInChildren<SpriteText>();
-			if(go == null && control.gameObject.active && !control.IsHidden() && text != null && text.Text == name) {
-				go = control.gameObject;
+			if(control.gameObject.active && !control.IsHidden() && text != null && text.Text == name) {
+				return control.gameObject;
 			}
 		}
-		if(go == null) {
-			Engine.Output("No object named " + name);
-		}
-		return go;
+		Engine.Output("No object named " + name);
+		return null;
 	}
 
 	private static float Number(string[] words, int index, float fallback) {

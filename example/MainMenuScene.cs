@@ -11,7 +11,7 @@ public static class MainMenuScene {
 		Make.AudioSources("StateChange");
 		MainMenu menu = Make.Add<MainMenu>("MainMenu", null);
 		menu.guiCamera = guiCamera;
-		menu.uiMan = UIManager.instance;
+		menu.uiMan = Make.Ui(guiCamera);
 		menu.uiMan.blockInput = true;
 		GameObject root = menu.gameObject;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Xml;
 using UnityEngine;
 
 /// <summary>
@@ -25,7 +24,9 @@ public static class Scenes {
 			scenes.Add(new KeyValuePair<string, Action>(name, Builder(name)));
 		}
 		AddLevels(scenes);
-		scenes.Sort((a, b) => (b.Key == first).CompareTo(a.Key == first));
+		int index = scenes.FindIndex(scene => scene.Key == first);
+		scenes.Insert(0, scenes[index]);
+		scenes.RemoveAt(index + 1);
 		foreach(KeyValuePair<string, Action> scene in scenes) {
 			Engine.AddScene(scene.Key, scene.Value);
 		}
@@ -36,22 +37,13 @@ public static class Scenes {
 	/// each built by LevelScene for its campaign and level.
 	/// </summary>
 	private static void AddLevels(List<KeyValuePair<string, Action>> scenes) {
-		TextAsset text = (TextAsset)Resources.Load("Levels/Levels.manifest", typeof(TextAsset));
-		XmlDocument manifest = new XmlDocument();
-		manifest.LoadXml(text.text);
-		int campaign = 0;
-		foreach (XmlNode campaignNode in manifest.DocumentElement.ChildNodes) {
-			if (!(campaignNode is XmlElement)) {
-				continue;
+		LevelManifestManager manifest = LevelManifestManager.Instance;
+		manifest.LoadLevelData();
+		for(int c = 0; c < manifest.NumCampaigns(); c++) {
+			foreach(LevelData level in manifest.GetCampaign(c).levels) {
+				int campaign = level.campaignIndex, number = level.levelIndex;
+				scenes.Add(new KeyValuePair<string, Action>(level.fileName, () => LevelScene.Build(campaign, number)));
 			}
-			int level = 0;
-			foreach (XmlNode levelNode in campaignNode.ChildNodes) {
-				if (levelNode is XmlElement) {
-					int c = campaign, l = level++;
-					scenes.Add(new KeyValuePair<string, Action>(((XmlElement)levelNode).GetAttribute("file"), () => LevelScene.Build(c, l)));
-				}
-			}
-			campaign++;
 		}
 	}
 

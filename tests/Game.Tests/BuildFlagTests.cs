@@ -25,7 +25,6 @@ public class BuildFlagTests : InGame {
 		Assert.Equal("Game HUD", AdSystem.Instance.ListenerName);
 		Assert.False(AdSystem.Instance.adAvailable);
 		Assert.Equal(1, AdSystem.Instance.Anchor);
-		GlobalSettings.Instance.requestAds = false;
 	}
 
 	[Fact]
@@ -42,7 +41,6 @@ public class BuildFlagTests : InGame {
 		Assert.Equal("CampaignSelect", Application.loadedLevelName);
 		Run("click \"" + Phrase(Phrases.MBOX_BUYNOW) + "\"", "run 1");
 		Assert.Contains(StorePage, Output);
-		GlobalSettings.Instance.restrictBonusLevels = false;
 	}
 
 	[Fact]
@@ -57,7 +55,6 @@ public class BuildFlagTests : InGame {
 		leaderboard.scriptWithMethodToInvoke.SendMessage(leaderboard.methodToInvoke);
 		Run("run 1", "click \"" + Phrase(Phrases.MBOX_BUYNOW) + "\"", "run 1");
 		Assert.Contains(StorePage, Output);
-		GlobalSettings.Instance.restrictLevels = false;
 	}
 
 	[Fact]
@@ -72,7 +69,6 @@ public class BuildFlagTests : InGame {
 		Run("click \"" + Phrase(Phrases.MBOX_BUYNOW) + "\"", "run 2");
 		Assert.Contains(StorePage, Output);
 		Assert.Equal("LevelSelection", Application.loadedLevelName);
-		GlobalSettings.Instance.restrictLevels = false;
 	}
 
 	[Fact]
