@@ -125,7 +125,7 @@ public static class Host {
 
 	/// <summary>
 	/// The scene, then every shown text and control (a toggle with its state, a radio button or
-	/// tab with its value).
+	/// tab with its value), and every playing sound.
 	/// </summary>
 	private static void Show() {
 		Engine.Output("Now in scene " + Application.loadedLevelName);
@@ -141,6 +141,12 @@ public static class Host {
 					: control is UIPanelTab ? ", " + ((UIPanelTab)control).Value : "";
 				Engine.Output("  control " + control.gameObject.name + " (" + control.GetType().Name + state
 					+ (control.controlIsEnabled ? "" : ", disabled") + ")");
+			}
+		}
+		foreach(AudioSource source in UnityEngine.Object.FindObjectsOfType(typeof(AudioSource))) {
+			if(source.isPlaying) {
+				Engine.Output("  sound " + source.gameObject.name + ": " + (source.clip ? source.clip.name : "no clip")
+					+ (source.mute ? " (muted)" : ""));
 			}
 		}
 	}

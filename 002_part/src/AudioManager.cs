@@ -60,7 +60,30 @@ public class AudioManager : MonoBehaviour {
 
 	public bool sfxEnabled {
 		get { return UserData.Instance.GetBoolOption("OPTION_SOUNDFX"); }
-		set { UserData.Instance.SetBoolOption("OPTION_SOUNDFX", value); }
+		set {
+			UserData.Instance.SetBoolOption("OPTION_SOUNDFX", value);
+			MuteEffects();
+		}
+	}
+
+	/// <summary>
+	/// Each scene's sources come with the switch as it stands.
+	/// </summary>
+	private void OnLevelWasLoaded(int level) {
+		MuteEffects();
+	}
+
+	/// <summary>
+	/// While effects are off every source but the music is muted, so the sounds that the game's
+	/// classes play straight from their own sources are silent too.
+	/// </summary>
+	private void MuteEffects() {
+		bool mute = !sfxEnabled;
+		foreach (AudioSource source in FindObjectsOfType(typeof(AudioSource))) {
+			if (source != _music) {
+				source.mute = mute;
+			}
+		}
 	}
 
 	public void PlaySong(int index) {

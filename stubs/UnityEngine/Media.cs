@@ -116,6 +116,8 @@ public static class Gizmos {
 public class AudioSource : Behaviour {
 	public AudioClip clip { get; set; }
 	public bool isPlaying { get; private set; }
+	// A muted source still plays; it is only silent.
+	public bool mute { get; set; }
 
 	public void Play() {
 		isPlaying = true;

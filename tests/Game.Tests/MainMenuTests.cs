@@ -75,6 +75,19 @@ public class MainMenuTests : Fresh {
 	}
 
 	[Fact]
+	public void SoundEffectsOffMutesTheClickSoundsOfLaterScenesAndOnUnmutesThem() {
+		ToMainMenu();
+		Run("click \"Sfx Button\"", "key Menu", "run 2", "key RightArrow");
+		AudioSource move = GameObject.Find("AudioSources/MoveForwardFast").GetComponent<AudioSource>();
+		Assert.True(move.isPlaying);
+		Assert.True(move.mute);
+		Assert.False(GameObject.Find("AudioManager").GetComponents<AudioSource>()[0].mute);
+
+		Run("key LeftArrow", "click \"Sound Effects Toggle\"");
+		Assert.False(move.mute);
+	}
+
+	[Fact]
 	public void ExitAndEscapeQuitAfterTheExitTransitions() {
 		ToMainMenu();
 		Run("click \"Exit Button\"");
