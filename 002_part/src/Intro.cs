@@ -33,6 +33,7 @@ public class Intro : MonoBehaviour
             Debug.Log("DRM check failed");
             Application.Quit();
         }
+		Tapjoy.triggerTapjoyConnect(GlobalSettings.TAPJOY_APPID, GlobalSettings.TAPJOY_SECRETKEY);
 		indiePubSprite.Hide(true);
 		// The stored count is read, bumped and written back. The first-launch block below runs
 		// only when the stored value was 0.

@@ -794,8 +794,8 @@ public class Options : MonoBehaviour
 	
 	void OnLowQualityBtnClick()
 	{
-		// The quality value is stored as 1 for low and 3 for high. InitDisplayOptions only accepts
-		// 1 or 2, so a saved 3 is reset to 2 (high) the next time the screen opens.
+		// The quality value is stored as 1 for low and 2 for high, the values Intro and
+		// InitDisplayOptions read.
 		QualitySettings.currentLevel = QualityLevel.Simple;
 		UserData.Instance.SetIntOption("DISPLAY_QUALITY", 1);
 
@@ -806,7 +806,7 @@ public class Options : MonoBehaviour
 	void OnHighQualityBtnClick()
 	{
 		QualitySettings.currentLevel = QualityLevel.Beautiful;
-		UserData.Instance.SetIntOption("DISPLAY_QUALITY", 3);
+		UserData.Instance.SetIntOption("DISPLAY_QUALITY", 2);
 
 		_selectTrans.MainSubject = btnDisplayHQ.gameObject;
 		_selectTrans.Start();

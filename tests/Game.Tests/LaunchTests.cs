@@ -31,6 +31,14 @@ public class LaunchTests : Fresh {
 	}
 
 	[Fact]
+	public void TheAndroidLaunchConnectsTapjoyWithTheGameSettings() {
+		Launch();
+		Run("run 0.1");
+		Assert.Equal(new[] { "triggerTapJoyConnect(" + GlobalSettings.TAPJOY_APPID + ", " + GlobalSettings.TAPJOY_SECRETKEY + ")" },
+			AndroidJavaObject.Calls);
+	}
+
+	[Fact]
 	public void ALaterLaunchCountsThePlayAndKeepsTheStoredChoices() {
 		Launch();
 		Run("run 8");

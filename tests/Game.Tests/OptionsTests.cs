@@ -57,6 +57,15 @@ public class OptionsTests : MenuTest {
 	}
 
 	[Fact]
+	public void HighQualityIsTheQualityOfTheNextLaunch() {
+		Open(() => UserData.Instance.SetIntOption("DISPLAY_QUALITY", 1));
+		Run("key RightArrow", "click \"High Quality\"");
+		Relaunch();
+		Run("run 0.1");
+		Assert.Equal(QualityLevel.Beautiful, QualitySettings.currentLevel);
+	}
+
+	[Fact]
 	public void QualityAndHudPositionAreStoredAndAQualityOutsideLowAndHighOpensAsHigh() {
 		Open(() => {
 			UserData.Instance.SetIntOption("DISPLAY_QUALITY", 3);
@@ -73,7 +82,7 @@ public class OptionsTests : MenuTest {
 		Assert.Equal(QualityLevel.Simple, QualitySettings.currentLevel);
 		Assert.False(Find<UIRadioBtn>("High Quality").Value);
 		Run("click \"High Quality\"");
-		Assert.Equal(3, UserData.Instance.GetIntOption("DISPLAY_QUALITY"));
+		Assert.Equal(2, UserData.Instance.GetIntOption("DISPLAY_QUALITY"));
 		Assert.Equal(QualityLevel.Beautiful, QualitySettings.currentLevel);
 
 		Run("click \"HUD On Top\"");

@@ -16,12 +16,6 @@ public class ScreenHelperTests : Fresh {
 	}
 
 	[Fact]
-	public void TapjoyConnectCallsTheActivity() {
-		Tapjoy.triggerTapjoyConnect("app", "secret");
-		Assert.Contains("triggerTapJoyConnect(app, secret)", AndroidJavaObject.Calls);
-	}
-
-	[Fact]
 	public void TheEventDispatcherCallsEachListenerOfTheEventInOrder() {
 		EventDispatcher dispatcher = new GameObject("Events").AddComponent<EventDispatcher>();
 		List<string> heard = new List<string>();
