@@ -46,7 +46,7 @@ public static class GameScene {
 		success.starRating = Make.Stars("Stars", root);
 		success.newScore = Make.Text("New Score", root);
 		success.newLevels = Make.Text("New Levels", root);
-		success.successTitle = Make.Text("Title", root);
+		success.successTitle = Make.Text("Title", result);
 		success.shareScore = Make.Object("Share Score", root);
 		success.menuBtn = Make.Button("Menu Button", root, success, "OnMenuBtnClick");
 		success.restartBtn = Make.Button("Restart Button", root, success, "OnRestartBtnClick");

@@ -3,7 +3,8 @@ using System.Globalization;
 using UnityEngine;
 
 /// <summary>
-/// The host's commands: run, click, tap, key, drag, collide, trigger, untrigger, show, prefs, quit.
+/// The host's commands: run, click, tap, key, drag, collide, trigger, untrigger, screen, show, prefs,
+/// quit.
 /// The tests drive the game through these too.
 /// </summary>
 public static class Host {
@@ -49,6 +50,9 @@ public static class Host {
 		case "untrigger":
 			Contact(words);
 			break;
+		case "screen":
+			ScreenSize(words.Length > 1 ? words[1] : "");
+			break;
 		case "show":
 			Show();
 			break;
@@ -64,6 +68,20 @@ public static class Host {
 			break;
 		}
 		return true;
+	}
+
+	/// <summary>
+	/// The screen size from "WxH", as the device gives it (at start, or turned).
+	/// </summary>
+	public static void ScreenSize(string size) {
+		string[] sides = size.Split('x');
+		int width, height;
+		if(sides.Length != 2 || !int.TryParse(sides[0], out width) || !int.TryParse(sides[1], out height)) {
+			Engine.Output("Unknown screen size " + size);
+			return;
+		}
+		Screen.width = width;
+		Screen.height = height;
 	}
 
 	private static void Click(GameObject go) {
@@ -124,13 +142,13 @@ public static class Host {
 	}
 
 	/// <summary>
-	/// The scene, then every shown text and control (a toggle with its state, a radio button or
-	/// tab with its value), and every playing sound.
+	/// The scene, then every shown text (not hidden, not faded out) and control (a toggle with its
+	/// state, a radio button or tab with its value), and every playing sound.
 	/// </summary>
 	private static void Show() {
 		Engine.Output("Now in scene " + Application.loadedLevelName);
 		foreach(SpriteText text in UnityEngine.Object.FindObjectsOfType(typeof(SpriteText))) {
-			if(text.gameObject.active && !text.IsHidden() && !string.IsNullOrEmpty(text.Text)) {
+			if(text.gameObject.active && !text.IsHidden() && text.color.a > 0f && !string.IsNullOrEmpty(text.Text)) {
 				Engine.Output("  text " + text.gameObject.name + ": " + text.Text.Replace("\n", " / "));
 			}
 		}

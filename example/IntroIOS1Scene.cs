@@ -3,6 +3,7 @@
 /// </summary>
 public static class IntroIOS1Scene {
 	public static void Build() {
+		Make.GuiCamera();
 		IntroScene.Persistent();
 		Make.Add<IntroIOS1>("IntroIOS1", null);
 		Make.Add<iOSRotationFixer>("iOS Rotation Fixer", null);

@@ -39,7 +39,7 @@ public static class LevelScene {
 
 		GameObject crate = Body("Crate", null, new Vector3(0f, 2f, 0f), new Vector3(2f, 2f, 2f));
 		crate.AddComponent<AudioSource>();
-		crate.AddComponent<FixedJoint>();
+		crate.AddComponent<FixedJoint>().connectedBody = platform.GetComponent<Rigidbody>();
 		crate.AddComponent<Fixed2D>();
 		crate.AddComponent<Attraction>().pullTarget = sensor.transform;
 		Crate crateScript = crate.AddComponent<Crate>();

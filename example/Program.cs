@@ -21,11 +21,7 @@ public static class Program {
 			case "--prefs": prefsFile = value; i++; break;
 			case "--first-scene": firstScene = value; i++; break;
 			case "--language": Application.systemLanguage = (SystemLanguage)Enum.Parse(typeof(SystemLanguage), value, true); i++; break;
-			case "--screen":
-				Screen.width = int.Parse(value.Split('x')[0]);
-				Screen.height = int.Parse(value.Split('x')[1]);
-				i++;
-				break;
+			case "--screen": Host.ScreenSize(value); i++; break;
 			case "--gpu": SystemInfo.graphicsDeviceName = value; i++; break;
 			case "--device-model": SystemInfo.deviceModel = value; i++; break;
 			case "--generation": iPhoneSettings.generation = (iPhoneGeneration)Enum.Parse(typeof(iPhoneGeneration), value, true); i++; break;

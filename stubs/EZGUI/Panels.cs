@@ -53,12 +53,20 @@ public class UIPanel : MonoBehaviour {
 /// <summary>
 /// Moves through the UIPanels on its children, in child order, starting on the first. A move dismisses
 /// the current panel (deactivated when its dismiss transition ends), activates the next and brings it
-/// in, and deactivates the other panels. Until the first move, panels keep the active state the scene
-/// gave them.
+/// in, and deactivates the other panels. At its Start, after the scripts made before it have found
+/// their pages in their own Start, only the first panel stays active.
 /// </summary>
 public class UIPanelManager : MonoBehaviour {
 	private List<UIPanel> _panels;
 	private UIPanel _current;
+
+	private void Start() {
+		foreach (UIPanel panel in Panels()) {
+			if (panel != _current) {
+				panel.gameObject.SetActiveRecursively(false);
+			}
+		}
+	}
 
 	public void MoveForward() {
 		Move(1, "Dismiss Forward", "Bring In Forward");

@@ -115,6 +115,7 @@ public static partial class Engine {
 		}
 		SendToRunning("Update", null, false, true);
 		RunCoroutines(false);
+		AdvanceAnimations();
 		SendToRunning("LateUpdate", null, false, true);
 		SendToRunning("OnGUI", null, false, true);
 		Time._inEndOfFrame = true;
@@ -490,7 +491,20 @@ public static partial class Engine {
 		return list;
 	}
 
-	internal static void SendToRunning(string name, object arg, bool withArg, bool startedOnly) {
+	// Each enabled Animation on an active object moves its playing states on.
+	static void AdvanceAnimations() {
+		foreach (GameObject go in _objects.ToArray()) {
+			if (go._active && go.InScene) {
+				foreach (Component c in go._components.ToArray()) {
+					if (c is Animation animation && animation.enabled) {
+						animation.Advance(Time.deltaTime);
+					}
+				}
+			}
+		}
+	}
+
+		internal static void SendToRunning(string name, object arg, bool withArg, bool startedOnly) {
 		foreach (MonoBehaviour mb in Running()) {
 			if (IsRunning(mb) && (mb._started || !startedOnly)) {
 				Send(mb, name, arg, withArg);

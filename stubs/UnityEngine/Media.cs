@@ -156,7 +156,7 @@ public class AnimationState {
 	}
 }
 
-// Moves nothing; records which animations play.
+// Moves nothing; records which animations play and advances their time.
 public class Animation : Behaviour {
 	Dictionary<string, AnimationState> _states = new Dictionary<string, AnimationState>();
 	List<string> _playing = new List<string>();
@@ -199,6 +199,13 @@ public class Animation : Behaviour {
 
 	public bool IsPlaying(string name) {
 		return _playing.Contains(name);
+	}
+
+	// Each frame a playing state's time moves on by deltaTime x speed.
+	internal void Advance(float deltaTime) {
+		foreach (string name in _playing) {
+			this[name].time += deltaTime * this[name].speed;
+		}
 	}
 
 	internal override void AfterCopy() {

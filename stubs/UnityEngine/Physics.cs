@@ -56,16 +56,22 @@ public static partial class Engine {
 		return c;
 	}
 
-	// One fixed step: bodies move, registered trigger pairs get OnTriggerStay.
+	// One fixed step: bodies move, joints hold theirs, registered trigger pairs get OnTriggerStay.
 	static void StepPhysics(float dt) {
+		var joints = new List<FixedJoint>();
 		foreach (GameObject go in _objects.ToArray()) {
 			if (go._active && go.InScene) {
 				foreach (Component c in go._components.ToArray()) {
 					if (c is Rigidbody body && !body._destroyed) {
 						body.Step(dt);
+					} else if (c is FixedJoint joint && !joint._destroyed) {
+						joints.Add(joint);
 					}
 				}
 			}
+		}
+		foreach (FixedJoint joint in joints) {
+			joint.Hold();
 		}
 		_triggers.RemoveAll(p => p.a == null || p.b == null || p.a.collider == null || p.b.collider == null);
 		foreach ((GameObject a, GameObject b) in _triggers.ToArray()) {
@@ -203,8 +209,36 @@ public class MeshCollider : Collider {
 	public Mesh sharedMesh { get; set; }
 }
 
+// Keeps its body at its offset from connectedBody (taken when connected), moving with it, while
+// breakForce is at least the body's weight; a smaller breakForce holds nothing.
 public class FixedJoint : Component {
 	public float breakForce { get; set; } = Mathf.Infinity;
+
+	Rigidbody _connected;
+	Vector3 _offset;       // the body's position in the connected body's space
+	Quaternion _rotation;  // the body's rotation against the connected body's
+
+	public Rigidbody connectedBody {
+		get { return _connected; }
+		set {
+			_connected = value;
+			if (value != null) {
+				_offset = value.transform.InverseTransformPoint(transform.position);
+				_rotation = Quaternion.Inverse(value.rotation) * transform.rotation;
+			}
+		}
+	}
+
+	internal void Hold() {
+		Rigidbody body = rigidbody;
+		if (_connected == null || body == null || breakForce < body.mass * Physics.gravity.magnitude) {
+			return;
+		}
+		transform.position = _connected.transform.TransformPoint(_offset);
+		transform.rotation = _connected.rotation * _rotation;
+		body.velocity = _connected.velocity;
+		body.angularVelocity = _connected.angularVelocity;
+	}
 }
 
 // What OnCollisionEnter receives: the other object, its collider and body, and the contact.

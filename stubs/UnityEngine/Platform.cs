@@ -323,7 +323,8 @@ public enum iPhoneGeneration {
 
 public static class iPhoneSettings {
 	public static iPhoneGeneration generation { get; set; } = iPhoneGeneration.Unknown;
-	public static string model { get; set; } = "Stand-in";
+	// The device model, as SystemInfo.deviceModel (the host sets it).
+	public static string model { get { return SystemInfo.deviceModel; } }
 }
 
 public enum iPhoneMovieControlMode {

@@ -19,12 +19,14 @@ public class BuildFlagTests : InGame {
 
 		GlobalSettings.Instance.requestAds = true;
 		Open(0, 0);
-		AdSystem.Instance.adAvailable = true;
 		Play();
 		Assert.Contains("AdSystem: no ad available", Output);
-		Assert.Equal("Game HUD", AdSystem.Instance.ListenerName);
-		Assert.False(AdSystem.Instance.adAvailable);
 		Assert.Equal(1, AdSystem.Instance.Anchor);
+
+		// The service's answer reaches the HUD, whose AdFailed clears the flag.
+		AdSystem.Instance.adAvailable = true;
+		AdSystem.Instance.RequestAd();
+		Assert.False(AdSystem.Instance.adAvailable);
 	}
 
 	[Fact]

@@ -8,9 +8,11 @@ public class InstructionsTests : MenuTest {
 		Run("run 0.2", "key RightArrow");
 		Assert.Equal("The Goal", Text("Title Label")); // input waits for the intro
 		Assert.Equal(1, UserData.Instance.GetIntOption("HAS_SEEN_INSTRUCTIONS"));
-		Assert.Equal(LangUtil.phrases[(int)Phrases.INSTRUCTIONS_2_MOBILE_DESC], Text("Instructions 2/Instructions Text"));
+		Assert.Null(GameObject.Find("Instructions 2/Instructions Text")); // only the first page starts shown
 
-		Run("run 1.5", "key RightArrow", "click \"Arrow Right\"");
+		Run("run 1.5", "key RightArrow");
+		Assert.Equal(LangUtil.phrases[(int)Phrases.INSTRUCTIONS_2_MOBILE_DESC], Text("Instructions 2/Instructions Text"));
+		Run("click \"Arrow Right\"");
 		Assert.Equal("Hazards", Text("Title Label"));
 		Assert.False(AchievementManager.Instance.GetAchievement("21").isAchieved);
 

@@ -82,6 +82,7 @@ public class LevelObjectTests : InGame {
 		Assert.True(lantern.lanternEmitter.emit && tiki.IsPlaying("SuccessJump"));
 		Star star = Get("Star3").GetComponent<Star>();
 		Run("run 1.1");
+		Assert.True(tiki.IsPlaying("SuccessDance"));
 		Assert.Equal(star.attractionForce, star.GetComponent<Attraction>().pullForce);
 		float distance = (star.transform.position - Get("/Platform").transform.position).magnitude;
 		Run("run 0.5");
@@ -112,6 +113,20 @@ public class LevelObjectTests : InGame {
 		platform.angularVelocity = new Vector3(0f, 0f, 8f);
 		Run("run 1", "trigger Crate Island", "run 1.6", "run 3");
 		Assert.Equal(1, Count("9"));
+	}
+
+	[Fact]
+	public void NoviceHandlingCarriesTheCrateOnThePlatformAndExpertLeavesItFree() {
+		Enter(0, 0);
+		Play();
+		Run("key RightArrow 1");
+		Assert.Equal(2f, (Get("/Crate").transform.position - Get("/Platform").transform.position).magnitude, 3);
+
+		UserData.Instance.SetBoolOption("OPTION_NOVICEHANDLING", false);
+		Open(0, 0);
+		Play();
+		Run("key RightArrow 1");
+		Assert.NotEqual(2f, (Get("/Crate").transform.position - Get("/Platform").transform.position).magnitude, 3);
 	}
 
 	[Fact]

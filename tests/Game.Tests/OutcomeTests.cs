@@ -53,9 +53,11 @@ public class OutcomeTests : InGame {
 		Vector3 start = crate.transform.position;
 		Play();
 
-		// Resting: the idle crate fails on every physics step, but only the first one counts.
-		crate.rigidbody.useGravity = false;
-		crate.rigidbody.velocity = Vector3.zero;
+		// Resting (the crate rides on the platform): the idle crate fails on every physics step, but
+		// only the first one counts.
+		Rigidbody platform = Get("/Platform").rigidbody;
+		platform.useGravity = false;
+		platform.velocity = Vector3.zero;
 		Run("run 2.9");
 		Assert.False(Level.failed);
 		Run("run 0.2", "run 1");

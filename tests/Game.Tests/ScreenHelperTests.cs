@@ -7,9 +7,7 @@ public class ScreenHelperTests : Fresh {
 	public void AWindowResizeMovesTheMainMenuCornerButtons() {
 		Launch();
 		Run("run 9");
-		Screen.width = 1280;
-		Screen.height = 720;
-		Run("run 0.2");
+		Run("screen 1280x720", "run 0.2");
 		Vector3 music = GameObject.Find("Music Button").transform.position;
 		Assert.Equal(-640f + 85f, music.x, 3);
 		Assert.Equal(360f - 85f, music.y, 3);
