@@ -20,4 +20,18 @@ public class LanguageTests : Fresh {
 		Assert.Equal(LangUtil.achievementNames[achievement.localId][0], achievement.title);
 		Assert.DoesNotContain(LangUtil.phrases, p => p.StartsWith("Default phrase"));
 	}
+
+	[Theory]
+	[InlineData("en")] [InlineData("fr")] [InlineData("it")] [InlineData("de")] [InlineData("es")]
+	[InlineData("pt")] [InlineData("ja")] [InlineData("ko")] [InlineData("zh")] [InlineData("ru")]
+	public void EveryLanguageTheGameOffersHasEachPhraseCampaignLevelAndAchievement(string lang) {
+		LevelManifestManager.Instance.LoadLevelData();
+		LangUtil.currentLang = lang;
+		Assert.DoesNotContain(LangUtil.phrases, p => p.StartsWith("Default phrase"));
+		Assert.Equal(LevelManifestManager.Instance.NumCampaigns(), LangUtil.campaignNames.Count);
+		for (int i = 0; i < LevelManifestManager.Instance.NumCampaigns(); i++) {
+			Assert.DoesNotContain(LevelManifestManager.Instance.GetCampaign(i).levels, l => l.levelName == "No Language Data");
+		}
+		Assert.DoesNotContain(AchievementManager.Instance.achievementList, a => a.title == "No Language Data");
+	}
 }
