@@ -504,7 +504,7 @@ public static partial class Engine {
 		}
 	}
 
-		internal static void SendToRunning(string name, object arg, bool withArg, bool startedOnly) {
+	internal static void SendToRunning(string name, object arg, bool withArg, bool startedOnly) {
 		foreach (MonoBehaviour mb in Running()) {
 			if (IsRunning(mb) && (mb._started || !startedOnly)) {
 				Send(mb, name, arg, withArg);
