@@ -35,7 +35,7 @@ public class GameFailure : IGameGUI
 	
 	public override void Initialize()
 	{
-		// Don't re-initialize
+		// Only a disabled screen is (re)initialized
 		if (currState != IGameGUI.GameGUIState.DISABLED) 
 			return;
 		
@@ -44,7 +44,10 @@ public class GameFailure : IGameGUI
 		this.gameObject.SetActiveRecursively(true);
 		
 		base.Initialize();
-		CreateTransitions();
+		// Built once: a later failure's text fade-ins still end at the colours the texts were set with,
+		// not at the clear the fade-out left them.
+		if (_failTransIn == null)
+			CreateTransitions();
 		
 		// Fonts
 		failedText.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);

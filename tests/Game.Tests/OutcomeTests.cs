@@ -71,8 +71,10 @@ public class OutcomeTests : InGame {
 		Assert.False(Level.failed);
 		Assert.Equal(start, crate.transform.position);
 
-		Run("collide Crate Terrain 30", "run 1");
+		Run("collide Crate Terrain 30", "run 1.5");
 		Assert.Equal(LevelManager.FailureType.TERRAIN, Level.failType);
+		// A second failure fades its texts in as the first did.
+		Assert.Equal(1f, Get("Failure/Title").GetComponent<SpriteText>().color.a);
 		Assert.True(UserData.Instance.IsBonusLevelUnlocked(BonusLevels.BonusLevelIds[6]));
 		Run("key R", "run 3.7");
 
