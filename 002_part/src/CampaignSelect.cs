@@ -434,14 +434,16 @@ public class CampaignSelect : MonoBehaviour
 		if (uiMan.blockInput || mBox.isActive)
 			return;
 		
-		CampaignData ld = LevelManifestManager.Instance.GetCampaign(_currIndex);
+		// A page past the manifest's campaigns keeps its inactive default, so it opens the bonus
+		// campaign as an inactive one does.
+		CampaignData ld = _currIndex < LevelManifestManager.Instance.NumCampaigns() ? LevelManifestManager.Instance.GetCampaign(_currIndex) : LevelManifestManager.Instance.bonusCampaign;
 		if(GlobalSettings.Instance.restrictBonusLevels && ld.isBonus)
 		{
 			AlertLockedLevels();
 			return;
 		}
 		
-		GlobalSettings.Instance.campaign = LevelManifestManager.Instance.GetCampaign(_currIndex);
+		GlobalSettings.Instance.campaign = ld;
 		// An inactive campaign reached by the arrows opens the bonus campaign.
 		if(!GlobalSettings.Instance.campaign.isActive)
 			GlobalSettings.Instance.campaign = LevelManifestManager.Instance.bonusCampaign;

@@ -14,7 +14,7 @@ public class Fader : MonoBehaviour
 	
 	public ParticleAnimator[] fireAnimators;
 	public float fireAnimationIntensity;
-	private Color[] _origFireColors;
+	private Color[][] _origFireColors;
 	
 	public ParticleAnimator firefliesAnimator;
 	public float firefliesAnimationIntensity;
@@ -61,8 +61,8 @@ public class Fader : MonoBehaviour
 					
 				leafMaterial.color = _origLeafColor;
 				
-				foreach( ParticleAnimator anim in fireAnimators )
-					anim.colorAnimation = _origFireColors;
+				for( int f=0; f < fireAnimators.Length; ++f )
+					fireAnimators[f].colorAnimation = _origFireColors[f];
 				firefliesAnimator.colorAnimation = _origFirefliesColors;
 				
 				// The leading slash limits the search to root objects. When it is absent, nothing
@@ -114,11 +114,14 @@ public class Fader : MonoBehaviour
 				_origLeafColor = leafMaterial.color;
 				// For example, (0.6, 0.4, 0.2) becomes (0.3, 0.2, 0.1), and alpha is forced to 1.
 				leafMaterial.color = new Color( leafMaterial.color.r/2.0f, leafMaterial.color.g/2.0f, leafMaterial.color.b/2.0f, 1.0f );
-				foreach( ParticleAnimator anim in fireAnimators )
+				// Each fire keeps its own saved ramp.
+				_origFireColors = new Color[fireAnimators.Length][];
+				for( int f=0; f < fireAnimators.Length; ++f )
 				{
+					ParticleAnimator anim = fireAnimators[f];
 					Color[] cols = anim.colorAnimation;
-					_origFireColors = new Color[cols.Length];
-					Array.Copy( cols, _origFireColors, cols.Length );
+					_origFireColors[f] = new Color[cols.Length];
+					Array.Copy( cols, _origFireColors[f], cols.Length );
 					for( int i=0; i < cols.Length; ++i )
 					{
 						// Color * float scales alpha as well. With intensity 0.5, (1, 0.8, 0.4, 1)

@@ -91,9 +91,6 @@ public class GameIntro : MonoBehaviour {
 			ap.mode = EZAnimation.ANIM_MODE.To;
 			ap.vec = new Vector3(0.75f, 0.75f, 0.75f);
 			_scaleOut.MainSubject = gameObject;
-			// _active is set only when _scaleOut is first created, so the fader fades out on exit
-			// only after the first Activate.
-			_active = true;
 		}
 		
 		if(_fadeIn == null) {
@@ -199,6 +196,8 @@ public class GameIntro : MonoBehaviour {
 		
 		_isActive = true;
 		
+		// Every Activate dims, so the exit that follows fades the fader out again.
+		_active = true;
 		fader.SetAlpha(0.5f);
 		
 		_gameCamera = Camera.main.GetComponent(typeof(GameCamera)) as GameCamera;

@@ -227,8 +227,8 @@ public class GameStateGUI : MonoBehaviour, AdMobListener
     {
         stupidFix.SetActiveRecursively(true);
         // Time is banked before the timer resets; after RestartTimer the HUD time no longer holds
-        // this attempt.
-        float totalTime = UserData.Instance.AddTotalPlayTime(hud.GetTime());
+        // this attempt. A failed attempt was already banked by OnFailure.
+        float totalTime = UserData.Instance.AddTotalPlayTime(_currentState == GameState.Failure ? 0f : hud.GetTime());
         BonusLevels.UnlockBonus4(totalTime);
         intro.Deactivate();
 		

@@ -60,8 +60,8 @@ public class ISocialMedia
 
 	public virtual void Init(bool login)
 	{
-		// Login is marked as wanted whatever the argument is, and setup finishes at once.
-		userWantsLogin = true;
+		// Login is marked as wanted as the caller asks, and setup finishes at once.
+		userWantsLogin = login;
 		OnInitialized();
 	}
 

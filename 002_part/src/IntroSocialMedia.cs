@@ -173,6 +173,7 @@ public class IntroSocialMedia : MonoBehaviour
 		// Unsubscribed here so a later init event does not trigger another load.
 		ISocialMedia.OnInitializedEvt -= OnSocialMediaInitialized;
 		cancel.SetActiveRecursively(false);
+		txtStatus.gameObject.SetActiveRecursively(true);
 		txtStatus.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
 		txtStatus.Text = LangUtil.phrases[85];
 		// Loads asynchronously so the status text stays visible while the menu loads.

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 using UnityEngine;
 
@@ -96,9 +97,10 @@ public class LevelManifestManager {
 		if(node.HasAttribute("id")) { level.id = node.GetAttribute("id"); }
 		
 		if(node.HasAttribute("file")) { level.fileName = node.GetAttribute("file"); }
-		// Parsed in the current culture. A missing attribute leaves the value at 0.
-		if(node.HasAttribute("goldTime")) { level.goldTime = Convert.ToSingle(node.GetAttribute("goldTime")); }
-		if(node.HasAttribute("silverTime")) { level.silverTime = Convert.ToSingle(node.GetAttribute("silverTime")); }
+		// Parsed with a decimal point whatever the device's culture. A missing attribute leaves the
+		// value at 0.
+		if(node.HasAttribute("goldTime")) { level.goldTime = Convert.ToSingle(node.GetAttribute("goldTime"), CultureInfo.InvariantCulture); }
+		if(node.HasAttribute("silverTime")) { level.silverTime = Convert.ToSingle(node.GetAttribute("silverTime"), CultureInfo.InvariantCulture); }
 		
 		if(node.HasAttribute("title")) { name = node.GetAttribute("title"); }
 		

@@ -409,7 +409,8 @@ public class LevelSelection : MonoBehaviour
 		mBox.label = LangUtil.phrases[86];
 		mBox.Initialize();
 		
-		// Adds a handler each time the box opens, so opening it again adds another one.
+		// Removed first, so opening the box again keeps a single handler.
+		mBox.OnMessageBoxClosedEvt -= OnMessageBoxClosed;
 		mBox.OnMessageBoxClosedEvt += OnMessageBoxClosed;
 		mBox.Activate();
 	}

@@ -888,6 +888,11 @@ public class MainMenu : MonoBehaviour
 	private IEnumerator DoEscape()
 	{
 		yield return new WaitForSeconds(0.5f);
+		// An exit begun during the delay keeps its scene.
+		if( uiMan.blockInput == true )
+		{
+			yield break;
+		}
         // Clears the saved fullscreen preference so the next launch starts windowed.
         PlayerPrefs.SetInt("Screenmanager Is Fullscreen mode", 0);
 		OnExitBtnClick();

@@ -187,6 +187,8 @@ public class MessageBox : MonoBehaviour {
         for (int i = 0; i < _buttons.Count; i++) {
             _buttons[i].RemoveInputDelegate(OnButtonClicked);
         }
+        // A box closed during its fade-in attaches no click handlers when the fade-in ends.
+        _bgFadeIn.RemoveTransitionEndDelegate(OnActivateComplete);
         
         // _selectedIndex must be set before this call. It indexes _buttons directly, so it must be
         // below _buttons.Count.
@@ -234,7 +236,8 @@ public class MessageBox : MonoBehaviour {
 
     private void OnEscClicked()
     {
-        if (!_isActive) { return; }
+        // Ignored once a choice is made: the box stays active until its fade-out ends.
+        if (!_isActive || _bgFadeOut.IsRunning()) { return; }
         
         // default to the first index
         SelectIndex(0);

@@ -25,12 +25,14 @@ public class OptionsOpenFeint : MonoBehaviour
         p.vec = new Vector3(0.5f, 0.5f, 0.5f);
 
 		_isStarted = true;
+		// The first OnEnable came before Start, so the panel refreshes and subscribes here.
+		OnEnable();
 	}
 
 	void OnEnable ()
 	{
-        // The first OnEnable comes before Start and returns here. Later enables refresh the texts
-        // and subscribe.
+        // The first OnEnable comes before Start and returns here; Start calls it again. Each call
+        // refreshes the texts and subscribes.
         if (!_isStarted) { return; }
 
         if (SocialMedia.Instance.IsUserLoggedIn())

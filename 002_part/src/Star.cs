@@ -31,8 +31,8 @@ public class Star : MonoBehaviour {
     /// </summary>
     void Update () 
     {
-        // The countdown runs only until capture begins. Restart clears both the flag and the
-        // counter, so a reused star times again from zero.
+        // The countdown runs only until capture begins. Restart clears the flag and the counter
+        // and turns gravity back on, so a reused star times again from zero.
         if (!_triggered)
         {
             _counter += Time.deltaTime;
@@ -82,6 +82,7 @@ public class Star : MonoBehaviour {
         _triggered = false;
         _counter = 0;
         _attractionScript.pullForce = 0.0f;
+        rigidbody.useGravity = true;
         gameObject.SetActiveRecursively(false);
     }
 

@@ -45,11 +45,11 @@ public class SteamBlock : Triggerable
 			}
 		}
 
-        // Timed cycling happens only when offTime is positive. Otherwise the state changes only
-        // through the trigger.
+        // Timed cycling happens only when offTime is positive, starting with the period of the
+        // current state. Otherwise the state changes only through the trigger.
         _toggleTime = offTime > 0;
         _currTime = 0;
-        _currTimeLimit = offTime > 0 ? onTime : 0;
+        _currTimeLimit = offTime > 0 ? (_currentAction ? onTime : offTime) : 0;
         _delayTimer = 0;
 
         _particles.ClearParticles();

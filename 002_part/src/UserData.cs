@@ -378,7 +378,8 @@ public class UserData {
         }
 
         // The handler must be subscribed before Initialize is called, or a leaderboard that
-        // becomes ready at once would be missed.
+        // becomes ready at once would be missed. It is removed first, so a second sync keeps one.
+        ISocialMedia.OnLeaderboardReadyEvt -= OnLeaderboardReady;
         ISocialMedia.OnLeaderboardReadyEvt += OnLeaderboardReady;
 
         //Submit or load leaderboards containing online data

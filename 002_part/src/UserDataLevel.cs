@@ -37,6 +37,7 @@ public class UserDataLevel {
         isComplete = false;
         isUnlocked = false;
         starCount = 0;
+        isExpert = false;
     }
 
     public void LoadVariables() {

@@ -76,6 +76,10 @@ public class GameFlowTests : InGame {
 		Assert.True(platform.angularVelocity.z > 0f);
 		Assert.True(platform.velocity.y > falling - 1.5f);
 
+		// Each fire gets its own colours back after the pause's dim.
+		ParticleAnimator[] fires = { new GameObject("Fire").AddComponent<ParticleAnimator>(), new GameObject("Fire").AddComponent<ParticleAnimator>() };
+		fires[1].colorAnimation = new[] { Color.black, Color.gray };
+		Gui.fader.fireAnimators = fires;
 		Run("click \"Pause Button\"", "run 1");
 		Assert.Equal(GameStateGUI.GameState.Paused, State);
 		float paused = hud.GetTime();
@@ -86,6 +90,8 @@ public class GameFlowTests : InGame {
 		Assert.Equal(GameStateGUI.GameState.Countdown, State);
 		Run("run 3.1", "run 0.5");
 		Assert.Equal(GameStateGUI.GameState.Play, State);
+		Assert.Equal(Color.white, fires[0].colorAnimation[0]);
+		Assert.Equal(new[] { Color.black, Color.gray }, fires[1].colorAnimation);
 
 		Run("click \"HUD/Restart Button\"", "run 0.1");
 		Assert.Equal(GameStateGUI.GameState.Countdown, State);

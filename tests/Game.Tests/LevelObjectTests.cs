@@ -59,6 +59,11 @@ public class LevelObjectTests : InGame {
 		Assert.False(vent.isActive);
 		Run("run 2");
 		Assert.True(vent.isActive);
+
+		// A timed vent that starts off waits its off time first.
+		vent.defaultAction = false;
+		Run("key R", "run 3.1", "run 2.2");
+		Assert.True(vent.isActive);
 	}
 
 	[Fact]

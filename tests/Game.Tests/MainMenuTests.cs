@@ -17,7 +17,8 @@ public class MainMenuTests : Fresh {
 		ToMainMenu();
 		Run("click \"Play Button\"", "run 1");
 		Assert.Equal(1, UserData.Instance.GetIntOption("HAS_SEEN_INSTRUCTIONS"));
-		Run("click " + Phrase((int)Phrases.MBOX_OKAY), "run 2");
+		// Escape during the box's fade-out keeps the choice made.
+		Run("click " + Phrase((int)Phrases.MBOX_OKAY), "run 0.2", "key Escape", "run 2");
 		Assert.Equal("Instructions", Application.loadedLevelName);
 
 		Relaunch();

@@ -65,9 +65,11 @@ public class OutcomeTests : InGame {
 		Assert.Equal(GameStateGUI.GameState.Failure, State);
 		Assert.Equal("Failed!", Text("Failure/Title"));
 		Assert.Equal(1, Lines("Lift Off Failure"));
+		float banked = PlayerPrefs.GetFloat(UserData.TotalPlayTime);
 		Run("click \"Failure/Restart Button\"", "run 0.1");
 		Run("run 3.6");
 		Assert.Equal(GameStateGUI.GameState.Play, State);
+		Assert.Equal(banked, PlayerPrefs.GetFloat(UserData.TotalPlayTime));
 		Assert.False(Level.failed);
 		Assert.Equal(start, crate.transform.position);
 
