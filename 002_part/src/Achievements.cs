@@ -46,9 +46,9 @@ public class Achievements : MonoBehaviour {
         AchievementManager.Instance.DownloadFromOnline();
         
         TitleLabel.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
-        TitleLabel.Text = LangUtil.phrases[37];
+        TitleLabel.Text = LangUtil.phrases[(int)Phrases.ACH_TITLE];
         backButton.spriteText.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
-        backButton.Text = LangUtil.phrases[2];
+        backButton.Text = LangUtil.phrases[(int)Phrases.BACK];
 
         _listTransIn = new EZTransition("ListTransIn");
         AnimParams animParams = _listTransIn.AddElement(EZAnimation.ANIM_TYPE.Scale);
@@ -263,7 +263,7 @@ public class Achievements : MonoBehaviour {
             ai.SetData(list[i]);
         }
         
-        string label = LangUtil.phrases[38];
+        string label = LangUtil.phrases[(int)Phrases.ACH_EARNED];
         // The placeholders 1P, 2P and 3P in the phrase become earned count, total count and user
         // points.
         label = label.Replace("1P", AchievementManager.Instance.earnedCount.ToString());

@@ -33,7 +33,7 @@ public class CampaignGraphic : MonoBehaviour {
             button.Data = cd.campaignIndex;
         }
         else {
-            titleText.Text = LangUtil.phrases[97];
+            titleText.Text = LangUtil.phrases[(int)Phrases.CAMPAIGN_COMINGSOON];
             percCompleteText.Text = string.Empty;
         }
 	}

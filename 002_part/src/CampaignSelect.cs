@@ -85,7 +85,7 @@ public class CampaignSelect : MonoBehaviour
 		
 		LangUtil.Initialize();
 		backArrow.spriteText.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
-		backArrow.Text = LangUtil.phrases[2];
+		backArrow.Text = LangUtil.phrases[(int)Phrases.BACK];
 		
 		CampaignGraphic bonusCampaign = null;
 		
@@ -297,9 +297,9 @@ public class CampaignSelect : MonoBehaviour
 		PositionElements();
 
 		//Initialize MessageBox
-		mBox.label = LangUtil.phrases[89];
-		mBox.prompts[0] = LangUtil.phrases[90];
-		mBox.prompts[1] = LangUtil.phrases[92];
+		mBox.label = LangUtil.phrases[(int)Phrases.DEMO_CAMPAIGNS];
+		mBox.prompts[0] = LangUtil.phrases[(int)Phrases.MBOX_OKAY];
+		mBox.prompts[1] = LangUtil.phrases[(int)Phrases.MBOX_BUYNOW];
 		mBox.Initialize();
 	}
 	

@@ -90,7 +90,7 @@ public class GameCountdown : MonoBehaviour
 	{
 		// Removed first so later taps cannot start the game again.
 		UIManager.instance.RemoveMouseTouchPtrListener(OnHitNonUITarget);
-		countText.Text = LangUtil.phrases[10];
+		countText.Text = LangUtil.phrases[(int)Phrases.GO];
 		
 		_goTransition.Start();
 		_levelManager.OnResume();

@@ -58,9 +58,9 @@ public class GameFailure : IGameGUI
 		btnMenu.spriteText.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
 		
 		// Translations
-		btnRestart.Text = LangUtil.phrases[13];
-		btnMenu.Text = LangUtil.phrases[16];
-		failedText.Text = LangUtil.phrases[17];
+		btnRestart.Text = LangUtil.phrases[(int)Phrases.RESTART];
+		btnMenu.Text = LangUtil.phrases[(int)Phrases.MENU];
+		failedText.Text = LangUtil.phrases[(int)Phrases.FAILED];
 		
 		this.gameObject.SetActiveRecursively(false);
 	}

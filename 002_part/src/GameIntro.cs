@@ -167,18 +167,18 @@ public class GameIntro : MonoBehaviour {
 		indexText.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
 		// Indices are zero-based in data and shown one-based, e.g. campaignIndex 0 and levelIndex
 		// 2 give "1.3".
-		indexText.Text = LangUtil.phrases[9] + " " + (ld.campaignIndex + 1) + "." + (ld.levelIndex + 1);
+		indexText.Text = LangUtil.phrases[(int)Phrases.LEVEL] + " " + (ld.campaignIndex + 1) + "." + (ld.levelIndex + 1);
 		titleText.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
 		titleText.Text = ld.levelName;
 		goldTimeText.Text = CommonFunctions.GenerateTimeString(ld.goldTime);
 		silverTimeText.Text = CommonFunctions.GenerateTimeString(ld.silverTime);
 		
 		pinchDragText.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
-		pinchDragText.Text = LangUtil.phrases[22];
+		pinchDragText.Text = LangUtil.phrases[(int)Phrases.INTRO_DRAGTOPREVIEW];
 		noviceText.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
-		noviceText.Text = LangUtil.phrases[24];
+		noviceText.Text = LangUtil.phrases[(int)Phrases.INTRO_CONTROLMODE_NOVICE];
 		expertText.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
-		expertText.Text = LangUtil.phrases[25];
+		expertText.Text = LangUtil.phrases[(int)Phrases.INTRO_CONTROLMODE_EXPERT];
 		
 		userTimeText.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
 		
@@ -186,7 +186,7 @@ public class GameIntro : MonoBehaviour {
 		if(ld.userDataLevel.isComplete)
 			userTimeText.Text = CommonFunctions.GenerateTimeString(ld.userDataLevel.time);
 		else
-			userTimeText.Text = LangUtil.phrases[5];
+			userTimeText.Text = LangUtil.phrases[(int)Phrases.NO_RECORD_SET];
 		
 		userStars.level = ld.userDataLevel.starCount;
 		userStars.perfection = ld.userDataLevel.perfection;
@@ -214,8 +214,8 @@ public class GameIntro : MonoBehaviour {
 		if(!UserData.Instance.GetBoolOption(UserData.HasSeenHandlingMessage)) {
 			UserData.Instance.SetBoolOption(UserData.HasSeenHandlingMessage, true);
 			
-			mBox.label = LangUtil.phrases[93] + '\n' + '\n' + LangUtil.phrases[94] + '\n' + '\n' + LangUtil.phrases[95];
-			mBox.prompts[0] = LangUtil.phrases[90];
+			mBox.label = LangUtil.phrases[(int)Phrases.MBOX_CONTROLMODE_TITLE] + '\n' + '\n' + LangUtil.phrases[(int)Phrases.MBOX_CONTROLMODE_NOVICE] + '\n' + '\n' + LangUtil.phrases[(int)Phrases.MBOX_CONTROLMODE_EXPERT];
+			mBox.prompts[0] = LangUtil.phrases[(int)Phrases.MBOX_OKAY];
 			
 			mBox.Initialize();
 			mBox.Activate();
@@ -227,13 +227,13 @@ public class GameIntro : MonoBehaviour {
 		}
 		
 		startButton.spriteText.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
-		startButton.Text = LangUtil.phrases[8];
+		startButton.Text = LangUtil.phrases[(int)Phrases.START];
 		
 		menuButton.spriteText.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
-		menuButton.Text = LangUtil.phrases[16];
+		menuButton.Text = LangUtil.phrases[(int)Phrases.MENU];
 		
 		yourBestTime.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
-		yourBestTime.Text = LangUtil.phrases[4];
+		yourBestTime.Text = LangUtil.phrases[(int)Phrases.YOUR_BEST_TIME];
 		
 		_scaleIn.Start();
 		_fadeIn.Start();

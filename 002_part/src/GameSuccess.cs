@@ -491,17 +491,17 @@ public class GameSuccess : MonoBehaviour
 		newLevels.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
 		newScore.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
 		
-		newLevels.Text = LangUtil.phrases[21];
-		newScore.Text = LangUtil.phrases[20];
-		successTitle.Text = LangUtil.phrases[19];
+		newLevels.Text = LangUtil.phrases[(int)Phrases.SUCCESS_LEVELS_UNLOCKED];
+		newScore.Text = LangUtil.phrases[(int)Phrases.SUCCESS_HIGH_SCORE];
+		successTitle.Text = LangUtil.phrases[(int)Phrases.SUCCESS_TITLE];
 		
 		menuBtn.spriteText.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
 		restartBtn.spriteText.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
 		nextLevelBtn.spriteText.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
 		
-		menuBtn.Text = LangUtil.phrases[16];
-		restartBtn.Text = LangUtil.phrases[13];
-		nextLevelBtn.Text = LangUtil.phrases[18];
+		menuBtn.Text = LangUtil.phrases[(int)Phrases.MENU];
+		restartBtn.Text = LangUtil.phrases[(int)Phrases.RESTART];
+		nextLevelBtn.Text = LangUtil.phrases[(int)Phrases.NEXT_LEVEL];
 		
 		gameObject.SetActiveRecursively(false);
 		#endregion
@@ -850,9 +850,9 @@ public class GameSuccess : MonoBehaviour
 	
 	private void OnDemoNextLevelPress()
 	{
-		mBox.label = LangUtil.phrases[87];
-		mBox.prompts[0] = LangUtil.phrases[90];
-		mBox.prompts[1] = LangUtil.phrases[92];
+		mBox.label = LangUtil.phrases[(int)Phrases.DEMO_LEVELS];
+		mBox.prompts[0] = LangUtil.phrases[(int)Phrases.MBOX_OKAY];
+		mBox.prompts[1] = LangUtil.phrases[(int)Phrases.MBOX_BUYNOW];
 		mBox.Initialize();
 		// Subscribes once per prompt; the handler unsubscribes itself, so opening the prompt again
 		// does not double the callback.

@@ -302,10 +302,10 @@ public class Instructions : MonoBehaviour
 		
 		// Titles needs at least four entries; the array comes from the inspector and is not
 		// resized here.
-		Titles[0] = LangUtil.phrases[27];
-		Titles[1] = LangUtil.phrases[29];
-		Titles[2] = LangUtil.phrases[33];
-		Titles[3] = LangUtil.phrases[35];
+		Titles[0] = LangUtil.phrases[(int)Phrases.INSTRUCTIONS_1_TITLE];
+		Titles[1] = LangUtil.phrases[(int)Phrases.INSTRUCTIONS_2_TITLE];
+		Titles[2] = LangUtil.phrases[(int)Phrases.INSTRUCTIONS_3_TITLE];
+		Titles[3] = LangUtil.phrases[(int)Phrases.INSTRUCTIONS_4_TITLE];
 		
 		// The pages are looked up by full hierarchy path, so renaming or moving any of these
 		// objects quietly skips its localisation.
@@ -313,14 +313,14 @@ public class Instructions : MonoBehaviour
 		if(go)
 		{
 			go.GetComponent<SpriteText>().SetFont(LanguageReferences.currFont,LanguageReferences.currMaterial);
-			go.GetComponent<SpriteText>().Text = LangUtil.phrases[28];
+			go.GetComponent<SpriteText>().Text = LangUtil.phrases[(int)Phrases.INSTRUCTIONS_1_DESC];
 		}
 
         go = GameObject.Find("GUI Components/Panel Manager Parent/Panel Manager/Instructions 2/Instructions Text");
         if (go)
         {
             go.GetComponent<SpriteText>().SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
-            go.GetComponent<SpriteText>().Text = LangUtil.phrases[31];
+            go.GetComponent<SpriteText>().Text = LangUtil.phrases[(int)Phrases.INSTRUCTIONS_2_MOBILE_DESC];
             // Unlike the text lookups, this path is not checked, so a missing Graphics object
             // throws here.
             go = GameObject.Find("GUI Components/Panel Manager Parent/Panel Manager/Instructions 2/InstBackground/Graphics");
@@ -331,18 +331,18 @@ public class Instructions : MonoBehaviour
 		if(go)
 		{
 			go.GetComponent<SpriteText>().SetFont(LanguageReferences.currFont,LanguageReferences.currMaterial);
-			go.GetComponent<SpriteText>().Text = LangUtil.phrases[34];
+			go.GetComponent<SpriteText>().Text = LangUtil.phrases[(int)Phrases.INSTRUCTIONS_3_DESC];
 		}
 		
 		go = GameObject.Find("GUI Components/Panel Manager Parent/Panel Manager/Instructions 4/Instructions Text");
 		if(go)
 		{
 			go.GetComponent<SpriteText>().SetFont(LanguageReferences.currFont,LanguageReferences.currMaterial);
-			go.GetComponent<SpriteText>().Text = LangUtil.phrases[36];
+			go.GetComponent<SpriteText>().Text = LangUtil.phrases[(int)Phrases.INSTRUCTIONS_4_DESC];
 		}
 		
 		backButton.spriteText.SetFont(LanguageReferences.currFont,LanguageReferences.currMaterial);
-		backButton.Text = LangUtil.phrases[2];
+		backButton.Text = LangUtil.phrases[(int)Phrases.BACK];
 		
 		// Korean uses a smaller title size, 98 against 120.
 		if(LangUtil.currentLang == "ko")

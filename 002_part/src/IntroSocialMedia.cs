@@ -78,22 +78,22 @@ public class IntroSocialMedia : MonoBehaviour
 		ofDescText.SetFont(currentFont, currentMaterial);
 		ofEnableFeint.spriteText.SetFont(currentFont, currentMaterial);
 		ofIgnore.spriteText.SetFont(currentFont, currentMaterial); 
-		// Phrases 82 and 84 are shared by both prompt variants.
-		ofTitleText.Text = LangUtil.phrases[78];
-		ofDescText.Text = LangUtil.phrases[79];
-		ofEnableFeint.Text = LangUtil.phrases[82];
-		ofIgnore.Text = LangUtil.phrases[84];
+		// The enable and ignore phrases are shared by both prompt variants.
+		ofTitleText.Text = LangUtil.phrases[(int)Phrases.SM_PROMPT_OF_TITLE];
+		ofDescText.Text = LangUtil.phrases[(int)Phrases.SM_PROMPT_OF_DESC];
+		ofEnableFeint.Text = LangUtil.phrases[(int)Phrases.SM_PROMPT_OF_ENABLE];
+		ofIgnore.Text = LangUtil.phrases[(int)Phrases.SM_PROMPT_IGNORE];
 		
 		ofgcTitleText.SetFont(currentFont, currentMaterial);
 		ofgcDescText.SetFont(currentFont, currentMaterial);
 		ofgcEnableFeint.spriteText.SetFont(currentFont, currentMaterial);
 		ofgcEnableGamecenter.spriteText.SetFont(currentFont, currentMaterial);
 		ofgcIgnore.spriteText.SetFont(currentFont, currentMaterial);
-		ofgcTitleText.Text = LangUtil.phrases[80];
-		ofgcDescText.Text = LangUtil.phrases[81];
-		ofgcEnableFeint.Text = LangUtil.phrases[82];
-		ofgcEnableGamecenter.Text = LangUtil.phrases[83];
-		ofgcIgnore.Text = LangUtil.phrases[84];
+		ofgcTitleText.Text = LangUtil.phrases[(int)Phrases.SM_PROMPT_OFGC_TITLE];
+		ofgcDescText.Text = LangUtil.phrases[(int)Phrases.SM_PROMPT_OFGC_DESC];
+		ofgcEnableFeint.Text = LangUtil.phrases[(int)Phrases.SM_PROMPT_OF_ENABLE];
+		ofgcEnableGamecenter.Text = LangUtil.phrases[(int)Phrases.SM_PROMPT_GC_ENABLE];
+		ofgcIgnore.Text = LangUtil.phrases[(int)Phrases.SM_PROMPT_IGNORE];
 		
 		
 	}
@@ -175,7 +175,7 @@ public class IntroSocialMedia : MonoBehaviour
 		cancel.SetActiveRecursively(false);
 		txtStatus.gameObject.SetActiveRecursively(true);
 		txtStatus.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
-		txtStatus.Text = LangUtil.phrases[85];
+		txtStatus.Text = LangUtil.phrases[(int)Phrases.SM_PROMPT_LOGGINGIN];
 		// Loads asynchronously so the status text stays visible while the menu loads.
 		Application.LoadLevelAsync("MainMenu");
 	}

@@ -53,7 +53,7 @@ public class Leaderboard : MonoBehaviour
         // get leaderboard
         ISocialMedia.OnLeaderboardReadyEvt += OnLeaderboardReady;
         statusText.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
-        statusText.Text = LangUtil.phrases[7];
+        statusText.Text = LangUtil.phrases[(int)Phrases.LOADING];
         prevButton.gameObject.SetActiveRecursively(false);
         nextButton.gameObject.SetActiveRecursively(false);
         levelTitle.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
@@ -133,43 +133,43 @@ public class Leaderboard : MonoBehaviour
 
         tabAll.gameObject.SetActiveRecursively(true);
         tabAll.spriteText.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
-        tabAll.Text = LangUtil.phrases[41];
+        tabAll.Text = LangUtil.phrases[(int)Phrases.LB_ALLTIME];
         tabAll.gameObject.SetActiveRecursively(false);
 
         tabDaily.gameObject.SetActiveRecursively(true);
         tabDaily.spriteText.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
-        tabDaily.Text = LangUtil.phrases[45];
+        tabDaily.Text = LangUtil.phrases[(int)Phrases.LB_DAILY];
         tabDaily.gameObject.SetActiveRecursively(false);
 
         tabFriends.gameObject.SetActiveRecursively(true);
         tabFriends.spriteText.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
-        tabFriends.Text = LangUtil.phrases[43];
+        tabFriends.Text = LangUtil.phrases[(int)Phrases.LB_FRIENDS];
         tabFriends.gameObject.SetActiveRecursively(false);
 
         tabUser.gameObject.SetActiveRecursively(true);
         tabUser.spriteText.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
-        tabUser.Text = LangUtil.phrases[42];
+        tabUser.Text = LangUtil.phrases[(int)Phrases.LB_USER];
         tabUser.gameObject.SetActiveRecursively(false);
 
         tabWeekly.gameObject.SetActiveRecursively(true);
         tabWeekly.spriteText.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
-        tabWeekly.Text = LangUtil.phrases[44];
+        tabWeekly.Text = LangUtil.phrases[(int)Phrases.LB_WEEKLY];
         tabWeekly.gameObject.SetActiveRecursively(false);
 
         prevButton.gameObject.SetActiveRecursively(true);
         prevButton.spriteText.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
-        prevButton.Text = LangUtil.phrases[47];
+        prevButton.Text = LangUtil.phrases[(int)Phrases.LB_PREVIOUS];
         prevButton.gameObject.SetActiveRecursively(false);
 
         nextButton.gameObject.SetActiveRecursively(true);
         nextButton.spriteText.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
-        nextButton.Text = LangUtil.phrases[46];
+        nextButton.Text = LangUtil.phrases[(int)Phrases.LB_NEXT];
         nextButton.gameObject.SetActiveRecursively(false);
 
         leaderboardLabel.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
-        leaderboardLabel.Text = LangUtil.phrases[6];
+        leaderboardLabel.Text = LangUtil.phrases[(int)Phrases.LEADERBOARD];
         backButton.spriteText.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
-        backButton.Text = LangUtil.phrases[2];
+        backButton.Text = LangUtil.phrases[(int)Phrases.BACK];
 
         PositionElements();
     }
@@ -202,7 +202,7 @@ public class Leaderboard : MonoBehaviour
         // no tabs appear and isLoading stays true, which keeps tab and page buttons inert.
         if (!SocialMedia.Instance.isNetworkConnected())
         {
-            statusText.Text = LangUtil.phrases[40];
+            statusText.Text = LangUtil.phrases[(int)Phrases.LB_OFFLINE];
         }
         else
         { 
@@ -318,7 +318,7 @@ public class Leaderboard : MonoBehaviour
         statusText.gameObject.SetActiveRecursively(true);
         leaderboardList.gameObject.SetActiveRecursively(false);
         
-        statusText.Text = LangUtil.phrases[7];
+        statusText.Text = LangUtil.phrases[(int)Phrases.LOADING];
 
         isLoading = true;
 
@@ -339,22 +339,22 @@ public class Leaderboard : MonoBehaviour
 
         string lbType = string.Empty;
         if (currPageType == ILeaderboard.PageType.ALL_TIME)
-            lbType = LangUtil.phrases[41];
+            lbType = LangUtil.phrases[(int)Phrases.LB_ALLTIME];
         else if (currPageType == ILeaderboard.PageType.DAY)
-            lbType = LangUtil.phrases[45];
+            lbType = LangUtil.phrases[(int)Phrases.LB_DAILY];
         else if (currPageType == ILeaderboard.PageType.WEEK)
-            lbType = LangUtil.phrases[44];
+            lbType = LangUtil.phrases[(int)Phrases.LB_WEEKLY];
         else if (currPageType == ILeaderboard.PageType.USER)
-            lbType = LangUtil.phrases[41];
+            lbType = LangUtil.phrases[(int)Phrases.LB_ALLTIME];
         else if (currPageType == ILeaderboard.PageType.FRIENDS)
-            lbType = LangUtil.phrases[43];
+            lbType = LangUtil.phrases[(int)Phrases.LB_FRIENDS];
 
         // Only English gets the long label with view name; other languages show just the page
         // number.
         if (LangUtil.currentLang == "en")
-            leaderboardLabel.Text = LangUtil.phrases[6] + " (" + lbType + " " + LangUtil.phrases[48] + ": " + _pageIndex + ")";
+            leaderboardLabel.Text = LangUtil.phrases[(int)Phrases.LEADERBOARD] + " (" + lbType + " " + LangUtil.phrases[(int)Phrases.LB_PAGE] + ": " + _pageIndex + ")";
         else
-            leaderboardLabel.Text = LangUtil.phrases[48] + ": "  + _pageIndex;
+            leaderboardLabel.Text = LangUtil.phrases[(int)Phrases.LB_PAGE] + ": "  + _pageIndex;
 
         UpdateTabs();
         UpdateList();
@@ -370,7 +370,7 @@ public class Leaderboard : MonoBehaviour
         if (_scoreData.Count == 0)
         {
             statusText.gameObject.SetActiveRecursively(true);
-            statusText.Text = LangUtil.phrases[39];
+            statusText.Text = LangUtil.phrases[(int)Phrases.LB_NOSCORES];
             // An empty page still offers Previous when past page one, so paging beyond the end can
             // be undone.
             if (_pageIndex > 1)

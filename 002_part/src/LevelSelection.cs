@@ -79,9 +79,9 @@ public class LevelSelection : MonoBehaviour
 		
 		completeText.Text = CommonFunctions.GeneratePercentCompletePhrases(_campaign.percentComplete);
 		
-		btnLeaderboard.Text = LangUtil.phrases[6];
-		btnPlay.Text = LangUtil.phrases[0];
-		btnBack.Text = LangUtil.phrases[2];
+		btnLeaderboard.Text = LangUtil.phrases[(int)Phrases.LEADERBOARD];
+		btnPlay.Text = LangUtil.phrases[(int)Phrases.PLAY_BUTTON];
+		btnBack.Text = LangUtil.phrases[(int)Phrases.BACK];
 	}
 	
 	void StartTransitions()
@@ -404,9 +404,9 @@ public class LevelSelection : MonoBehaviour
 	
 	void OnLeaderboardBtnClickDemo()
 	{
-		mBox.prompts[0] = LangUtil.phrases[90];
-		mBox.prompts[1] = LangUtil.phrases[92];
-		mBox.label = LangUtil.phrases[86];
+		mBox.prompts[0] = LangUtil.phrases[(int)Phrases.MBOX_OKAY];
+		mBox.prompts[1] = LangUtil.phrases[(int)Phrases.MBOX_BUYNOW];
+		mBox.label = LangUtil.phrases[(int)Phrases.DEMO_LEADERBOARDS];
 		mBox.Initialize();
 		
 		// Removed first, so opening the box again keeps a single handler.

@@ -23,7 +23,7 @@ public class LevelSummary : MonoBehaviour
 	public void UpdateLanguage()
 	{
 		yourBestTimeText.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
-		yourBestTimeText.Text = LangUtil.phrases[4];
+		yourBestTimeText.Text = LangUtil.phrases[(int)Phrases.YOUR_BEST_TIME];
 		levelName.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
 		userTimeText.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
 	}
@@ -53,7 +53,7 @@ public class LevelSummary : MonoBehaviour
 		}
 		else
 		{
-			userTimeText.Text = LangUtil.phrases[5];
+			userTimeText.Text = LangUtil.phrases[(int)Phrases.NO_RECORD_SET];
 			userRating.level = 0;
 			userRating.perfection = false;
 		}

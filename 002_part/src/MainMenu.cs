@@ -104,7 +104,7 @@ public class MainMenu : MonoBehaviour
 		playButton.spriteText.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
 		// Phrase 0 is the play label; the font is set first so the localized text renders with the
 		// current language's glyphs.
-		playButton.Text = LangUtil.phrases[0];
+		playButton.Text = LangUtil.phrases[(int)Phrases.PLAY_BUTTON];
 				
 		// BEGIN Create all animations first ------------------------
 		// playbtn
@@ -328,21 +328,21 @@ public class MainMenu : MonoBehaviour
 		AchievementManager achieveMan = AchievementManager.Instance;
 						
 		// regular message box
-		mBox.prompts[0] = LangUtil.phrases[90];
-		mBox.prompts[1] = LangUtil.phrases[92];
-		mBox.label = LangUtil.phrases[88];
+		mBox.prompts[0] = LangUtil.phrases[(int)Phrases.MBOX_OKAY];
+		mBox.prompts[1] = LangUtil.phrases[(int)Phrases.MBOX_BUYNOW];
+		mBox.label = LangUtil.phrases[(int)Phrases.DEMO_ACHIEVEMENTS];
 		mBox.Initialize();
 		
 		// message box that launches instructions menu if user indicates
-		mBoxInstruct.prompts[0] = LangUtil.phrases[84];
-		mBoxInstruct.prompts[1] = LangUtil.phrases[90];
-		mBoxInstruct.label = LangUtil.phrases[91];
+		mBoxInstruct.prompts[0] = LangUtil.phrases[(int)Phrases.SM_PROMPT_IGNORE];
+		mBoxInstruct.prompts[1] = LangUtil.phrases[(int)Phrases.MBOX_OKAY];
+		mBoxInstruct.label = LangUtil.phrases[(int)Phrases.MBOX_INSTRUCTIONS];
         mBoxInstruct.Initialize();		
 
 		// message box that offers to take user to talbevel
-		mBoxTalbeVel.prompts[0] = LangUtil.phrases[84];
-		mBoxTalbeVel.prompts[1] = LangUtil.phrases[90];
-		mBoxTalbeVel.label = LangUtil.phrases[96];
+		mBoxTalbeVel.prompts[0] = LangUtil.phrases[(int)Phrases.SM_PROMPT_IGNORE];
+		mBoxTalbeVel.prompts[1] = LangUtil.phrases[(int)Phrases.MBOX_OKAY];
+		mBoxTalbeVel.label = LangUtil.phrases[(int)Phrases.MBOX_TALBEVELWEBSITE];
         mBoxTalbeVel.Initialize();		
 		
 		AspectRatio aspect = guiCamera.GetComponent<AspectRatio>();
@@ -570,7 +570,7 @@ public class MainMenu : MonoBehaviour
 		else
 		{
 			// Phrase 7 is shown on the loading screen while the next scene loads.
-			Loading.SetLabelInstance(LangUtil.phrases[7]);
+			Loading.SetLabelInstance(LangUtil.phrases[(int)Phrases.LOADING]);
 			Loading.ActivateInstance();											
 			Application.LoadLevelAsync(_nextScene);
 		}

@@ -455,10 +455,10 @@ public class Options : MonoBehaviour
 	void UpdateLanguage()
 	{
 		// Titles
-		Titles[0] = LangUtil.phrases[57]; // Audio
-		Titles[1] = LangUtil.phrases[62]; // Display
-		Titles[2] = LangUtil.phrases[72]; // Game Options
-		Titles[3] = LangUtil.phrases[49]; // Language
+		Titles[0] = LangUtil.phrases[(int)Phrases.OP_GAMEPLAY_TITLE];
+		Titles[1] = LangUtil.phrases[(int)Phrases.OP_DISPLAY_TITLE]; // Display
+		Titles[2] = LangUtil.phrases[(int)Phrases.OP_LANG_TITLE];
+		Titles[3] = LangUtil.phrases[(int)Phrases.OP_OF_TITLE];
 
 		// Audio
 		TitleLabel.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
@@ -467,10 +467,10 @@ public class Options : MonoBehaviour
 		thrustersTitleText.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
 		thrustersDescText.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
 
-		sfxTitleText.Text = LangUtil.phrases[59]; // Sound Effects
-		musicTitleText.Text = LangUtil.phrases[58]; // Music
-		thrustersTitleText.Text = LangUtil.phrases[60]; // Invert Thrusters
-		thrustersDescText.Text = LangUtil.phrases[61]; // Inverts the ship\'s orientation
+		sfxTitleText.Text = LangUtil.phrases[(int)Phrases.OP_GAMEPLAY_SFX_TITLE]; // Sound Effects
+		musicTitleText.Text = LangUtil.phrases[(int)Phrases.OP_GAMEPLAY_MUSIC_TITLE]; // Music
+		thrustersTitleText.Text = LangUtil.phrases[(int)Phrases.OP_GAMEPLAY_INVERT_TITLE]; // Invert Thrusters
+		thrustersDescText.Text = LangUtil.phrases[(int)Phrases.OP_GAMEPLAY_INVERT_DESC]; // Inverts the ship\'s orientation
 
 		// Display
 		displayHQText.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
@@ -478,17 +478,17 @@ public class Options : MonoBehaviour
 		displayHUDTitleText.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
 		displayHUDDescText.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
 
-		displayHQText.Text = LangUtil.phrases[63]; // HIGH Quality
-		displayLQText.Text = LangUtil.phrases[65]; // LOW Quality
-		displayHUDTitleText.Text = LangUtil.phrases[66]; // Position HUD
-		displayHUDDescText.Text = LangUtil.phrases[67]; // Position the Heads-Up Display (HUD)
+		displayHQText.Text = LangUtil.phrases[(int)Phrases.OP_DISPLAY_HQ_TITLE]; // HIGH Quality
+		displayLQText.Text = LangUtil.phrases[(int)Phrases.OP_DISPLAY_LQ_TITLE]; // LOW Quality
+		displayHUDTitleText.Text = LangUtil.phrases[(int)Phrases.OP_DISPLAY_HUD_TITLE]; // Position HUD
+		displayHUDDescText.Text = LangUtil.phrases[(int)Phrases.OP_DISPLAY_HUD_DESC]; // Position the Heads-Up Display (HUD)
 
 		// current label text
 		TitleLabel.Text = Titles[_currIndex];
 		
 		// Back Button
 		backButton.spriteText.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
-		backButton.Text = LangUtil.phrases[2];
+		backButton.Text = LangUtil.phrases[(int)Phrases.BACK];
 		
 		// OpenFeint
 		optionsOpenFeint.UpdateLanguage();
@@ -539,7 +539,7 @@ public class Options : MonoBehaviour
 	void OnExitTransitionEnd(EZTransition trans)
 	{
 		trans.RemoveTransitionEndDelegate(OnExitTransitionEnd);
-		Loading.SetLabelInstance(LangUtil.phrases[7]);
+		Loading.SetLabelInstance(LangUtil.phrases[(int)Phrases.LOADING]);
 		Loading.ActivateInstance();
 		Application.LoadLevelAsync("MainMenu");
 	}

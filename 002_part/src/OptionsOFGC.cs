@@ -196,7 +196,7 @@ public class OptionsOFGC : MonoBehaviour
 
         gcStatusText.Hide(true);
 
-        Loading.SetLabelInstance(LangUtil.phrases[7]);
+        Loading.SetLabelInstance(LangUtil.phrases[(int)Phrases.LOADING]);
         Loading.ActivateInstance();
     }
 
@@ -279,7 +279,7 @@ public class OptionsOFGC : MonoBehaviour
             // For zh, ru, ja and ko a fixed logged-in phrase is shown instead of the user name.
             if (LangUtil.currentLang != "zh" && LangUtil.currentLang != "ru" && LangUtil.currentLang != "ja" && LangUtil.currentLang != "ko")
             {
-                CommonFunctions.LocalizeText(ofStatusText, LangUtil.phrases[51] + ": " + SocialMedia.Instance.GetUserName());
+                CommonFunctions.LocalizeText(ofStatusText, LangUtil.phrases[(int)Phrases.OP_OF_LOGGEDIN] + ": " + SocialMedia.Instance.GetUserName());
             }
             else
             {
@@ -298,7 +298,7 @@ public class OptionsOFGC : MonoBehaviour
         {
             if (LangUtil.currentLang != "zh" && LangUtil.currentLang != "ru" && LangUtil.currentLang != "ja" && LangUtil.currentLang != "ko")
             {
-                CommonFunctions.LocalizeText(gcStatusText, LangUtil.phrases[51] + ": " + SocialMedia.Instance.GetUserName());
+                CommonFunctions.LocalizeText(gcStatusText, LangUtil.phrases[(int)Phrases.OP_OF_LOGGEDIN] + ": " + SocialMedia.Instance.GetUserName());
             }
             else
             {

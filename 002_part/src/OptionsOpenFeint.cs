@@ -55,8 +55,8 @@ public class OptionsOpenFeint : MonoBehaviour
         btnEnable.spriteText.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
         btnSync.spriteText.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
 
-        btnDashboard.Text = LangUtil.phrases[75];
-        btnSync.Text = LangUtil.phrases[76];
+        btnDashboard.Text = LangUtil.phrases[(int)Phrases.OP_SM_DASHBOARD];
+        btnSync.Text = LangUtil.phrases[(int)Phrases.OP_SM_SYNC_DATA];
 
         if (SocialMedia.Instance.IsUserLoggedIn())
         {
@@ -127,9 +127,9 @@ public class OptionsOpenFeint : MonoBehaviour
 	{
 		// The font is set before the text, so the current language's glyphs are used.
 		txtEnable.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
-        txtEnable.Text = LangUtil.phrases[51] + ": " + SocialMedia.Instance.GetUserName();
+        txtEnable.Text = LangUtil.phrases[(int)Phrases.OP_OF_LOGGEDIN] + ": " + SocialMedia.Instance.GetUserName();
 		btnEnable.spriteText.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
-		btnEnable.Text = LangUtil.phrases[74];
+		btnEnable.Text = LangUtil.phrases[(int)Phrases.OP_SM_DISABLE_FEINT];
 
 		btnDashboard.Hide(false);
 		btnSync.Hide(false);
@@ -138,9 +138,9 @@ public class OptionsOpenFeint : MonoBehaviour
 	void OnProfileLoggedOut()
 	{
 		txtEnable.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
-        txtEnable.Text = LangUtil.phrases[50];
+        txtEnable.Text = LangUtil.phrases[(int)Phrases.OP_OF_NOTLOGGEDIN];
 		btnEnable.spriteText.SetFont(LanguageReferences.currFont, LanguageReferences.currMaterial);
-		btnEnable.Text = LangUtil.phrases[82];
+		btnEnable.Text = LangUtil.phrases[(int)Phrases.SM_PROMPT_OF_ENABLE];
 
 		btnDashboard.Hide(true);
 		btnSync.Hide(true);

@@ -8,8 +8,8 @@ public class MainMenuTests : Fresh {
 		Assert.Equal("MainMenu", Application.loadedLevelName);
 	}
 
-	private string Phrase(int index) {
-		return LangUtil.phrases[index];
+	private string Phrase(Phrases phrase) {
+		return LangUtil.phrases[(int)phrase];
 	}
 
 	[Fact]
@@ -18,7 +18,7 @@ public class MainMenuTests : Fresh {
 		Run("click \"Play Button\"", "run 1");
 		Assert.Equal(1, UserData.Instance.GetIntOption("HAS_SEEN_INSTRUCTIONS"));
 		// Escape during the box's fade-out keeps the choice made.
-		Run("click " + Phrase((int)Phrases.MBOX_OKAY), "run 0.2", "key Escape", "run 2");
+		Run("click " + Phrase(Phrases.MBOX_OKAY), "run 0.2", "key Escape", "run 2");
 		Assert.Equal("Instructions", Application.loadedLevelName);
 
 		Relaunch();
@@ -110,11 +110,11 @@ public class MainMenuTests : Fresh {
 		Run("click \"Facebook Button\"", "run 0.5");
 		Assert.Contains("OpenURL: http://www.facebook.com/examplegamepage", Output);
 		Assert.True(UserData.Instance.IsBonusLevelUnlocked(BonusLevels.BonusLevelIds[1]));
-		Assert.Equal(Phrase((int)Phrases.BONUS_02_DESC), GameObject.Find("Bonus Description").GetComponent<SpriteText>().Text);
+		Assert.Equal(Phrase(Phrases.BONUS_02_DESC), GameObject.Find("Bonus Description").GetComponent<SpriteText>().Text);
 
-		Run("click \"TalbeVel Button\"", "run 1", "click " + Phrase(84), "run 1");
+		Run("click \"TalbeVel Button\"", "run 1", "click " + Phrase(Phrases.SM_PROMPT_IGNORE), "run 1");
 		Assert.False(UserData.Instance.IsBonusLevelUnlocked(BonusLevels.BonusLevelIds[7]));
-		Run("click \"TalbeVel Button\"", "run 1", "click " + Phrase((int)Phrases.MBOX_OKAY), "run 1");
+		Run("click \"TalbeVel Button\"", "run 1", "click " + Phrase(Phrases.MBOX_OKAY), "run 1");
 		Assert.True(UserData.Instance.IsBonusLevelUnlocked(BonusLevels.BonusLevelIds[7]));
 		Assert.Contains("OpenURL: http://www.publishergames.example/blocks_android/", Output);
 
