@@ -204,7 +204,7 @@ public class Crate : MonoBehaviour {
 		if (collision.relativeVelocity.magnitude > breakLimit && !_levelManager.failed && !_levelManager.success) {
 			BreakApart(transform.position, explosionForce, showSparks:false);
 			_levelManager.OnFailure(LevelManager.FailureType.CRASH, playSound:true);
-			CommonFunctions.SetAchievementProgress("20", 1);
+			CommonFunctions.SetAchievementProgress(AchievementConstants.WreckingCrew, 1);
 		}
 		// Touching anything tagged "Level" clears perfection once for the whole attempt. Only
 		// Restart sets it again.

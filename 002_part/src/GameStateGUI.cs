@@ -264,7 +264,7 @@ public class GameStateGUI : MonoBehaviour, AdMobListener
         // level scene stays loaded; from the 20th onward the achievement call is made on every
         // restart.
         if (_restartCount >= 20)
-            CommonFunctions.SetAchievementProgress("13", 1);
+            CommonFunctions.SetAchievementProgress(AchievementConstants.PracticeMakesPerfect, 1);
         ActivateHUD();
     }
 

@@ -393,35 +393,35 @@ public class GameSuccess : MonoBehaviour
 		
 		if(_delayedMarathonMan)
 		{
-			CommonFunctions.SetAchievementProgress("15", 1);
+			CommonFunctions.SetAchievementProgress(AchievementConstants.MarathonMan, 1);
 		}
 		if(_delayedNailedIt)
 		{
-			CommonFunctions.SetAchievementProgress("22", 1);
+			CommonFunctions.SetAchievementProgress(AchievementConstants.NailedIt, 1);
 		}
 		if(_platform.Rolled)
 		{
-			CommonFunctions.SetAchievementProgress("9", 1);
+			CommonFunctions.SetAchievementProgress(AchievementConstants.DoABarrelRoll, 1);
 		}
 		if(_delayedSafeLanding)
 		{
-			CommonFunctions.SetAchievementProgress("11", 1);
+			CommonFunctions.SetAchievementProgress(AchievementConstants.SafeLanding, 1);
 		}
 		if(!_island.PlatformInside)
 		{
-			CommonFunctions.SetAchievementProgress("10", 1);
+			CommonFunctions.SetAchievementProgress(AchievementConstants.FromDowntown, 1);
 		}
 		if(LevelManager.Instance.WeightlessTime > WEIGHTLESS_LIMIT)
 		{
-			CommonFunctions.SetAchievementProgress("16", 1);
+			CommonFunctions.SetAchievementProgress(AchievementConstants.Weightless, 1);
 		}
 		if(_delayedControlledDet)
 		{
-			CommonFunctions.SetAchievementProgress("18", 1);
+			CommonFunctions.SetAchievementProgress(AchievementConstants.ControlledDetonation, 1);
 		}
 		if(_delayedSpeedDemon)
 		{
-			CommonFunctions.SetAchievementProgress("17", 1);
+			CommonFunctions.SetAchievementProgress(AchievementConstants.SpeedDemon, 1);
 		}
 		
 		_delayedEvents = true;

@@ -36,13 +36,13 @@ public class HangTen : MonoBehaviour
         if (_counter >= targetTime)
         {
             // Called every frame for as long as the hold continues past targetTime.
-            CommonFunctions.SetAchievementProgress("19", 1);
+            CommonFunctions.SetAchievementProgress(AchievementConstants.HangTen, 1);
         }   
     }
 
     void OnTriggerStay(Collider other)
     {
-        if (!AchievementManager.Instance.GetAchievement("19").isAchieved)
+        if (!AchievementManager.Instance.GetAchievement(AchievementConstants.HangTen).isAchieved)
         {
             if (other.tag == "Level")
             {

@@ -540,7 +540,7 @@ public class Instructions : MonoBehaviour
 		// The achievement call is made every time the last page is reached, including repeated
 		// presses there.
 		if (_currIndex == this.instructionsCount - 1)
-			CommonFunctions.SetAchievementProgress("21", 1);
+			CommonFunctions.SetAchievementProgress(AchievementConstants.TopoftheClass, 1);
 		
 			panelManager.MoveForward();
 		

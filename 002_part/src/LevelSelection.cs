@@ -53,9 +53,9 @@ public class LevelSelection : MonoBehaviour
 	/// Indexed by campaign index; all three arrays must stay the same length, since only the first
 	/// one's length is checked before indexing.
 	/// </summary>
-	private string[] _achMapComplete = {"0", "1", "2", "23", "29"};
-	private string[] _achMapPerfect = {"6", "7", "8", "25", "28"};
-	private string[] _achMapThreeStar = {"3", "4", "5", "24", "30"};
+	private string[] _achMapComplete = {AchievementConstants.SunnySkiesCompleted, AchievementConstants.DuskCompleted, AchievementConstants.StarlightCompleted, AchievementConstants.StormySkiesCompleted, AchievementConstants.AridWastelandCompleted};
+	private string[] _achMapPerfect = {AchievementConstants.PerfectionistVol_1, AchievementConstants.PerfectionistVol_2, AchievementConstants.PerfectionistVol_3, AchievementConstants.PerfectionistVol_4, AchievementConstants.PerfectionistVol_5};
+	private string[] _achMapThreeStar = {AchievementConstants.GoldenSkies, AchievementConstants.GoldenEvenings, AchievementConstants.GoldenStarlight, AchievementConstants.GoldenRain, AchievementConstants.GoldenWasteland};
 	
 	void LateUpdate()
 	{

@@ -103,17 +103,15 @@ public class OptionsOpenFeint : MonoBehaviour
             _selectTrans.MainSubject = btnEnable.gameObject;
             _selectTrans.Start();
 
-            // Logging out stores option 1 and logging in stores option 2. These are the values as
-            // used by UserData.
             if (SocialMedia.Instance.IsUserLoggedIn())
             {
-                UserData.Instance.SetIntOption("SOCIAL_MEDIA_PLATFORM", 1);
+                UserData.Instance.SetIntOption("SOCIAL_MEDIA_PLATFORM", (int)SocialMedia.PlatformType.NONE);
                 SocialMedia.Instance.LogOut();
                 SocialMedia.Instance.UserDeclinedSocialMedia();
             }
             else
             {
-                UserData.Instance.SetIntOption("SOCIAL_MEDIA_PLATFORM", 2);
+                UserData.Instance.SetIntOption("SOCIAL_MEDIA_PLATFORM", (int)SocialMedia.PlatformType.OPEN_FEINT);
                 SocialMedia.Instance.UserApprovedSocialMedia();
             }
         }
