@@ -9,12 +9,12 @@ public class Tapjoy
 	public static void triggerTapjoyConnect(string appid, string secret){
 		
 		//get the current activity from the player
-		using(AndroidJavaClass tapjoy = new AndroidJavaClass("com.unity3d.player.UnityPlayer")){
+		using(AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer")){
 			// the activity must declare triggerTapJoyConnect with two strings, matched by exact
 			// name at runtime; using releases the Java reference
-			using(AndroidJavaObject player = tapjoy.GetStatic<AndroidJavaObject>("currentActivity")){
+			using(AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity")){
 				//trigger a method on the current activity (simply the name of a method in the player and supplied arguments).
-				player.Call("triggerTapJoyConnect", appid, secret);
+				activity.Call("triggerTapJoyConnect", appid, secret);
 			}
 		}
 	}

@@ -249,18 +249,18 @@ public class Achievements : MonoBehaviour {
     }
     
     private void BuildAchievementsList() {
-        List<IAchievement> list = AchievementManager.Instance.achievementList;
-        for (int i = 0; i < list.Count; i++) {
+        List<IAchievement> achievements = AchievementManager.Instance.achievementList;
+        for (int i = 0; i < achievements.Count; i++) {
             AchievementIcon ai;
             // need to create a new object
-            if (i >= this.list.Count) {
+            if (i >= list.Count) {
                 ai = (AchievementIcon)Instantiate(icon);
-                this.list.AddItem(ai.listItemContainer);
+                list.AddItem(ai.listItemContainer);
             }
             else {
-                ai = this.list.GetItem(i).gameObject.GetComponent<AchievementIcon>();
+                ai = list.GetItem(i).gameObject.GetComponent<AchievementIcon>();
             }
-            ai.SetData(list[i]);
+            ai.SetData(achievements[i]);
         }
         
         string label = LangUtil.phrases[(int)Phrases.ACH_EARNED];

@@ -6,4 +6,4 @@ using System;
 /// </summary>
 public delegate UnityEngine.Object AssetLoaderDelegate( string path, System.Type type );
 public delegate string GetAssetPathDelegate( UnityEngine.Object asset );
-public delegate string GUIDFromPathDelegate( string guid );
+public delegate string GUIDFromPathDelegate( string path );

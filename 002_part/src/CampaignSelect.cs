@@ -403,13 +403,13 @@ public class CampaignSelect : MonoBehaviour
 			// Each campaign button's Data must hold its campaign index as an int, or this cast
 			// throws.
 			int index = (int)((UIButton)ptr.targetObj).Data;
-			CampaignData ld = LevelManifestManager.Instance.GetCampaign(index);
+			CampaignData cd = LevelManifestManager.Instance.GetCampaign(index);
 			
-			if(ld == null)
+			if(cd == null)
 				return;
 			
 			// Locked bonus campaigns show the store prompt and do not leave the screen.
-			if(GlobalSettings.Instance.restrictBonusLevels && ld.isBonus)
+			if(GlobalSettings.Instance.restrictBonusLevels && cd.isBonus)
 			{
 				AlertLockedLevels();
 				return;
@@ -436,14 +436,14 @@ public class CampaignSelect : MonoBehaviour
 		
 		// A page past the manifest's campaigns keeps its inactive default, so it opens the bonus
 		// campaign as an inactive one does.
-		CampaignData ld = _currIndex < LevelManifestManager.Instance.NumCampaigns() ? LevelManifestManager.Instance.GetCampaign(_currIndex) : LevelManifestManager.Instance.bonusCampaign;
-		if(GlobalSettings.Instance.restrictBonusLevels && ld.isBonus)
+		CampaignData cd = _currIndex < LevelManifestManager.Instance.NumCampaigns() ? LevelManifestManager.Instance.GetCampaign(_currIndex) : LevelManifestManager.Instance.bonusCampaign;
+		if(GlobalSettings.Instance.restrictBonusLevels && cd.isBonus)
 		{
 			AlertLockedLevels();
 			return;
 		}
 		
-		GlobalSettings.Instance.campaign = ld;
+		GlobalSettings.Instance.campaign = cd;
 		// An inactive campaign reached by the arrows opens the bonus campaign.
 		if(!GlobalSettings.Instance.campaign.isActive)
 			GlobalSettings.Instance.campaign = LevelManifestManager.Instance.bonusCampaign;

@@ -11,7 +11,7 @@ public class CommonFunctions {
 		int min = (int)Mathf.Floor(timeInSeconds / 60);
 		int sec = (int)Mathf.Floor(timeInSeconds % 60);
 		
-		int milisec = (int)(timeInSeconds * 100) % 100;
+		int hundredths = (int)(timeInSeconds * 100) % 100;
 
 		string retVal = string.Empty;
 		retVal += min;
@@ -19,16 +19,16 @@ public class CommonFunctions {
 		if(sec < 10) retVal += "0";
 		retVal += sec;
 		retVal += ":";
-		if(milisec < 10) retVal += "0";
-		retVal += milisec;
+		if(hundredths < 10) retVal += "0";
+		retVal += hundredths;
 		return retVal;
 	}
 	
 	/// <summary>
 	/// The text is parsed with Convert.ToSingle in the current culture and then treated as seconds.
 	/// </summary>
-	public static string GenerateTimeString(string timeInMS) {
-		return GenerateTimeString(Convert.ToSingle(timeInMS));
+	public static string GenerateTimeString(string timeInSeconds) {
+		return GenerateTimeString(Convert.ToSingle(timeInSeconds));
 	}
 	
 	public static string GenerateLevelIndexString(int campaignIndex, int levelIndex) {
@@ -42,10 +42,10 @@ public class CommonFunctions {
 	}
 	
 	public static string GeneratePercentCompletePhrases(float percComplete) {
-		string phrases = LangUtil.phrases[(int)Phrases.COMPLETE];
+		string phrase = LangUtil.phrases[(int)Phrases.COMPLETE];
 		string perc = GeneratePercentCompleteString(percComplete);
 		// Every lowercase x in the phrase is replaced, including any inside words.
-		return phrases.Replace("x", perc);
+		return phrase.Replace("x", perc);
 	}
 	
 	public static void AssignSubObjectsToTransition(ref EZTransition trans, GameObject obj) {
@@ -94,8 +94,8 @@ public class CommonFunctions {
 		LocalizeText(text, LangUtil.phrases[(int)phrase]);
 	}
 	
-	public static void SetAchievementProgress(string name, int progress) {
-		IAchievement ia = AchievementManager.Instance.GetAchievement(name);
+	public static void SetAchievementProgress(string id, int progress) {
+		IAchievement ia = AchievementManager.Instance.GetAchievement(id);
 		if(ia != null) {
 			ia.SetProgression(progress);
 		}

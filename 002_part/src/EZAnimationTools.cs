@@ -4,10 +4,7 @@ using UnityEngine;
 /// Shared EZ GUI animation presets, each built lazily once and then reused.
 /// </summary>
 public class EZAnimationTools {
-    /// <summary>
-    /// Despite the name, this scales to three quarters.
-    /// </summary>
-    private static Vector3 QUARTER_SCALE = new Vector3(0.75f, 0.75f, 0.75f);
+    private static Vector3 THREE_QUARTER_SCALE = new Vector3(0.75f, 0.75f, 0.75f);
     // static saved animation parameter sets
     private static AnimParams _punchScaleButtonSelect = null;
     /// <summary>
@@ -96,7 +93,7 @@ public class EZAnimationTools {
                 _scaleOutQuarter.duration = 0.5f;
                 _scaleOutQuarter.mode = EZAnimation.ANIM_MODE.To;
                 _scaleOutQuarter.easing = EZAnimation.EASING_TYPE.ExponentialOut;
-                _scaleOutQuarter.vec = QUARTER_SCALE;
+                _scaleOutQuarter.vec = THREE_QUARTER_SCALE;
             }
             return _scaleOutQuarter;
         }
@@ -111,7 +108,7 @@ public class EZAnimationTools {
                 // Scales from 0.75 back to full size, the reverse of scaleOutQuarter.
                 _scaleInQuarter.mode = EZAnimation.ANIM_MODE.FromTo;
                 _scaleInQuarter.easing = EZAnimation.EASING_TYPE.ExponentialOut;
-                _scaleInQuarter.vec = QUARTER_SCALE;
+                _scaleInQuarter.vec = THREE_QUARTER_SCALE;
                 _scaleInQuarter.vec2 = Vector3.one;
             }
             return _scaleInQuarter;

@@ -57,13 +57,13 @@ public class GameCountdown : MonoBehaviour
 	}
 	
 	
-	void OnHitNonUITarget(POINTER_INFO target)
+	void OnHitNonUITarget(POINTER_INFO ptr)
 	{
 		if (gui.currentState != GameStateGUI.GameState.Countdown)
 			return;
 		
 		// A null target means the press hit no UI control.
-		if (target.evt == POINTER_INFO.INPUT_EVENT.PRESS && target.targetObj == null)
+		if (ptr.evt == POINTER_INFO.INPUT_EVENT.PRESS && ptr.targetObj == null)
 		{
 			SkipCountdown();
 			StartGame();

@@ -176,9 +176,9 @@ public class GameSuccess : MonoBehaviour
 		
 		// The platform's local up in world space; a dot product above 0.5 means it is tilted less
 		// than 60 degrees from vertical.
-		Vector3 vc = _platform.transform.rotation * Vector3.up;
+		Vector3 platformUp = _platform.transform.rotation * Vector3.up;
 
-		if(_platform.CrateInside && Vector3.Dot(vc, Vector3.up) > 0.5f)
+		if(_platform.CrateInside && Vector3.Dot(platformUp, Vector3.up) > 0.5f)
 		{
 			_delayedSafeLanding = true;
 		}

@@ -10,7 +10,7 @@ public class GameTimer : SpriteText
 	public float currentTime;
 	public string currentTimeString = "0:00:00";
 		
-	private int _min, _sec, _msec;
+	private int _min, _sec, _hundredths;
 	#endregion
 	
 	public bool paused;
@@ -48,7 +48,7 @@ public class GameTimer : SpriteText
 		_min = (int)Mathf.Floor(currTime / 60);
 		_sec = (int)Mathf.Floor(currTime % 60);
 		// The hundredths part, e.g. 75.256 s gives 1 min, 15 s, 25 cs, shown as "1:15:25".
-		_msec = (int)(currTime * 100) % 100;
+		_hundredths = (int)(currTime * 100) % 100;
 	}
 	
 	private void GenerateTimeText()
@@ -59,8 +59,8 @@ public class GameTimer : SpriteText
 		if(_sec < 10)   currentTimeString += "0";
 		currentTimeString += _sec.ToString();
 		currentTimeString += ":";
-		if(_msec < 10)  currentTimeString += "0";
-		currentTimeString += _msec.ToString();
+		if(_hundredths < 10)  currentTimeString += "0";
+		currentTimeString += _hundredths.ToString();
 	}
 	#endregion
 }

@@ -70,13 +70,13 @@ public class ILeaderboard
 
 	public virtual void UpdateLeaderboard(PageType pt, int page)
 	{
-		GameObject gameObject = GameObject.Find("GUI Components");
-		if (gameObject == null)
+		GameObject guiComponents = GameObject.Find("GUI Components");
+		if (guiComponents == null)
 		{
 			return;
 		}
 		// Tells the GUI that leaders are loaded; nothing happens if the GUI object is absent.
-		gameObject.BroadcastMessage("OnLeadersLoaded", string.Empty);
+		guiComponents.BroadcastMessage("OnLeadersLoaded", string.Empty);
 	}
 
 	public virtual void RebuildScores()

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public delegate string PathFromGUIDDelegate(string path);
+public delegate string PathFromGUIDDelegate(string guid);
 public delegate UnityEngine.Object LoadAssetDelegate(string path, System.Type type);
 
 public interface ISpriteAggregator {

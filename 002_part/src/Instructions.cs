@@ -63,30 +63,30 @@ public class Instructions : MonoBehaviour
 		
 		// The panels grow from 30% to full size over 0.7 s after a 0.3 s delay; the sprite and
 		// text fades below share that timing so all three run together.
-		AnimParams list = _panelsTransIn.AddElement(EZAnimation.ANIM_TYPE.Scale);
-		list.duration = 0.7f;
-		list.delay = 0.3f;
-		list.mode = EZAnimation.ANIM_MODE.FromTo;
-		list.vec = new Vector3(0.3f,0.3f,0.3f);
-		list.vec2 = new Vector3(1.0f,1.0f,1.0f);
-		list.easing = EZAnimation.EASING_TYPE.ExponentialOut;
+		AnimParams ap = _panelsTransIn.AddElement(EZAnimation.ANIM_TYPE.Scale);
+		ap.duration = 0.7f;
+		ap.delay = 0.3f;
+		ap.mode = EZAnimation.ANIM_MODE.FromTo;
+		ap.vec = new Vector3(0.3f,0.3f,0.3f);
+		ap.vec2 = new Vector3(1.0f,1.0f,1.0f);
+		ap.easing = EZAnimation.EASING_TYPE.ExponentialOut;
 		
-		list = _panelsTransIn.AddElement(EZAnimation.ANIM_TYPE.FadeSprite);
-		list.duration = 0.7f;
-		list.delay = 0.3f;
-		list.mode = EZAnimation.ANIM_MODE.FromTo;
-		list.color = new Color(0.0f,0.0f,0.0f,0.0f);
-		list.color2 = new Color(1.0f,1.0f,1.0f,1.0f);
-		list.easing = EZAnimation.EASING_TYPE.ExponentialOut;
+		ap = _panelsTransIn.AddElement(EZAnimation.ANIM_TYPE.FadeSprite);
+		ap.duration = 0.7f;
+		ap.delay = 0.3f;
+		ap.mode = EZAnimation.ANIM_MODE.FromTo;
+		ap.color = new Color(0.0f,0.0f,0.0f,0.0f);
+		ap.color2 = new Color(1.0f,1.0f,1.0f,1.0f);
+		ap.easing = EZAnimation.EASING_TYPE.ExponentialOut;
 		
-		list = _panelsTransIn.AddElement(EZAnimation.ANIM_TYPE.FadeText);
-		list.duration = 0.7f;
-		list.delay = 0.3f;
-		list.mode = EZAnimation.ANIM_MODE.FromTo;
-		list.color = new Color(0.0f,0.0f,0.0f,0.0f);
+		ap = _panelsTransIn.AddElement(EZAnimation.ANIM_TYPE.FadeText);
+		ap.duration = 0.7f;
+		ap.delay = 0.3f;
+		ap.mode = EZAnimation.ANIM_MODE.FromTo;
+		ap.color = new Color(0.0f,0.0f,0.0f,0.0f);
 		// Text fades to opaque black, not white, unlike the sprite fade above.
-		list.color2 = new Color(0.0f,0.0f,0.0f,1.0f);
-		list.easing = EZAnimation.EASING_TYPE.ExponentialOut;
+		ap.color2 = new Color(0.0f,0.0f,0.0f,1.0f);
+		ap.easing = EZAnimation.EASING_TYPE.ExponentialOut;
 		
 		_panelsTransIn.MainSubject = panelManagerParent;
 		Component[] comps = panelManager.GetComponentsInChildren(typeof(SpriteText));
@@ -105,23 +105,23 @@ public class Instructions : MonoBehaviour
 		
 		_panelsTransOut = new EZTransition("PanelsTransOut");
 		
-		list = _panelsTransOut.AddElement(EZAnimation.ANIM_TYPE.Scale);
-		list.duration = 0.7f;
-		list.mode = EZAnimation.ANIM_MODE.To;
-		list.easing = EZAnimation.EASING_TYPE.ExponentialIn;
-		list.vec = new Vector3(0.0f,0.0f,0.0f);
+		ap = _panelsTransOut.AddElement(EZAnimation.ANIM_TYPE.Scale);
+		ap.duration = 0.7f;
+		ap.mode = EZAnimation.ANIM_MODE.To;
+		ap.easing = EZAnimation.EASING_TYPE.ExponentialIn;
+		ap.vec = new Vector3(0.0f,0.0f,0.0f);
 		
-		list = _panelsTransOut.AddElement(EZAnimation.ANIM_TYPE.FadeSprite);
-		list.duration = 0.7f;
-		list.mode = EZAnimation.ANIM_MODE.To;
-		list.easing = EZAnimation.EASING_TYPE.ExponentialIn;
-		list.color = new Color(0.0f,0.0f,0.0f,0.0f);
+		ap = _panelsTransOut.AddElement(EZAnimation.ANIM_TYPE.FadeSprite);
+		ap.duration = 0.7f;
+		ap.mode = EZAnimation.ANIM_MODE.To;
+		ap.easing = EZAnimation.EASING_TYPE.ExponentialIn;
+		ap.color = new Color(0.0f,0.0f,0.0f,0.0f);
 		
-		list = _panelsTransOut.AddElement(EZAnimation.ANIM_TYPE.FadeText);
-		list.duration = 0.7f;
-		list.mode = EZAnimation.ANIM_MODE.To;
-		list.color = new Color(0.0f,0.0f,0.0f,0.0f);
-		list.easing = EZAnimation.EASING_TYPE.ExponentialIn;
+		ap = _panelsTransOut.AddElement(EZAnimation.ANIM_TYPE.FadeText);
+		ap.duration = 0.7f;
+		ap.mode = EZAnimation.ANIM_MODE.To;
+		ap.color = new Color(0.0f,0.0f,0.0f,0.0f);
+		ap.easing = EZAnimation.EASING_TYPE.ExponentialIn;
 		
 		_panelsTransOut.MainSubject = panelManagerParent;
 		// The exit set also takes buttons under the parent object, which covers the arrows and is
@@ -141,95 +141,95 @@ public class Instructions : MonoBehaviour
 		
 		_bgTransIn = new EZTransition("BgTransIn");
 		
-		list = _bgTransIn.AddElement(EZAnimation.ANIM_TYPE.FadeSprite);
-		list.duration = 1;
-		list.mode = EZAnimation.ANIM_MODE.FromTo;
-		list.easing = EZAnimation.EASING_TYPE.ExponentialOut;
-		list.color = new Color(0.0f,0.0f,0.0f,0.0f);
-		list.color2 = new Color(1.0f,1.0f,1.0f,1.0f);
+		ap = _bgTransIn.AddElement(EZAnimation.ANIM_TYPE.FadeSprite);
+		ap.duration = 1;
+		ap.mode = EZAnimation.ANIM_MODE.FromTo;
+		ap.easing = EZAnimation.EASING_TYPE.ExponentialOut;
+		ap.color = new Color(0.0f,0.0f,0.0f,0.0f);
+		ap.color2 = new Color(1.0f,1.0f,1.0f,1.0f);
 		
-		list = _bgTransIn.AddElement(EZAnimation.ANIM_TYPE.Scale);
-		list.duration = 1;
-		list.mode = EZAnimation.ANIM_MODE.FromTo;
-		list.easing = EZAnimation.EASING_TYPE.ExponentialOut;
-		list.vec = new Vector3(0.3f,0.3f,0.3f);
-		list.vec2 = new Vector3(1.0f,1.0f,1.0f);
+		ap = _bgTransIn.AddElement(EZAnimation.ANIM_TYPE.Scale);
+		ap.duration = 1;
+		ap.mode = EZAnimation.ANIM_MODE.FromTo;
+		ap.easing = EZAnimation.EASING_TYPE.ExponentialOut;
+		ap.vec = new Vector3(0.3f,0.3f,0.3f);
+		ap.vec2 = new Vector3(1.0f,1.0f,1.0f);
 		
 		_bgTransIn.MainSubject = background.gameObject;
 		
 		_titleTransIn = new EZTransition("TitleTransIn");
 		
-		list = _titleTransIn.AddElement(EZAnimation.ANIM_TYPE.Translate);
-		list.duration = 1f;
-		list.mode = EZAnimation.ANIM_MODE.To;
-		list.easing = EZAnimation.EASING_TYPE.ExponentialOut;
-		list.vec = new Vector3(0.0f,475,90);
+		ap = _titleTransIn.AddElement(EZAnimation.ANIM_TYPE.Translate);
+		ap.duration = 1f;
+		ap.mode = EZAnimation.ANIM_MODE.To;
+		ap.easing = EZAnimation.EASING_TYPE.ExponentialOut;
+		ap.vec = new Vector3(0.0f,475,90);
 		
 		_titleTransIn.MainSubject = title;
 		
 		_backBtnTransIn = new EZTransition("BackBtnTransIn");
 		
-		list = _backBtnTransIn.AddElement(EZAnimation.ANIM_TYPE.Translate);
-		list.duration = 1f;
-		list.easing = EZAnimation.EASING_TYPE.ExponentialOut;
-		list.mode = EZAnimation.ANIM_MODE.To;
+		ap = _backBtnTransIn.AddElement(EZAnimation.ANIM_TYPE.Translate);
+		ap.duration = 1f;
+		ap.easing = EZAnimation.EASING_TYPE.ExponentialOut;
+		ap.mode = EZAnimation.ANIM_MODE.To;
 		// The back button slides to 180 units in from the left edge and 100 up from the bottom;
 		// the exit moves it to 200 below the bottom edge.
-		list.vec = new Vector3(-this.guiCam.CamWidth/2+180,-this.guiCam.CamHeight/2+100,0);
+		ap.vec = new Vector3(-this.guiCam.CamWidth/2+180,-this.guiCam.CamHeight/2+100,0);
 		
 		_backBtnTransIn.MainSubject = backButton.gameObject;
 		
 		_bgTransOut = new EZTransition("BgTransOut");
 		
-		list = _bgTransOut.AddElement(EZAnimation.ANIM_TYPE.FadeSprite);
-		list.duration = 1;
-		list.mode = EZAnimation.ANIM_MODE.To;
-		list.easing = EZAnimation.EASING_TYPE.ExponentialIn;
-		list.color = new Color(0.0f,0.0f,0.0f,0.0f);
+		ap = _bgTransOut.AddElement(EZAnimation.ANIM_TYPE.FadeSprite);
+		ap.duration = 1;
+		ap.mode = EZAnimation.ANIM_MODE.To;
+		ap.easing = EZAnimation.EASING_TYPE.ExponentialIn;
+		ap.color = new Color(0.0f,0.0f,0.0f,0.0f);
 		
 		_bgTransOut.MainSubject = background.gameObject;
 		
-		list = _bgTransOut.AddElement(EZAnimation.ANIM_TYPE.Scale);
-		list.duration = 1;
-		list.mode = EZAnimation.ANIM_MODE.To;
-		list.easing = EZAnimation.EASING_TYPE.ExponentialIn;
-		list.vec = new Vector3(0.0f,0.0f,0.0f);
+		ap = _bgTransOut.AddElement(EZAnimation.ANIM_TYPE.Scale);
+		ap.duration = 1;
+		ap.mode = EZAnimation.ANIM_MODE.To;
+		ap.easing = EZAnimation.EASING_TYPE.ExponentialIn;
+		ap.vec = new Vector3(0.0f,0.0f,0.0f);
 		
 		_titleTransOut = new EZTransition("TitleTransOut");
 		
-		list = _titleTransOut.AddElement(EZAnimation.ANIM_TYPE.Translate);
-		list.duration = 1f;
-		list.mode = EZAnimation.ANIM_MODE.To;
-		list.easing = EZAnimation.EASING_TYPE.ExponentialIn;
-		list.vec = new Vector3(0.0f,1000,90);
+		ap = _titleTransOut.AddElement(EZAnimation.ANIM_TYPE.Translate);
+		ap.duration = 1f;
+		ap.mode = EZAnimation.ANIM_MODE.To;
+		ap.easing = EZAnimation.EASING_TYPE.ExponentialIn;
+		ap.vec = new Vector3(0.0f,1000,90);
 		
 		_titleTransOut.MainSubject = title;
 		
 		_backBtnTransOut = new EZTransition("BackBtnTransOut");
 		
-		list = _backBtnTransOut.AddElement(EZAnimation.ANIM_TYPE.Translate);
-		list.duration = 1f;
-		list.easing = EZAnimation.EASING_TYPE.ExponentialIn;
-		list.mode = EZAnimation.ANIM_MODE.To;
-		list.vec = new Vector3(-this.guiCam.CamWidth/2+180,-this.guiCam.CamHeight/2-200,0);
+		ap = _backBtnTransOut.AddElement(EZAnimation.ANIM_TYPE.Translate);
+		ap.duration = 1f;
+		ap.easing = EZAnimation.EASING_TYPE.ExponentialIn;
+		ap.mode = EZAnimation.ANIM_MODE.To;
+		ap.vec = new Vector3(-this.guiCam.CamWidth/2+180,-this.guiCam.CamHeight/2-200,0);
 		
-		list = _backBtnTransOut.AddElement(EZAnimation.ANIM_TYPE.PunchScale);
-		list.duration = 1f;
-		list.vec = new Vector3(0.5f,0.5f,0.5f);
+		ap = _backBtnTransOut.AddElement(EZAnimation.ANIM_TYPE.PunchScale);
+		ap.duration = 1f;
+		ap.vec = new Vector3(0.5f,0.5f,0.5f);
 		
 		_backBtnTransOut.MainSubject = backButton.gameObject;
 		
 		_arrowLeftTransIn = new EZTransition("ArrowLeftTransIn");
 		
-		list = _arrowLeftTransIn.AddElement(EZAnimation.ANIM_TYPE.Translate);
-		list.duration = 1.3f;
-		list.easing = EZAnimation.EASING_TYPE.ExponentialOut;
-		list.mode = EZAnimation.ANIM_MODE.FromTo;
-		list.vec = arrowLeft.gameObject.transform.localPosition;
+		ap = _arrowLeftTransIn.AddElement(EZAnimation.ANIM_TYPE.Translate);
+		ap.duration = 1.3f;
+		ap.easing = EZAnimation.EASING_TYPE.ExponentialOut;
+		ap.mode = EZAnimation.ANIM_MODE.FromTo;
+		ap.vec = arrowLeft.gameObject.transform.localPosition;
 		// The left arrow starts 200 units to the right of its scene position and slides back; the
 		// right arrow mirrors this from 200 to the left.
-		list.vec.x += 200;
-		list.vec2 = arrowLeft.gameObject.transform.localPosition;
+		ap.vec.x += 200;
+		ap.vec2 = arrowLeft.gameObject.transform.localPosition;
 		
 		_arrowLeftTransIn.MainSubject = arrowLeft.gameObject;
 		
@@ -238,54 +238,54 @@ public class Instructions : MonoBehaviour
 		// Copies the left arrow's timing and easing, then changes only the start and end
 		// positions.
 		_arrowRightTransIn.Copy(_arrowLeftTransIn);
-		list = _arrowRightTransIn.animParams[0];
-		list.vec = arrowRight.gameObject.transform.localPosition;
-		list.vec.x -= 200;
-		list.vec2 = arrowRight.gameObject.transform.localPosition;
+		ap = _arrowRightTransIn.animParams[0];
+		ap.vec = arrowRight.gameObject.transform.localPosition;
+		ap.vec.x -= 200;
+		ap.vec2 = arrowRight.gameObject.transform.localPosition;
 		
 		_arrowRightTransIn.MainSubject = arrowRight.gameObject;
 		
 		_arrowTransSelect = new EZTransition("ArrowRightTransSelect");
 		
-		list = _arrowTransSelect.AddElement(EZAnimation.ANIM_TYPE.PunchScale);
-		list.duration = .75f;
-		list.vec = new Vector3(0.3f,0.3f,0.3f);
+		ap = _arrowTransSelect.AddElement(EZAnimation.ANIM_TYPE.PunchScale);
+		ap.duration = .75f;
+		ap.vec = new Vector3(0.3f,0.3f,0.3f);
 		
 		_arrowTransHide = new EZTransition("ArrowTransHide");
-		list = _arrowTransHide.AddElement(EZAnimation.ANIM_TYPE.FadeSprite);
-		list.duration = 0.3f;
-		list.mode = EZAnimation.ANIM_MODE.To;
-		list.color = new Color(1,1,1,0);
+		ap = _arrowTransHide.AddElement(EZAnimation.ANIM_TYPE.FadeSprite);
+		ap.duration = 0.3f;
+		ap.mode = EZAnimation.ANIM_MODE.To;
+		ap.color = new Color(1,1,1,0);
 		// Both fade transitions are shared by the two arrows; ShowArrow and HideArrow point them
 		// at the chosen arrow before each start.
 		_arrowTransHide.MainSubject = arrowLeft.gameObject;
 		
 		_arrowTransShow = new EZTransition("ArrowTransShow");
-		list = _arrowTransShow.AddElement(EZAnimation.ANIM_TYPE.FadeSprite);
-		list.duration = 0.3f;
-		list.mode = EZAnimation.ANIM_MODE.To;
-		list.color = new Color(1,1,1,1);
+		ap = _arrowTransShow.AddElement(EZAnimation.ANIM_TYPE.FadeSprite);
+		ap.duration = 0.3f;
+		ap.mode = EZAnimation.ANIM_MODE.To;
+		ap.color = new Color(1,1,1,1);
 		_arrowTransShow.MainSubject = arrowLeft.gameObject;
 		
 		_titleTransScaleIn = new EZTransition("TransScaleIn");
 		
-		list = _titleTransScaleIn.AddElement(EZAnimation.ANIM_TYPE.Scale);
-		list.mode = EZAnimation.ANIM_MODE.FromTo;
-		list.duration = 0.5f;
-		list.vec = new Vector3(0.8f,0.8f,0.8f);
-		list.vec2 = Vector3.one;
-		list.easing = EZAnimation.EASING_TYPE.ExponentialOut;
+		ap = _titleTransScaleIn.AddElement(EZAnimation.ANIM_TYPE.Scale);
+		ap.mode = EZAnimation.ANIM_MODE.FromTo;
+		ap.duration = 0.5f;
+		ap.vec = new Vector3(0.8f,0.8f,0.8f);
+		ap.vec2 = Vector3.one;
+		ap.easing = EZAnimation.EASING_TYPE.ExponentialOut;
 		
 		_titleTransScaleIn.MainSubject = InstructionsLabel.gameObject;
 
         _titleTransFadeIn = new EZTransition("TransFadeIn");
 
-	    list = _titleTransFadeIn.AddElement(EZAnimation.ANIM_TYPE.FadeText);
-	    list.mode = EZAnimation.ANIM_MODE.FromTo;
-        list.duration = 0.5f;
-        list.color = new Color(0f,0f,0f,0f);
-        list.color2 = new Color(0f,0f,0f,1f);
-	    list.easing = EZAnimation.EASING_TYPE.ExponentialOut;
+	    ap = _titleTransFadeIn.AddElement(EZAnimation.ANIM_TYPE.FadeText);
+	    ap.mode = EZAnimation.ANIM_MODE.FromTo;
+        ap.duration = 0.5f;
+        ap.color = new Color(0f,0f,0f,0f);
+        ap.color2 = new Color(0f,0f,0f,1f);
+	    ap.easing = EZAnimation.EASING_TYPE.ExponentialOut;
 
         _titleTransFadeIn.MainSubject = InstructionsLabel.gameObject;
         

@@ -91,31 +91,31 @@ public class Intro : MonoBehaviour
 		// Update counts this half second down before the first logo appears.
 		_logoInWaitTimer = 0.5f;
 		_ipLogoTrans = new EZTransition("IPLogoTrans");
-		AnimParams fadeIn = _ipLogoTrans.AddElement(EZAnimation.ANIM_TYPE.FadeMaterial);
-		fadeIn.duration = 0.5f;
+		AnimParams ap = _ipLogoTrans.AddElement(EZAnimation.ANIM_TYPE.FadeMaterial);
+		ap.duration = 0.5f;
 		// The first logo holds for 2 s and then fades from gray to clear over 0.5 s, about 2.5 s
 		// on screen in total.
-		fadeIn.delay = 2f;
-		fadeIn.mode = EZAnimation.ANIM_MODE.FromTo;
-		fadeIn.color = Color.gray;
-		fadeIn.color2 = Color.clear;
+		ap.delay = 2f;
+		ap.mode = EZAnimation.ANIM_MODE.FromTo;
+		ap.color = Color.gray;
+		ap.color2 = Color.clear;
 		_ipLogoTrans.MainSubject = indiePubSprite.gameObject;
 		
 		
 		// The second logo fades in over 0.5 s, holds for 2 s, then fades its sprite out over 0.5
 		// s.
 		_dwmLogoTrans = new EZTransition("DWMLogoTransIn");
-		fadeIn = _dwmLogoTrans.AddElement(EZAnimation.ANIM_TYPE.FadeMaterial);
-		fadeIn.duration = 0.5f;
-		fadeIn.mode = EZAnimation.ANIM_MODE.FromTo;
-		fadeIn.color = Color.clear;
-		fadeIn.color2 = Color.white;
+		ap = _dwmLogoTrans.AddElement(EZAnimation.ANIM_TYPE.FadeMaterial);
+		ap.duration = 0.5f;
+		ap.mode = EZAnimation.ANIM_MODE.FromTo;
+		ap.color = Color.clear;
+		ap.color2 = Color.white;
 		
-		fadeIn = _dwmLogoTrans.AddElement(EZAnimation.ANIM_TYPE.FadeSprite);
-		fadeIn.duration = 0.5f;
-		fadeIn.delay = 2f;
-		fadeIn.mode = EZAnimation.ANIM_MODE.To;
-		fadeIn.color = Color.clear;
+		ap = _dwmLogoTrans.AddElement(EZAnimation.ANIM_TYPE.FadeSprite);
+		ap.duration = 0.5f;
+		ap.delay = 2f;
+		ap.mode = EZAnimation.ANIM_MODE.To;
+		ap.color = Color.clear;
 		_dwmLogoTrans.MainSubject = _dwmLogo.gameObject;
 			
 		iPhoneUtils.PlayMovie("BlankMovie.mp4", Color.black, iPhoneMovieControlMode.Hidden, iPhoneMovieScalingMode.None);

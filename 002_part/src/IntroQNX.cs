@@ -83,29 +83,29 @@ public class IntroQNX : MonoBehaviour
 		// A half-second wait, counted down in Update, before the first logo.
 		_logoInWaitTimer = 0.5f;
 		_ipLogoTrans = new EZTransition("IPLogoTrans");
-		AnimParams fadeIn = _ipLogoTrans.AddElement(EZAnimation.ANIM_TYPE.FadeMaterial);
-		fadeIn.duration = 0.5f;
+		AnimParams ap = _ipLogoTrans.AddElement(EZAnimation.ANIM_TYPE.FadeMaterial);
+		ap.duration = 0.5f;
 		// The first logo holds 2 s, then fades gray to clear over 0.5 s.
-		fadeIn.delay = 2f;
-		fadeIn.mode = EZAnimation.ANIM_MODE.FromTo;
-		fadeIn.color = Color.gray;
-		fadeIn.color2 = Color.clear;
+		ap.delay = 2f;
+		ap.mode = EZAnimation.ANIM_MODE.FromTo;
+		ap.color = Color.gray;
+		ap.color2 = Color.clear;
 		_ipLogoTrans.MainSubject = indiePubSprite.gameObject;
 		
 		
 		// The second logo fades in over 0.5 s, holds 2 s, then fades out over 0.5 s.
 		_dwmLogoTrans = new EZTransition("DWMLogoTransIn");
-		fadeIn = _dwmLogoTrans.AddElement(EZAnimation.ANIM_TYPE.FadeMaterial);
-		fadeIn.duration = 0.5f;
-		fadeIn.mode = EZAnimation.ANIM_MODE.FromTo;
-		fadeIn.color = Color.clear;
-		fadeIn.color2 = Color.white;
+		ap = _dwmLogoTrans.AddElement(EZAnimation.ANIM_TYPE.FadeMaterial);
+		ap.duration = 0.5f;
+		ap.mode = EZAnimation.ANIM_MODE.FromTo;
+		ap.color = Color.clear;
+		ap.color2 = Color.white;
 		
-		fadeIn = _dwmLogoTrans.AddElement(EZAnimation.ANIM_TYPE.FadeSprite);
-		fadeIn.duration = 0.5f;
-		fadeIn.delay = 2f;
-		fadeIn.mode = EZAnimation.ANIM_MODE.To;
-		fadeIn.color = Color.clear;
+		ap = _dwmLogoTrans.AddElement(EZAnimation.ANIM_TYPE.FadeSprite);
+		ap.duration = 0.5f;
+		ap.delay = 2f;
+		ap.mode = EZAnimation.ANIM_MODE.To;
+		ap.color = Color.clear;
 		_dwmLogoTrans.MainSubject = _dwmLogo.gameObject;
 			
 

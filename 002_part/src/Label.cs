@@ -32,21 +32,21 @@ public class Label : GUIItem
 	/// </summary>
 	public override void Draw()
 	{
-		GUIStyle label = GUI.skin.label;
+		GUIStyle style = GUI.skin.label;
 		
-		Color origColor = label.normal.textColor;
-		Font origFont = label.font;
-		TextAnchor origAlign = label.alignment;
+		Color origColor = style.normal.textColor;
+		Font origFont = style.font;
+		TextAnchor origAlign = style.alignment;
 		
-		label.normal.textColor = color;
-		label.font = font;
-		label.alignment = align;
+		style.normal.textColor = color;
+		style.font = font;
+		style.alignment = align;
 
-		GUI.Label( rect, this.label );
+		GUI.Label( rect, label );
 
 		// The restore must follow GUI.Label. An exception in between leaves the skin changed.
-		label.normal.textColor = origColor;
-		label.font = origFont;
-		label.alignment = origAlign;
+		style.normal.textColor = origColor;
+		style.font = origFont;
+		style.alignment = origAlign;
 	}
 }

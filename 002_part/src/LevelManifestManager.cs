@@ -126,10 +126,10 @@ public class LevelManifestManager {
 		// Loads only once. Later calls return immediately.
 		if(_loaded) { return; }
 		
-		TextAsset langDocument = (TextAsset)Resources.Load("Levels/Levels.manifest",typeof(TextAsset));
+		TextAsset manifestDocument = (TextAsset)Resources.Load("Levels/Levels.manifest",typeof(TextAsset));
 		XmlDocument xmlDoc = new XmlDocument();
 		xmlDoc.XmlResolver = null;
-		xmlDoc.LoadXml(langDocument.text); // load the file.
+		xmlDoc.LoadXml(manifestDocument.text); // load the file.
 		XmlElement root = xmlDoc.DocumentElement; // the root
 		for(int i = 0; i < root.ChildNodes.Count; i++) {
 			XmlNode node = root.ChildNodes[i];
@@ -164,17 +164,13 @@ public class LevelManifestManager {
 				LevelData ld = _campaigns[i].levels[j];
 				// A level without a translation gets "No Language Data", replacing its manifest
 				// title.
-				string id = "No Language Data";
+				string levelName = "No Language Data";
 				if(LangUtil.levelNames != null) {
 					if(LangUtil.levelNames.ContainsKey(ld.id)) {
-						id = LangUtil.levelNames[ld.id];
-					} else {
-						
+						levelName = LangUtil.levelNames[ld.id];
 					}
-				} else {
-					
 				}
-				ld.levelName = id;
+				ld.levelName = levelName;
 			}
 		}
 	}
@@ -188,9 +184,7 @@ public class LevelManifestManager {
 		bool completeChanged = false;
 		bool perfectChanged = false;
 		bool starChanged = false;
-		bool perCompleteChanged = false;
 		bool timeChanged = false;
-		bool starsChanged = false;
 		
 		bool allLevelsComplete = true;
 		bool allPerfections = true;

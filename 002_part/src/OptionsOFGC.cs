@@ -41,7 +41,7 @@ public class OptionsOFGC : MonoBehaviour
 
     private bool _isSyncingData;
 
-    private string _ofUserName = System.String.Empty;
+    private string _ofUserId = System.String.Empty;
 
     // Use this for initialization
     private void Start()
@@ -82,22 +82,22 @@ public class OptionsOFGC : MonoBehaviour
                 SetPlatform(SocialMedia.PlatformType.OPEN_FEINT);
 
                 _waitingLogin = false;
-                // An empty _ofUserName means the dashboard was never opened, so only a real id
+                // An empty _ofUserId means the dashboard was never opened, so only a real id
                 // counts as a login. Otherwise the id saved before the dashboard is compared with
                 // the current one, and only a change between "0" and a real id raises a login or
                 // logout.
-                if (_ofUserName.Length == 0)
+                if (_ofUserId.Length == 0)
                 {
                     if (OpenFeint.localUserID != "0")
                     {
                         SocialMedia.Instance.OnUserLoggedIn();
                     }
                 }
-                else if (_ofUserName != "0" && OpenFeint.localUserID == "0")
+                else if (_ofUserId != "0" && OpenFeint.localUserID == "0")
                 {
                     SocialMedia.Instance.OnUserLoggedOut();
                 }
-                else if (_ofUserName == "0" && OpenFeint.localUserID != "0")
+                else if (_ofUserId == "0" && OpenFeint.localUserID != "0")
                 {
                     SocialMedia.Instance.OnUserLoggedIn();
                 }
@@ -317,7 +317,7 @@ public class OptionsOFGC : MonoBehaviour
         {
             // Saves the id from before the dashboard opens, so Update can tell whether the user
             // logged in or out inside it.
-            _ofUserName = OpenFeint.localUserID;
+            _ofUserId = OpenFeint.localUserID;
             SocialMedia.Instance.OpenDashboard();
             _waitingRefresh = true;
             _waitingTimer = 0.5f;

@@ -159,10 +159,10 @@ public class SteamBlock : Triggerable
             // skipped so the platform does not get one push per collider.
             if (_platform == null || other.attachedRigidbody != _platform.rigidbody || other == _platform.collider)
             {
-                Vector3 vect = other.attachedRigidbody.ClosestPointOnBounds(transform.position);
+                Vector3 closestPoint = other.attachedRigidbody.ClosestPointOnBounds(transform.position);
                 // The force runs along the vent's up axis and is applied at the body's point
                 // nearest the vent, so off-centre bodies can tip.
-                other.attachedRigidbody.AddForceAtPosition(strength * transform.up, vect);
+                other.attachedRigidbody.AddForceAtPosition(strength * transform.up, closestPoint);
             }
             
         }

@@ -109,35 +109,35 @@ public class TikiMan : MonoBehaviour
 	/// </summary>
 	private void CheckOneShotAnimations()
 	{
-		float num = 0f;
+		float progress = 0f;
 		switch (tikiState)
 		{
 		case TikiState.Stretch:
 			// time keeps growing when a clip loops, so this ratio can exceed 1.
-			num = anim["Stretch"].time / anim["Stretch"].length;
-			if (num > 0.9f)
+			progress = anim["Stretch"].time / anim["Stretch"].length;
+			if (progress > 0.9f)
 			{
 				ChangeState(TikiState.Idle);
 			}
 			break;
 		case TikiState.SuccessJump:
-			num = anim["SuccessJump"].time / anim["SuccessJump"].length;
-			if (num > 0.9f)
+			progress = anim["SuccessJump"].time / anim["SuccessJump"].length;
+			if (progress > 0.9f)
 			{
 				ChangeState(TikiState.SuccessDance);
 			}
 			break;
 		case TikiState.Drink:
-			num = anim["Drink"].time / anim["Drink"].length;
+			progress = anim["Drink"].time / anim["Drink"].length;
 			// At 20 percent through the drink the can moves into the right hand, and this happens
 			// only once.
-			if (num > 0.2f && !PelteTixCanWithBones.transform.IsChildOf(rightHandJoint.transform))
+			if (progress > 0.2f && !PelteTixCanWithBones.transform.IsChildOf(rightHandJoint.transform))
 			{
 				PelteTixCanWithBones.transform.parent = rightHandJoint.transform;
 				PelteTixCanWithBones.transform.localPosition = Vector3.zero;
 				PelteTixCanWithBones.transform.localRotation = Quaternion.identity;
 			}
-			if (num > 0.9f)
+			if (progress > 0.9f)
 			{
 				ChangeState(TikiState.SuccessDance);
 			}

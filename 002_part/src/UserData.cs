@@ -118,23 +118,23 @@ public class UserData {
     /// local key when it is higher, so counts never go down here.
     /// </summary>
     public int GetAchievementCount(string id) {
-        int remoteStars = 0;
-        int localStars = 0;
+        int userCount = 0;
+        int localCount = 0;
 
         if(PlayerPrefs.HasKey(AchievementPrefix + id)) {
-            remoteStars = PlayerPrefs.GetInt(AchievementPrefix + id);
+            userCount = PlayerPrefs.GetInt(AchievementPrefix + id);
         }
 
         if(PlayerPrefs.HasKey(AchievementPrefixLocal + id)) {
-            localStars = PlayerPrefs.GetInt(AchievementPrefixLocal + id);
+            localCount = PlayerPrefs.GetInt(AchievementPrefixLocal + id);
         }
 
-        if(remoteStars > localStars) {
-            localStars = remoteStars;
-            PlayerPrefs.SetInt(AchievementPrefixLocal + id, localStars);
+        if(userCount > localCount) {
+            localCount = userCount;
+            PlayerPrefs.SetInt(AchievementPrefixLocal + id, localCount);
         }
 
-        return localStars;
+        return localCount;
     }
 
     public void SetAchievementCount(string id, int value) {
@@ -299,9 +299,9 @@ public class UserData {
             }
         }
 
-        bool foo = CalculateUnlockedBonusLevels();
+        bool bonusUnlocked = CalculateUnlockedBonusLevels();
 
-        returnValue = returnValue || foo;
+        returnValue = returnValue || bonusUnlocked;
 
         return returnValue;
     }
