@@ -136,7 +136,7 @@ public class AchievementManager
 				achievement.ofId = xmlNode.InnerText;
 				continue;
 			}
-			if (!(xmlNode.Name == "notifyProgress"))
+			if (xmlNode.Name != "notifyProgress")
 			{
 				continue;
 			}

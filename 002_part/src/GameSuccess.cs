@@ -268,7 +268,7 @@ public class GameSuccess : MonoBehaviour
 		_delayedPerfection = _delayedPerfection || ld.userDataLevel.perfection;
 		
 		// control detonator
-		_delayedControlledDet = LevelManager.Instance.explodedCrate ? true : false;
+		_delayedControlledDet = LevelManager.Instance.explodedCrate;
 		
 		// The speed achievement is only checked for campaign 4. It needs every level in that
 		// campaign complete, with a total time under 240 s. The flag is never reset here, so once

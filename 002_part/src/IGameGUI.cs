@@ -37,7 +37,7 @@ public class IGameGUI : MonoBehaviour
 	/// </summary>
 	protected bool AcceptInput()
 	{
-		return (currState != GameGUIState.INTRO && currState != GameGUIState.RUNNING ) || isPaused ? false : true;
+		return !((currState != GameGUIState.INTRO && currState != GameGUIState.RUNNING ) || isPaused);
 	}
 	#endregion
 }

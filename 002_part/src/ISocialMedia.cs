@@ -203,8 +203,7 @@ public class ISocialMedia
 
 	public virtual ILeaderboard GetLeaderboard(string id)
 	{
-		ILeaderboard result = new ILeaderboard(id);
-		return result;
+		return new ILeaderboard(id);
 	}
 
 	public virtual string GetUserName()

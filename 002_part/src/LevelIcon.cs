@@ -58,7 +58,7 @@ public class LevelIcon : MonoBehaviour
 		
 		// Five icons per row: index 7 gives row 1, col 2. This must match the 5-column grid in
 		// LevelList.
-		row = (int)Mathf.Floor(index/5);
+		row = index/5;
 		col = index%5;
 		
 		// Locked or missing levels get no number, no input, no stars and no vines.

@@ -98,7 +98,7 @@ public class LevelSelection : MonoBehaviour
 		
 		// Resets positions that the exit transitions may have moved, so the entry starts from
 		// fixed spots.
-		rightButtons.gameObject.transform.localPosition = new Vector3(540,-380,0);
+		rightButtons.transform.localPosition = new Vector3(540,-380,0);
 		titleText.transform.parent.localPosition = Vector3.zero;
 		levelList.StartTransitions();
 		
@@ -261,7 +261,7 @@ public class LevelSelection : MonoBehaviour
 		param.easing = EZAnimation.EASING_TYPE.ExponentialIn;
 		param.vec = new Vector3(0.75f,0.75f,0.75f);
 		_rightBtnTransOut.MainSubject = rightButtons;
-		CommonFunctions.AssignSubObjectsToTransition(ref _rightBtnTransOut, rightButtons.gameObject);
+		CommonFunctions.AssignSubObjectsToTransition(ref _rightBtnTransOut, rightButtons);
 		
 		_backBtnTransOut = new EZTransition("BackBtnTransOut");
 		param = _backBtnTransOut.AddElement(EZAnimation.ANIM_TYPE.Translate);

@@ -99,12 +99,6 @@ public class Options : MonoBehaviour
 
 		// remove the OF panels and the developer panel
 		panelManager.RemoveChild(panelOFGC.gameObject);
-		// This check has no effect. The OFGC panel is removed either way and optionsCount is not
-		// reduced for it.
-		if (GlobalSettings.Instance.useSocialMedia)
-		{
-		}
-
 		panelManager.RemoveChild(panelOpenFeint.gameObject);
 		// optionsCount must match the panels left in panelManager, because the right arrow and the
 		// index clamp use it as the page limit.
@@ -738,7 +732,7 @@ public class Options : MonoBehaviour
 			return;
 		
 		// The toggle flips its own visual state. Only the stored option is flipped here.
-		_selectTrans.MainSubject = thrustersBox.gameObject.GetComponentInChildren<UIStateToggleBtn>().gameObject;
+		_selectTrans.MainSubject = thrustersBox.GetComponentInChildren<UIStateToggleBtn>().gameObject;
 		_selectTrans.Start();
 		
 		ToggleOption("OPTION_INVERTED");
@@ -751,7 +745,7 @@ public class Options : MonoBehaviour
 		if (UIManager.instance.blockInput)
 			return;
 
-		_selectTrans.MainSubject = musicBox.gameObject.GetComponentInChildren<UIStateToggleBtn>().gameObject;
+		_selectTrans.MainSubject = musicBox.GetComponentInChildren<UIStateToggleBtn>().gameObject;
 		_selectTrans.Start();
 
 		// The audio setting and the saved option are changed together so the audio matches what is
@@ -775,7 +769,7 @@ public class Options : MonoBehaviour
 		if (UIManager.instance.blockInput)
 			return;
 
-		_selectTrans.MainSubject = soundFxBox.gameObject.GetComponentInChildren<UIStateToggleBtn>().gameObject;
+		_selectTrans.MainSubject = soundFxBox.GetComponentInChildren<UIStateToggleBtn>().gameObject;
 		_selectTrans.Start();
 
 		if (UserData.Instance.GetBoolOption("OPTION_SOUNDFX"))

@@ -10,10 +10,6 @@ public class OptionsLangauge : MonoBehaviour
 	public String[] languageKeys;
 	public UIRadioBtn[] languageBtns;
 
-	public OptionsLangauge()
-	{
-	}
-
 	public void AssignKeysToBtns()
 	{
 		// The loop runs over the keys, so a shorter button array throws here.

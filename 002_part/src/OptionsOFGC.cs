@@ -162,14 +162,14 @@ public class OptionsOFGC : MonoBehaviour
     {
         // Each element is activated first, so that Hide alone decides whether it is visible.
         ofStatusText.gameObject.SetActiveRecursively(true);
-        ofStatusText.Hide(!(currPlatform == SocialMedia.PlatformType.OPEN_FEINT));
+        ofStatusText.Hide(currPlatform != SocialMedia.PlatformType.OPEN_FEINT);
         ofDashboardBtn.gameObject.SetActiveRecursively(true);
-        ofDashboardBtn.Hide(!(currPlatform == SocialMedia.PlatformType.OPEN_FEINT));
+        ofDashboardBtn.Hide(currPlatform != SocialMedia.PlatformType.OPEN_FEINT);
         ofSyncBtn.gameObject.SetActiveRecursively(true);
-        ofSyncBtn.Hide(!(currPlatform == SocialMedia.PlatformType.OPEN_FEINT));
+        ofSyncBtn.Hide(currPlatform != SocialMedia.PlatformType.OPEN_FEINT);
 
         gcStatusText.gameObject.SetActiveRecursively(true);
-        gcStatusText.Hide(!(currPlatform == SocialMedia.PlatformType.GAME_CENTER));
+        gcStatusText.Hide(currPlatform != SocialMedia.PlatformType.GAME_CENTER);
 
         loginStatus.gameObject.SetActiveRecursively(true);
         loginStatus.Hide(!_showStatus);

@@ -14,11 +14,11 @@ public class SocialMediaListener : MonoBehaviour
 		// Keeps one listener alive across scenes; later copies destroy themselves.
 		if (_inst != null && _inst != this)
 		{
-			UnityEngine.Object.Destroy(base.gameObject);
+			UnityEngine.Object.Destroy(gameObject);
 			return;
 		}
 		_inst = this;
-		UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
+		UnityEngine.Object.DontDestroyOnLoad(gameObject);
 	}
 
 	public void OnInitialize(string error)

@@ -35,8 +35,7 @@ public class TextureBias : MonoBehaviour
 	{
 		if (biases != null)
 		{
-			MipmapBias[] array = biases;
-			foreach (MipmapBias mipmapBias in array)
+			foreach (MipmapBias mipmapBias in biases)
 			{
 				// Throws if an entry has no texture assigned.
 				mipmapBias.texture.mipMapBias = mipmapBias.bias;

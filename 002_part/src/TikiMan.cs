@@ -131,9 +131,9 @@ public class TikiMan : MonoBehaviour
 			progress = anim["Drink"].time / anim["Drink"].length;
 			// At 20 percent through the drink the can moves into the right hand, and this happens
 			// only once.
-			if (progress > 0.2f && !PelteTixCanWithBones.transform.IsChildOf(rightHandJoint.transform))
+			if (progress > 0.2f && !PelteTixCanWithBones.transform.IsChildOf(rightHandJoint))
 			{
-				PelteTixCanWithBones.transform.parent = rightHandJoint.transform;
+				PelteTixCanWithBones.transform.parent = rightHandJoint;
 				PelteTixCanWithBones.transform.localPosition = Vector3.zero;
 				PelteTixCanWithBones.transform.localRotation = Quaternion.identity;
 			}

@@ -292,7 +292,7 @@ public class UserData {
                 if(restrictAccess) {
                     // Level j takes slot j / 5 in the table, so levels 0-4 use slot 0, which is
                     // always true, and levels 5-9 use slot 1.
-                    campaign.levels[j].userDataLevel.isUnlocked = _unlockedCampaigns[i][Mathf.FloorToInt(j / 5)];
+                    campaign.levels[j].userDataLevel.isUnlocked = _unlockedCampaigns[i][j / 5];
                 } else {
                     campaign.levels[j].userDataLevel.isUnlocked = false;
                 }
