@@ -59,15 +59,15 @@ public static class GameScene {
 		success.mBox = Make.MessageBox("Demo Box", 2);
 
 		LevelManager level = Make.Add<LevelManager>("Level Manager", null);
-		Field(level, "_gui", gui);
-		Field(level, "_breakSound", new AudioClip { name = "Crate Break" });
+		SetField(level, "_gui", gui);
+		SetField(level, "_breakSound", new AudioClip { name = "Crate Break" });
 		level.gameObject.AddComponent<AudioSource>();
 	}
 
 	/// <summary>
 	/// Sets a private [SerializeField] field, as the Inspector does.
 	/// </summary>
-	public static void Field(object script, string name, object value) {
+	public static void SetField(object script, string name, object value) {
 		script.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(script, value);
 	}
 

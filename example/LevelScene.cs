@@ -12,7 +12,7 @@ using UnityEngine;
 public static class LevelScene {
 	public const int Worlds = 6;
 
-	public static void Build(int campaign, int level) {
+	public static void Build(int level) {
 		int number = level + 1;
 		Environment();
 
@@ -96,15 +96,15 @@ public static class LevelScene {
 			Make.Add<AudioSource>("Level Manager", null).gameObject.AddComponent<LevelManager>();
 		}
 		if (intro != null) {
-			GameScene.Field(intro, "_platform", platformScript);
-			GameScene.Field(intro, "_crate", crateScript);
+			GameScene.SetField(intro, "_platform", platformScript);
+			GameScene.SetField(intro, "_crate", crateScript);
 		}
 		GameSuccess success = Find<GameSuccess>();
 		if (success != null) {
 			success.crate = crateScript;
 			success.cameraFocusTarget = island.transform;
-			GameScene.Field(success, "_island", islandScript);
-			GameScene.Field(success, "_platform", platformScript);
+			GameScene.SetField(success, "_island", islandScript);
+			GameScene.SetField(success, "_platform", platformScript);
 		}
 		GameCamera gameCamera = Find<GameCamera>();
 		if (gameCamera != null) {

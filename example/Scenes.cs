@@ -3,8 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The scene list in build order (scene 0 first). A scene whose builder is not written yet is
-/// reported on the console when it loads.
+/// The scene list in build order (scene 0 first).
 /// </summary>
 public static class Scenes {
 	public static readonly string[] Names = {
@@ -34,15 +33,15 @@ public static class Scenes {
 
 	/// <summary>
 	/// After the fixed names, one scene per level file the manifest names (its "file" attribute),
-	/// each built by LevelScene for its campaign and level.
+	/// each built by LevelScene for its level.
 	/// </summary>
 	private static void AddLevels(List<KeyValuePair<string, Action>> scenes) {
 		LevelManifestManager manifest = LevelManifestManager.Instance;
 		manifest.LoadLevelData();
 		for(int c = 0; c < manifest.NumCampaigns(); c++) {
 			foreach(LevelData level in manifest.GetCampaign(c).levels) {
-				int campaign = level.campaignIndex, number = level.levelIndex;
-				scenes.Add(new KeyValuePair<string, Action>(level.fileName, () => LevelScene.Build(campaign, number)));
+				int index = level.levelIndex;
+				scenes.Add(new KeyValuePair<string, Action>(level.fileName, () => LevelScene.Build(index)));
 			}
 		}
 	}
@@ -52,9 +51,6 @@ public static class Scenes {
 	/// </summary>
 	private static Action Builder(string scene) {
 		Type type = Type.GetType(scene + "Scene");
-		if (type == null) {
-			return () => Engine.Output("Scene " + scene + " has no builder yet");
-		}
 		return (Action)Delegate.CreateDelegate(typeof(Action), type.GetMethod("Build"));
 	}
 }

@@ -26,7 +26,6 @@ public struct POINTER_INFO {
 
 	public INPUT_EVENT evt;
 	public IUIObject targetObj;
-	public Vector3 devicePos;
 }
 
 /// <summary>
@@ -148,7 +147,6 @@ public abstract class AutoSpriteControlBase : MonoBehaviour, IUIObject {
 		POINTER_INFO ptr = new POINTER_INFO();
 		ptr.evt = POINTER_INFO.INPUT_EVENT.PRESS;
 		ptr.targetObj = this;
-		ptr.devicePos = Input.mousePosition;
 		if (ui != null) {
 			ui.Dispatch(ptr);
 		}

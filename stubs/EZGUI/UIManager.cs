@@ -79,7 +79,6 @@ public class UIManager : MonoBehaviour {
 		if (down && !_wasDown && !blockInput) {
 			POINTER_INFO ptr = new POINTER_INFO();
 			ptr.evt = POINTER_INFO.INPUT_EVENT.PRESS;
-			ptr.devicePos = Input.mousePosition;
 			Dispatch(ptr);
 		}
 		_wasDown = down;

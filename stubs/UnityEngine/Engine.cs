@@ -366,9 +366,9 @@ public static partial class Engine {
 
 	// Every instance field of the class chain, up to the engine's own base classes.
 	static void CopyFields(Component src, Component dst, Dictionary<object, object> map) {
-		const BindingFlags fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+		const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 		for (Type t = src.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType) {
-			foreach (FieldInfo f in t.GetFields(fields)) {
+			foreach (FieldInfo f in t.GetFields(flags)) {
 				f.SetValue(dst, Remap(f.GetValue(src), map));
 			}
 		}

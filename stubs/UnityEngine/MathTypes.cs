@@ -265,11 +265,6 @@ public struct Bounds {
 	public Vector3 center { get; set; }
 	public Vector3 extents { get; set; }
 
-	public Vector3 size {
-		get { return extents * 2; }
-		set { extents = value * 0.5f; }
-	}
-
 	public Vector3 min { get { return center - extents; } }
 	public Vector3 max { get { return center + extents; } }
 

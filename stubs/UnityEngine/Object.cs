@@ -111,9 +111,6 @@ public sealed class GameObject : Object {
 	internal bool _prefab; // set on a root by Engine.MakePrefab: the tree is out of the scene
 	internal bool _keep;   // set on a root by DontDestroyOnLoad
 
-	public GameObject() : this("New Game Object") {
-	}
-
 	public GameObject(string name) {
 		this.name = name;
 		_transform = new Transform();
@@ -255,10 +252,6 @@ public sealed class GameObject : Object {
 		Engine.Message(this, methodName, value, true, false);
 	}
 
-	public void BroadcastMessage(string methodName) {
-		Engine.Message(this, methodName, null, false, true);
-	}
-
 	public void BroadcastMessage(string methodName, object parameter) {
 		Engine.Message(this, methodName, parameter, true, true);
 	}
@@ -329,20 +322,13 @@ public class Component : Object {
 
 	public T GetComponent<T>() where T : Component { return _gameObject.GetComponent<T>(); }
 	public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
-	public Component GetComponent(string type) { return _gameObject.GetComponent(type); }
 	public T[] GetComponents<T>() where T : Component { return _gameObject.GetComponents<T>(); }
-	public Component[] GetComponents(Type type) { return _gameObject.GetComponents(type); }
 	public T GetComponentInChildren<T>() where T : Component { return _gameObject.GetComponentInChildren<T>(); }
-	public Component GetComponentInChildren(Type type) { return _gameObject.GetComponentInChildren(type); }
 	public Component[] GetComponentsInChildren(Type type) { return _gameObject.GetComponentsInChildren(type); }
-	public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return _gameObject.GetComponentsInChildren(type, includeInactive); }
 	public T[] GetComponentsInChildren<T>() where T : Component { return _gameObject.GetComponentsInChildren<T>(); }
 	public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return _gameObject.GetComponentsInChildren<T>(includeInactive); }
 
 	public void SendMessage(string methodName) { _gameObject.SendMessage(methodName); }
-	public void SendMessage(string methodName, object value) { _gameObject.SendMessage(methodName, value); }
-	public void BroadcastMessage(string methodName) { _gameObject.BroadcastMessage(methodName); }
-	public void BroadcastMessage(string methodName, object parameter) { _gameObject.BroadcastMessage(methodName, parameter); }
 
 	// Called on a copy made by Instantiate after its fields were copied.
 	internal virtual void AfterCopy() {

@@ -3,8 +3,8 @@ using Xunit;
 
 public class ExplosiveTests : InGame {
 	/// <summary>
-	/// The blast's layer mask leaves out only "CanHit": a TNT on another layer (3, the one the
-	/// old mask ~8 left out) is set off, and a body on "CanHit" beside the blast is not pushed.
+	/// The blast's layer mask leaves out only "CanHit": a TNT on another layer (3) is set
+	/// off, and a body on "CanHit" beside the blast is not pushed.
 	/// </summary>
 	[Fact]
 	public void ABlastChainsToTntOnAnotherLayerAndSkipsCanHit() {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-public class ScreenHelperTests : Fresh {
+public class HelperTests : Fresh {
 	[Fact]
 	public void AWindowResizeMovesTheMainMenuCornerButtons() {
 		Launch();

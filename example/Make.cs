@@ -4,7 +4,6 @@ using UnityEngine;
 /// What the scene builders make again and again: objects under a parent, texts, buttons wired to
 /// their handler, sprites, message boxes, the GUI camera with the UIManager, audio sources, prefabs,
 /// and the parts of a menu screen (background, title, paging arrows, star ratings, pages).
-/// (Make, not Build: each scene's builder is its own Build() method.)
 /// </summary>
 public static class Make {
 	public static GameObject Object(string name, GameObject parent) {
