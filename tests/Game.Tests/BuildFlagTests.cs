@@ -7,10 +7,6 @@ using Xunit;
 public class BuildFlagTests : InGame {
 	private const string StorePage = "OpenURL: market://details?id=com.bratara.konascrate";
 
-	private string Phrase(Phrases phrase) {
-		return LangUtil.phrases[(int)phrase];
-	}
-
 	[Fact]
 	public void AdsAreRequestedOnlyWhenTheBuildAsksAndTheAnswerReachesTheHud() {
 		Enter(0, 0);

@@ -83,6 +83,13 @@ public abstract class Fresh : IDisposable {
 		Launch();
 	}
 
+	/// <summary>
+	/// The phrase in the current language.
+	/// </summary>
+	protected static string Phrase(Phrases phrase) {
+		return LangUtil.phrases[(int)phrase];
+	}
+
 	protected void Run(params string[] commands) {
 		foreach (string command in commands) {
 			Host.Execute(command);

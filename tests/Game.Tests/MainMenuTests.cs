@@ -8,10 +8,6 @@ public class MainMenuTests : Fresh {
 		Assert.Equal("MainMenu", Application.loadedLevelName);
 	}
 
-	private string Phrase(Phrases phrase) {
-		return LangUtil.phrases[(int)phrase];
-	}
-
 	[Fact]
 	public void TheFirstPlayOffersTheInstructionsAndLaterPlaysGoStraightToTheCampaigns() {
 		ToMainMenu();
